@@ -1,0 +1,97 @@
+using JalveVex.Instrumentation;
+using JalveVex.Instrumentation.Mathematics;
+using System.Drawing;
+
+namespace JalveVex.Instrumentation
+{
+	/// <summary>
+	/// A circular meter face. It paints a filled, outlined disc centred on CenterPoint before the
+	/// base class draws its own static parts.
+	/// </summary>
+	public class Meter : CircularControl
+	{
+		#region Properties
+
+		public Color BorderCircleColor
+		{
+			get
+			{
+				return borderCircleСolor;
+			}
+			set
+			{
+				if (this.borderCircleСolor != value)
+				{
+					this.borderCircleСolor = value;
+					InvalidateStatic();
+				}
+			}
+		}
+
+		public Color CircleColor
+		{
+			get
+			{
+				return circleСolor;
+			}
+			set
+			{
+				if (this.circleСolor != value)
+				{
+					this.circleСolor = value;
+					InvalidateStatic();
+				}
+			}
+		}
+
+		public int CircleRadius
+		{
+			get
+			{
+				return сircleRadius;
+			}
+			set
+			{
+				// The radius is not checked against the control size, so large values are clipped
+				// by the control bounds.
+				if (this.сircleRadius != value)
+				{
+					this.сircleRadius = value;
+					InvalidateStatic();
+				}
+			}
+		}
+
+		#endregion
+		
+		#region Private
+
+		private Color borderCircleСolor = Color.Black;
+		private Color circleСolor = Color.LightSkyBlue;
+		private int сircleRadius = 90;
+		
+		protected override void DrawStatic(Graphics g)
+		{
+			// The disc is painted before base.DrawStatic so that anything the base draws appears
+			// on top. Fill and border use the same truncated bounding box.
+			g.FillEllipse(new SolidBrush(CircleColor), new VectorRectangle(CenterPoint.X - CircleRadius, CenterPoint.Y - CircleRadius, 2*CircleRadius,2*CircleRadius).Truncate());
+			g.DrawEllipse(new Pen(BorderCircleColor), new VectorRectangle(CenterPoint.X - CircleRadius, CenterPoint.Y - CircleRadius, 2*CircleRadius,2*CircleRadius).Truncate());
+
+			base.DrawStatic (g);
+		}
+
+		protected override Size DefaultControlSize
+		{
+			get
+			{
+				return new Size(200,200);
+			}
+		}
+
+		#endregion
+		
+		public Meter()
+		{
+		}
+	}
+}
