@@ -2,6 +2,11 @@ using System;
 using System.IO;
 namespace CreateToolBox {
 	public class Install {
+		[STAThread]
+		static void Main(string[] args) {
+			Start(args);
+		}
+
 		public static void Start(string[] arg) {
 			try {
 				// Only exactly "r" means remove only; a missing argument throws into the outer

@@ -309,7 +309,7 @@ namespace JalveVex.Instrumentation
 
 			g.FillRectangle(ledBrush, ledRect.Round());
 
-			if (FaceStyle != FaceStyle.Plain)
+			if (FaceStyle != FaceStyle.Smooth)
 			{
 				
 				decimal to;

@@ -84,6 +84,12 @@ namespace JalveVex.Instrumentation {
 			}
 		}
 		/// <summary>
+		/// <para>Overrides <b>Control.DefaultSize</b> with <see cref="DefaultControlSize"/>.</para>
+		/// </summary>
+		protected override Size DefaultSize {
+			get { return DefaultControlSize; }
+		}
+		/// <summary>
 		/// <para>Override this method in derived classes to draw static image layer
 		/// for your control. Every time control redrows itself this static layer is used instead
 		/// of calling DrawStatic recursively to increase performance. Call InvalidateStatic method

@@ -201,7 +201,7 @@ namespace JalveVex.Instrumentation {
 			// orientation.
 			ledSize=new Vector(Direction,LedSize.Width,LedSize.Height);
 			g.FillRectangle(b,Round(ledStart.X),Round(ledStart.Y),Round(ledSize.X),Round(ledSize.Y));
-			if (FaceStyle!=FaceStyle.Plane) {
+			if (FaceStyle!=FaceStyle.Smooth) {
 				// maxX is the limit along the travel and ticY is the position of the first notch.
 				// With start.Y=0, a length of 100, an LED 10 long, no Reverse and isDown, notches
 				// fall at 18, 21 … 48, which is 11 notches.

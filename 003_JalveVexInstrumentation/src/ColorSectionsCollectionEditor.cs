@@ -1,0 +1,17 @@
+using System.ComponentModel.Design;
+
+namespace JalveVex.Instrumentation
+{
+	/// <summary>
+	/// Edits the <see cref="ColorSection"/> array of <b>CircularControl.SectionsColors</b>.
+	/// </summary>
+	public class ColorSectionsCollectionEditor : CollectionEditor
+	{
+		/// <summary>
+		/// Constructor.
+		/// </summary>
+		public ColorSectionsCollectionEditor() : base(typeof(ColorSection[]))
+		{
+		}
+	}
+}
