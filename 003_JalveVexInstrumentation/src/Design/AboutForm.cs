@@ -16,6 +16,12 @@ namespace JalveVex.Instrumentation.Design {
 		private System.Windows.Forms.Label label2;
 		private System.Windows.Forms.Button button1;
 		/// <summary>
+		/// The copyright notice that <b>Windows.Forms.Widget.About</b> shows.
+		/// </summary>
+		public static string Copyright {
+			get { return "Copyright (C) JalveVex"; }
+		}
+		/// <summary>
 		/// Widget.OnPaint shows this form modally, and only at design time.
 		/// </summary>
 		public AboutForm() {

@@ -722,5 +722,18 @@ namespace JalveVex.Instrumentation.Model
 		#endregion
 		#endregion
 
+		/// <summary>
+		/// Creates an empty instrument named "Instrument" with a "Default" style
+		/// </summary>
+		public Instrument()
+		{
+			styles = new StyleCollection();
+			styles.Added += new StyleEventHandler(StyleCollectionAdded);
+			enabled = snapToGrid = showGrid = true;
+			gridStep = 50;
+			measureUnit = Unit.Pixel;
+			Name = "Instrument";
+			styles.Add(new Style("Default", new SimpleStroke(LineStyle.Solid, Color.Black, 1), new SolidFill(Color.White)));
+		}
 	}
 }

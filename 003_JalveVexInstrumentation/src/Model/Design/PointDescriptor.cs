@@ -208,7 +208,7 @@ namespace JalveVex.Instrumentation.Model.Design {
         /// </summary>
         private ILinkedSupported GetLinked(Element element) {
             if (element!=null) {
-                JalveVex.Framework.Model.Composite linked = element.Parent;
+                Composite linked = element.Parent;
                 while (linked!=null && !(linked is ILinkedSupported)) {
                     linked = linked.Parent;
                 }

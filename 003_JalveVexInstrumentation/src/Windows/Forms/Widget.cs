@@ -16,6 +16,7 @@ using JalveVex.Framework.Serialization;
 using IO= System.IO;
 using JalveVex.Instrumentation.Model;
 using JalveVex.Instrumentation.Windows.Forms.Design;
+using JalveVex.Instrumentation.Design;
 namespace JalveVex.Instrumentation.Windows.Forms{
 /// <summary>
 /// Defines the Widget class.
@@ -316,7 +317,7 @@ public class Widget:SimpleViewFrame
 		{
 			Pen pen=new Pen(Color.Black,1);
 			pen.DashStyle=DashStyle.Dash;
-			Rectangle rectangle=DisplayRectangle;
+			System.Drawing.Rectangle rectangle=DisplayRectangle;
 			// Width-1 and Height-1 keep the right and bottom sides of the outline inside the
 			// control.
 			e.Graphics.DrawRectangle(pen,rectangle.X,rectangle.Y,rectangle.Width-1,rectangle.Height-1);

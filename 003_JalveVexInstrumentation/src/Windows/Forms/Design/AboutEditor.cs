@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms.Design;
+using JalveVex.Instrumentation.Design;
 
 namespace JalveVex.Instrumentation.Windows.Forms.Design
 {

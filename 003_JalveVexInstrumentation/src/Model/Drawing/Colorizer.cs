@@ -1,0 +1,16 @@
+using System.Drawing;
+
+namespace JalveVex.Instrumentation.Model.Drawing
+{
+	/// <summary>
+	/// Gives the parts of a scale their colours
+	/// </summary>
+	public abstract class Colorizer
+	{
+		/// <summary>
+		/// Returns the colour of the portion (0..1) of the scale, or Color.Empty when the
+		/// colorizer leaves it to the element
+		/// </summary>
+		public abstract Color GetColor(double portion);
+	}
+}

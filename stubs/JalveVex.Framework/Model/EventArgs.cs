@@ -1,0 +1,35 @@
+// Replacement for the maker's JalveVex framework library (not available): only the members this library calls.
+using System;
+using JalveVex.Framework.Drawing;
+
+namespace JalveVex.Framework.Model
+{
+	/// <summary>
+	/// Data of a property change event.
+	/// </summary>
+	public class PropertyEventArgs : EventArgs
+	{
+	}
+
+	public delegate void PropertyEventHandler(object sender, PropertyEventArgs args);
+
+	/// <summary>
+	/// Data of a repaint request: the part to repaint, in model units.
+	/// </summary>
+	public class InvalidateEventArgs : EventArgs
+	{
+		VectorRectangle rectangle;
+
+		public InvalidateEventArgs(VectorRectangle rectangle)
+		{
+			this.rectangle = rectangle;
+		}
+
+		public VectorRectangle Rectangle
+		{
+			get { return rectangle; }
+		}
+	}
+
+	public delegate void InvalidateEventHandler(object sender, InvalidateEventArgs e);
+}
