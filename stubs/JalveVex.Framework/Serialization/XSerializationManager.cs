@@ -98,13 +98,16 @@ namespace JalveVex.Framework.Serialization
 			if (target == null)
 				target = Activator.CreateInstance(ResolveType(element.GetAttribute("type")), true);
 			Type type = target.GetType();
-			foreach (XmlAttribute attribute in element.Attributes)
-			{
-				if (attribute.Name == "type" || attribute.Name == "id")
-					continue;
-				PropertyInfo property = FindProperty(type, attribute.Name);
-				property.SetValue(target, TypeDescriptor.GetConverter(property.PropertyType).ConvertFromInvariantString(attribute.Value), null);
-			}
+			// Set twice: a setter may check another attribute that comes after it (RoundedRectangle.Radius against
+			// Size, SliderBase.Value against MinLimit and MaxLimit).
+			for (int pass = 0; pass < 2; pass++)
+				foreach (XmlAttribute attribute in element.Attributes)
+				{
+					if (attribute.Name == "type" || attribute.Name == "id")
+						continue;
+					PropertyInfo property = FindProperty(type, attribute.Name);
+					property.SetValue(target, TypeDescriptor.GetConverter(property.PropertyType).ConvertFromInvariantString(attribute.Value), null);
+				}
 			IList list = target as IList;
 			if (list != null)
 				list.Clear();

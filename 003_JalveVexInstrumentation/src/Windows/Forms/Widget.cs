@@ -174,11 +174,11 @@ public class Widget:SimpleViewFrame
 		if(Instrument!=null)
 		{
 			// Client pixels are made relative to the view rectangle's corner, then converted to
-			// the model's internal unit for hit testing. For example, x=50 with Left=10 converts
-			// 40 pixels.
+			// the model's internal unit and divided by the zoom. For example, x=50 with Left=10
+			// converts 40 pixels.
 			Vector p=new Vector(
-					Unit.Convert(x-left,Unit.Pixel,Unit.InternalUnit)
-					,Unit.Convert(y-top,Unit.Pixel,Unit.InternalUnit));
+					Unit.Convert(x-left,Unit.Pixel,Unit.InternalUnit)/ZoomScale
+					,Unit.Convert(y-top,Unit.Pixel,Unit.InternalUnit)/ZoomScale);
 			result=View.GetElementAt(p) as Element;
 		}
 		return result;
