@@ -672,6 +672,7 @@ namespace JalveVex.Instrumentation.Model
 		private void Export(Export export, Stream stream, float scale)
 		{
 			GraphicStream graphicStream = export.GetGraphicStream(stream, Size*scale);
+			graphicStream.Transform(new Matrix(scale, 0, 0, scale, 0, 0));
 			Paint(new PaintArguments(graphicStream, VectorRectangle.Empty));
 			// The graphic stream is flushed before the exporter so that its buffered drawing
 			// reaches the exporter before the exporter writes its own output.
