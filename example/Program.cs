@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel.Design;
 using System.Drawing;
 using System.Windows.Forms;
 using JalveVex.Framework.Drawing;
@@ -9,14 +10,74 @@ using JalveVex.Instrumentation.Windows.Forms;
 namespace Example
 {
 	/// <summary>
-	/// Shows each classic widget at its default size, and an IndicatorWidget holding an instrument.
+	/// Shows each classic widget at its default size, and an IndicatorWidget holding an instrument;
+	/// with the argument "design", the IndicatorWidget on a design surface.
 	/// </summary>
 	public static class Program
 	{
 		[STAThread]
 		public static void Main(string[] args)
 		{
-			Application.Run(CreateForm());
+			Application.Run(args.Length > 0 && args[0] == "design" ? CreateDesignForm() : CreateForm());
+		}
+
+		/// <summary>
+		/// An IndicatorWidget on a DesignSurface, which plays Visual Studio: double-click the widget, or
+		/// click its verb below it, to open the instrument designer.
+		/// </summary>
+		public static Form CreateDesignForm()
+		{
+			DesignSurface surface = new DesignSurface(typeof(UserControl));
+			IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+			IndicatorWidget widget = (IndicatorWidget)host.CreateComponent(typeof(IndicatorWidget));
+			IndicatorWidget indicator = CreateIndicator();
+			widget.Size = indicator.Size;
+			widget.InstrumentationStream = indicator.InstrumentationStream;
+			widget.SliderName = indicator.SliderName;
+			Control root = (Control)host.RootComponent;
+			root.Size = new Size(400, 140);
+			root.Controls.Add(widget);
+			ComponentDesigner designer = (ComponentDesigner)host.GetDesigner(widget);
+			Form form = new Form();
+			form.Text = "JalveVex Instrumentation - design mode";
+			form.ClientSize = new Size(480, 240);
+			Control view = (Control)surface.View;
+			view.Dock = DockStyle.Fill;
+			Button verb = new Button();
+			verb.Text = designer.Verbs[0].Text;
+			verb.Dock = DockStyle.Bottom;
+			verb.Click += delegate { designer.Verbs[0].Invoke(); };
+			form.Controls.Add(view);
+			form.Controls.Add(verb);
+			Application.AddMessageFilter(new DoubleClickFilter(widget, designer));
+			return form;
+		}
+
+		/// <summary>
+		/// Mono's ControlDesigner handles a double-click with its base DoDefaultAction, not the
+		/// designer's own; this does what Visual Studio does.
+		/// </summary>
+		class DoubleClickFilter : IMessageFilter
+		{
+			Control control;
+			ComponentDesigner designer;
+
+			public DoubleClickFilter(Control control, ComponentDesigner designer)
+			{
+				this.control = control;
+				this.designer = designer;
+			}
+
+			public bool PreFilterMessage(ref Message m)
+			{
+				// 0x203: WM_LBUTTONDBLCLK
+				if (m.Msg != 0x203 || m.HWnd != control.Handle)
+				{
+					return false;
+				}
+				designer.DoDefaultAction();
+				return true;
+			}
 		}
 
 		public static Form CreateForm()

@@ -5,7 +5,7 @@ namespace JalveVex.Instrumentation
 	/// <summary>
 	/// Edits the <see cref="ColorSection"/> array of <b>CircularControl.SectionsColors</b>.
 	/// </summary>
-	public class ColorSectionsCollectionEditor : CollectionEditor
+	public class ColorSectionsCollectionEditor : ArrayEditor
 	{
 		/// <summary>
 		/// Constructor.

@@ -1,7 +1,9 @@
+using System.Collections;
 using System.ComponentModel;
 using JalveVex.Framework;
 using JalveVex.Framework.Drawing;
 using JalveVex.Framework.Model;
+using JalveVex.Framework.Model.CommandsModel;
 using JalveVex.Framework.Model.Design;
 using JalveVex.Framework.Model.Viewing;
 
@@ -30,6 +32,14 @@ namespace JalveVex.Instrumentation.Model.Design
 		}
 
 		/// <summary>
+		/// A new element, already put into its parent, gets its name.
+		/// </summary>
+		public override void InitNew()
+		{
+			SetNewName();
+		}
+
+		/// <summary>
 		/// Paints what the designer adds to the element.
 		/// </summary>
 		public virtual void Paint(PaintArguments args, View view)
@@ -42,23 +52,68 @@ namespace JalveVex.Instrumentation.Model.Design
 		}
 
 		/// <summary>
-		/// The control point of the element or of this designer lying within 4 pixels of the point (view pixels).
+		/// The [ControlPoint] properties of the element and of this designer.
 		/// </summary>
-		public override object GetAdornment(Vector point, View view)
+		ArrayList GetPoints()
 		{
+			ArrayList result = new ArrayList();
 			foreach (object owner in new object[] { Element, this })
 			{
 				foreach (PropertyDescriptor property in TypeDescriptor.GetProperties(owner))
 				{
 					ControlPointAttribute attribute = property.Attributes[typeof(ControlPointAttribute)] as ControlPointAttribute;
-					if (attribute != null && attribute.IsElementProperty == (owner == Element)
-						&& (view.ToView(Element, (Vector)property.GetValue(owner)) - point).Abs() <= 4)
+					if (attribute != null && attribute.IsElementProperty == (owner == Element))
 					{
-						return new PointDescriptor(property, attribute, owner);
+						result.Add(new PointDescriptor(property, attribute, owner));
 					}
 				}
 			}
+			return result;
+		}
+
+		/// <summary>
+		/// The control point of the element or of this designer lying within 4 pixels of the point (view pixels).
+		/// </summary>
+		public override object GetAdornment(Vector point, View view)
+		{
+			foreach (PointDescriptor descriptor in GetPoints())
+			{
+				if ((view.ToView(Element, descriptor.Position) - point).Abs() <= 4)
+				{
+					return descriptor;
+				}
+			}
 			return null;
+		}
+
+		/// <summary>
+		/// Marks every control point.
+		/// </summary>
+		public override void PaintAdornments(GraphicStream stream, View view)
+		{
+			foreach (PointDescriptor descriptor in GetPoints())
+			{
+				DrawMovingPoint(stream, view.ToView(Element, descriptor.Position));
+			}
+		}
+
+		/// <summary>
+		/// Moves the free Move and MovePoint control points of the element.
+		/// </summary>
+		public override Command Move(Vector offset)
+		{
+			CompositeCommand result = new CompositeCommand();
+			foreach (PointDescriptor descriptor in GetPoints())
+			{
+				PointMode mode = descriptor.Attribute.Mode;
+				if (descriptor.Element == Element && (mode == PointMode.Move || mode == PointMode.MovePoint) && descriptor.GetPointType() == PointType.Free)
+				{
+					Vector old = descriptor.Position;
+					result.Commands.Add(new ChangePropertyCommand(Element, descriptor.Property, old + offset, old));
+				}
+			}
+			result.Execute();
+			return result;
 		}
 	}
 }

@@ -1,7 +1,11 @@
 using System.Text.RegularExpressions;
+using JalveVex.Framework.Model.Design;
 
 namespace JalveVex.Instrumentation.Model.Design {
-    public partial class PointDescriptor {
+    /// <summary>
+    /// The select tool drags the point as an IAdornment.
+    /// </summary>
+    public partial class PointDescriptor : IAdornment {
         /// <summary>
         /// The form that SetLink writes: r(number unit), for example r(12.35cm) or r(-10.86px).
         /// </summary>

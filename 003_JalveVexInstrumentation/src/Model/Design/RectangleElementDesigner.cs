@@ -18,5 +18,14 @@ namespace JalveVex.Instrumentation.Model.Design
 		{
 			get { return Rectangle.Bounds; }
 		}
+
+		/// <summary>
+		/// The drag gives the corners of the rectangle.
+		/// </summary>
+		public override void DragNew(Vector startPoint, Vector endPoint)
+		{
+			Rectangle.Center = (startPoint + endPoint) / 2;
+			Rectangle.Size = new Vector(System.Math.Abs(endPoint.X - startPoint.X), System.Math.Abs(endPoint.Y - startPoint.Y));
+		}
 	}
 }

@@ -5,6 +5,7 @@ namespace JalveVex.Instrumentation.Model.Drawing
 	/// <summary>
 	/// Gives the parts of a scale their colours
 	/// </summary>
+	[System.ComponentModel.Editor(typeof(Design.ColorizerEditor), typeof(System.Drawing.Design.UITypeEditor))]
 	public abstract class Colorizer
 	{
 		/// <summary>

@@ -135,4 +135,48 @@ namespace JalveVex.Framework.Model.CommandsModel
 		/// <summary>Ends the step started by BeginTransaction.</summary>
 		void Commit();
 	}
+
+	/// <summary>
+	/// The undo history: each step is undone once, the last one first. The commands added between
+	/// BeginTransaction and the matching Commit make one step.
+	/// </summary>
+	public class UndoStack : IUndoStack
+	{
+		Stack steps = new Stack();
+		CompositeCommand transaction;
+		int depth;
+
+		public void AddCommand(Command command)
+		{
+			if(depth > 0)
+				transaction.Commands.Add(command);
+			else
+				steps.Push(command);
+		}
+
+		public void BeginTransaction()
+		{
+			if(depth++ == 0)
+				transaction = new CompositeCommand();
+		}
+
+		/// <summary>The outermost Commit records the transaction, when it holds a command.</summary>
+		public void Commit()
+		{
+			if(--depth == 0 && transaction.Commands.Count > 0)
+				steps.Push(transaction);
+		}
+
+		public bool CanUndo
+		{
+			get { return steps.Count > 0; }
+		}
+
+		/// <summary>Takes back the last step, if any.</summary>
+		public void Undo()
+		{
+			if(CanUndo)
+				((Command)steps.Pop()).Undo();
+		}
+	}
 }

@@ -1,7 +1,9 @@
 // Replacement for the maker's JalveVex framework library (not available): only the members this library calls.
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using JalveVex.Framework.Drawing;
+using JalveVex.Framework.Model.CommandsModel;
 using JalveVex.Framework.Model.Viewing;
 
 namespace JalveVex.Framework.Model.Design
@@ -58,6 +60,12 @@ namespace JalveVex.Framework.Model.Design
 			get { return true; }
 		}
 
+		/// <summary>Moves the element by the offset (model units); returns the change done, or null.</summary>
+		public virtual Command Move(Vector offset)
+		{
+			return null;
+		}
+
 		/// <summary>Whether the element may be put into the parent.</summary>
 		public virtual bool IsValidParent(ICompositeElement parent)
 		{
@@ -92,6 +100,13 @@ namespace JalveVex.Framework.Model.Design
 			back.Length = 8;
 			stream.DrawLine(stroke, end, GeometryLogic.RotateVector(end + back, end, 0.4));
 			stream.DrawLine(stroke, end, GeometryLogic.RotateVector(end + back, end, -0.4));
+		}
+	
+		/// <summary>The value of the named property of the component, or null when it has none.</summary>
+		internal static object GetProperty(object component, string name)
+		{
+			PropertyDescriptor property = TypeDescriptor.GetProperties(component)[name];
+			return property != null ? property.GetValue(component) : null;
 		}
 	}
 }

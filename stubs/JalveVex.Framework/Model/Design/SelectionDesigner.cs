@@ -1,8 +1,8 @@
 // Replacement for the maker's JalveVex framework library (not available): only the members this library calls.
 using System;
 using System.Collections;
-using System.ComponentModel;
 using System.Windows.Forms;
+using JalveVex.Framework.Drawing;
 using JalveVex.Framework.Model.CommandsModel;
 
 namespace JalveVex.Framework.Model.Design
@@ -55,8 +55,8 @@ namespace JalveVex.Framework.Model.Design
 				undo.BeginTransaction();
 			foreach(ElementDesigner designer in designers)
 			{
-				object parent = GetProperty(designer.Element, "Parent");
-				IList list = parent != null ? GetProperty(parent, "Elements") as IList : null;
+				object parent = ElementDesigner.GetProperty(designer.Element, "Parent");
+				IList list = parent != null ? ElementDesigner.GetProperty(parent, "Elements") as IList : null;
 				int index = list != null ? list.IndexOf(designer.Element) : -1;
 				if(index < 0)
 					continue;
@@ -69,10 +69,17 @@ namespace JalveVex.Framework.Model.Design
 				undo.Commit();
 		}
 
-		static object GetProperty(object component, string name)
+		/// <summary>Moves the elements that can move by the offset (model units); returns the change done.</summary>
+		public Command Move(Vector offset)
 		{
-			PropertyDescriptor property = TypeDescriptor.GetProperties(component)[name];
-			return property != null ? property.GetValue(component) : null;
+			CompositeCommand result = new CompositeCommand();
+			foreach(ElementDesigner designer in designers)
+			{
+				Command command = designer.CanMove ? designer.Move(offset) : null;
+				if(command != null)
+					result.Commands.Add(command);
+			}
+			return result;
 		}
 	}
 }

@@ -1,16 +1,28 @@
 // Replacement for the maker's JalveVex framework library (not available): only the members this library calls.
 using System;
+using System.Collections;
 using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+using JalveVex.Framework.Drawing;
+using JalveVex.Framework.Model.CommandsModel;
 using JalveVex.Framework.Model.Viewing;
 
 namespace JalveVex.Framework.Model.Design
 {
 	/// <summary>
-	/// Design-time tool that creates elements of a type (the creation by drag is a later step).
+	/// Design-time tool that creates an element of a type by a drag: the press puts the element into the
+	/// deepest composite under it that its designer accepts (IsValidParent) and calls InitNew; the drag
+	/// shapes it through DragNew. The release records the insertion for undo, selects the element and
+	/// gives the frame NextTool.
 	/// </summary>
 	public class NewElementTool : Tool
 	{
 		Type elementType;
+		Tool nextTool;
+		IElement element;
+		ElementDesigner designer;
+		Command add;
+		Vector start;
 
 		public NewElementTool(ViewManager manager, Type elementType) : base(manager)
 		{
@@ -22,15 +34,77 @@ namespace JalveVex.Framework.Model.Design
 		{
 			get { return elementType; }
 		}
+
+		/// <summary>The tool that follows the creation of an element; null keeps this one.</summary>
+		public Tool NextTool
+		{
+			get { return nextTool; }
+			set { nextTool = value; }
+		}
+
+		public override void MouseDown(MouseArguments args)
+		{
+			IElementDesignerHost host = Manager.GetService(typeof(IElementDesignerHost)) as IElementDesignerHost;
+			if(host == null)
+				return;
+			start = args.GetPosition(null);
+			IElement created = (IElement)Activator.CreateInstance(elementType);
+			designer = host.GetDesigner(created);
+			IElement parent = Manager.View.GetElementAt(start);
+			while(parent != null && !(parent is ICompositeElement && designer.IsValidParent((ICompositeElement)parent)))
+				parent = ElementDesigner.GetProperty(parent, "Parent") as IElement;
+			if(parent == null)
+				return;
+			IList elements = (IList)ElementDesigner.GetProperty(parent, "Elements");
+			add = new AddCommand(created, elements, elements.Count);
+			add.Execute();
+			element = created;
+			designer.InitNew();
+		}
+
+		public override void MouseMove(MouseArguments args)
+		{
+			if(element != null && args.GetPosition(null) != start)
+			{
+				designer.DragNew(start, args.GetPosition(null));
+				Manager.Invalidate();
+			}
+		}
+
+		public override void MouseUp(MouseArguments args)
+		{
+			if(element == null)
+				return;
+			MouseMove(args);
+			IUndoStack undo = Manager.GetService(typeof(IUndoStack)) as IUndoStack;
+			if(undo != null)
+				undo.AddCommand(add);
+			ISelection selection = Manager.GetService(typeof(ISelection)) as ISelection;
+			if(selection != null)
+			{
+				selection.Clear();
+				selection.Select(element, SelectionMode.Down);
+			}
+			element = null;
+			if(nextTool != null)
+				Manager.Tool = nextTool;
+		}
 	}
 
 	/// <summary>
-	/// Design-time tool that selects the element clicked (Ctrl adds to the selection) and paints the
-	/// adornments of the selection.
+	/// Design-time tool: a press on a control point of the selection drags that point; a press on an
+	/// element selects it (Ctrl adds to the selection) and the drag moves the selection. The release
+	/// records the change for undo. It paints the adornments of the selection.
 	/// </summary>
 	public class SelectTool : Tool
 	{
 		bool pressed;
+		Vector pressPoint;
+		Vector offset;
+		IAdornment point;
+		Vector pointStart;
+		SelectionDesigner moved;
+		Command move;
 
 		public SelectTool(ViewManager manager) : base(manager)
 		{
@@ -52,21 +126,68 @@ namespace JalveVex.Framework.Model.Design
 		public override void MouseDown(MouseArguments args)
 		{
 			pressed = true;
+			pressPoint = args.GetPosition(null);
+			offset = Vector.Empty;
+			SelectionDesigner designer = GetDesigner();
+			if(designer != null)
+				foreach(ElementDesigner elementDesigner in designer.Designers)
+					if(point == null)
+						point = elementDesigner.GetAdornment(new Vector(args.X, args.Y), Manager.View) as IAdornment;
+			if(point != null)
+			{
+				point.RememberPosition();
+				pointStart = point.Position;
+				return;
+			}
 			ISelection selection = Manager.GetService(typeof(ISelection)) as ISelection;
 			if(selection == null)
 				return;
-			if(!args.Ctrl)
-				selection.Clear();
-			IElement element = Manager.View.GetElementAt(args.GetPosition(null));
-			if(element != null)
-				selection.Select(element, SelectionMode.Down);
+			IElement element = Manager.View.GetElementAt(pressPoint);
+			if(element == null || !selection.SelectedObjects.Contains(element))
+			{
+				if(!args.Ctrl)
+					selection.Clear();
+				if(element != null)
+					selection.Select(element, SelectionMode.Down);
+			}
+			moved = GetDesigner();
+			Manager.Invalidate();
+		}
+
+		public override void MouseMove(MouseArguments args)
+		{
+			if(!pressed)
+				return;
+			offset = args.GetPosition(null) - pressPoint;
+			if(point != null)
+				point.Position = pointStart + offset;
+			else if(moved != null)
+			{
+				if(move != null)
+					move.Undo();
+				move = offset != Vector.Empty ? moved.Move(offset) : null;
+			}
 			Manager.Invalidate();
 		}
 
 		public override void MouseUp(MouseArguments args)
 		{
+			MouseMove(args);
+			IUndoStack undo = Manager.GetService(typeof(IUndoStack)) as IUndoStack;
+			Command command = point != null ? point.GetCommand() : move;
+			if(undo != null && command != null && offset != Vector.Empty)
+				undo.AddCommand(command);
 			pressed = false;
+			point = null;
+			moved = null;
+			move = null;
 			Manager.Invalidate();
+		}
+
+		/// <summary>The move cursor of the selection while it is moved.</summary>
+		public override Cursor GetCursor()
+		{
+			return move != null ? moved.GetMoveCursor() : Cursors.Default;
 		}
 
 		/// <summary>Paints the adornments of the selected elements in view pixels.</summary>
