@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel.Design;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using JalveVex.Instrumentation;
+using JalveVex.Instrumentation.Design;
 using Xunit;
 using MathVector = JalveVex.Instrumentation.Mathematics.Vector;
 
@@ -176,6 +180,39 @@ namespace JalveVex.Tests
 			object editor = System.ComponentModel.TypeDescriptor.GetProperties(typeof(Dial))["SectionsColors"]
 				.GetEditor(typeof(System.Drawing.Design.UITypeEditor));
 			Assert.IsType<ColorSectionsCollectionEditor>(editor);
+		}
+
+		[Fact]
+		public void DesignTimeTrialNoticeShowsOnceEvenWhenPaintedWhileOpen()
+		{
+			typeof(Widget).GetField("validated", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+			DesignSurface surface = new DesignSurface(typeof(UserControl));
+			Dial dial = (Dial)((IDesignerHost)surface.GetService(typeof(IDesignerHost))).CreateComponent(typeof(Dial));
+			MethodInfo paint = typeof(Control).GetMethod("OnPaint", BindingFlags.Instance | BindingFlags.NonPublic);
+			List<Form> notices = new List<Form>();
+			using (Bitmap bitmap = new Bitmap(dial.Width, dial.Height))
+			using (Graphics graphics = Graphics.FromImage(bitmap))
+			{
+				PaintEventArgs args = new PaintEventArgs(graphics, dial.ClientRectangle);
+				EventHandler idle = delegate
+				{
+					foreach (Form form in Application.OpenForms.OfType<AboutForm>().ToArray())
+						if (form.Visible && !notices.Contains(form))
+						{
+							notices.Add(form);
+							// A paint while the first notice is open, as the designer repaints behind it.
+							if (notices.Count == 1)
+								paint.Invoke(dial, new object[] { args });
+							form.Close();
+						}
+				};
+				Application.Idle += idle;
+				paint.Invoke(dial, new object[] { args });
+				paint.Invoke(dial, new object[] { args });
+				Application.Idle -= idle;
+			}
+			Assert.Single(notices);
+			surface.Dispose();
 		}
 	}
 }

@@ -156,13 +156,13 @@ namespace JalveVex.Instrumentation {
 					}
 				}
 				catch{}
+				// This is set before the notice is shown, so a paint while the notice is open does
+				// not show it again: the notice appears once per process, not once per paint.
+				validated=true;
 				if (needAbout) {
 					using(AboutForm frm=new AboutForm())
 						frm.ShowDialog();
 				}
-				// This is set even after the notice has been shown, so the notice appears once per
-				// process, not once per paint.
-				validated=true;
 			}
 			base.OnPaint(pe);
 			// Both bitmaps are created lazily at the current size; OnResize drops them so they
