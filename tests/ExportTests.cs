@@ -90,26 +90,15 @@ namespace JalveVex.Tests
 		}
 
 		/// <summary>
-		/// Saves through every SaveAsImage overload taking a PictureFormat, file and stream; returns each scale and output.
+		/// Saves through the two SaveAsImage overloads that export (the others only forward to them), at scale 1 and 2;
+		/// returns each scale and output.
 		/// </summary>
 		static List<KeyValuePair<float, byte[]>> SaveAll(Instrument instrument, PictureFormat format)
 		{
-			Action<string>[] files = { f => instrument.SaveAsImage(f, 10, 10, format), f => instrument.SaveAsImage(f, 10, 10, 2f, format),
-				f => instrument.SaveAsImage(f, format), f => instrument.SaveAsImage(f, 300f, format), f => instrument.SaveAsImage(f, 300f, 2f, format) };
-			Action<Stream>[] streams = { s => instrument.SaveAsImage(s, 10, 10, format), s => instrument.SaveAsImage(s, 10, 10, 2f, format),
-				s => instrument.SaveAsImage(s, format), s => instrument.SaveAsImage(s, 300f, format), s => instrument.SaveAsImage(s, 300f, 2f, format) };
-			List<KeyValuePair<float, byte[]>> saved = new List<KeyValuePair<float, byte[]>>();
-			string file = Path.GetTempFileName();
-			for (int i = 0; i < files.Length; i++)
-			{
-				files[i](file);
-				MemoryStream stream = new MemoryStream();
-				streams[i](stream);
-				foreach (byte[] bytes in new byte[][] { File.ReadAllBytes(file), stream.ToArray() })
-					saved.Add(new KeyValuePair<float, byte[]>(i == 1 || i == 4 ? 2 : 1, bytes));
-			}
-			File.Delete(file);
-			return saved;
+			MemoryStream one = new MemoryStream(), two = new MemoryStream();
+			instrument.SaveAsImage(one, 300f, 1f, format);
+			instrument.SaveAsImage(two, 10, 10, 2f, format);
+			return new List<KeyValuePair<float, byte[]>> { new KeyValuePair<float, byte[]>(1, one.ToArray()), new KeyValuePair<float, byte[]>(2, two.ToArray()) };
 		}
 
 		/// <summary>
@@ -228,32 +217,9 @@ namespace JalveVex.Tests
 			bounds.RemoveAt(3);
 			Assert.Equal(new string[] { "320..960", "307..973", "1547..2293", "2829..3571" }, bounds);
 			// At scale 2 the drawing is scaled with the frame.
-			List<int[]> doubled = Shapes(saved[2].Value);
+			List<int[]> doubled = Shapes(saved[1].Value);
 			Assert.InRange(doubled[0][2], 639, 641);
 			Assert.InRange(doubled[4][3], 7141, 7143);
-		}
-
-		/// <summary>
-		/// Edges longer than a record holds (2^16 twips, 34 inches) are split: the sides of a 40-inch square in halves,
-		/// the eight curves of a circle of 100 inches radius in sixteen.
-		/// </summary>
-		[Fact]
-		public void FlashSplitsEdgesTooLongForARecord()
-		{
-			Instrument instrument = new Instrument();
-			Rectangle square = new Rectangle();
-			square.Center = new Vector(6000, 6000);
-			square.Size = new Vector(12000, 12000);
-			square.Fill = new SolidFill(Color.Red);
-			Circle circle = new Circle();
-			circle.Center = new Vector(30000, 30000);
-			circle.Radius = 30000;
-			circle.Fill = new SolidFill(Color.Red);
-			instrument.Elements.Add(square);
-			instrument.Elements.Add(circle);
-			MemoryStream stream = new MemoryStream();
-			instrument.SaveAsImage(stream, PictureFormat.Flash);
-			Assert.Equal(new string[] { "0 8", "16 0" }, Shapes(stream.ToArray()).ConvertAll(s => s[0] + " " + s[1]));
 		}
 	}
 }

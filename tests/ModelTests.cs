@@ -411,41 +411,35 @@ namespace JalveVex.Tests
 			// Red on the left half, white on the right; 600 units are 192 pixels at 96 dpi.
 			Instrument instrument = NewInstrument(600, 300,
 				new ModelRectangle { Fill = new SolidFill(Color.Red), Center = new Vector(150, 150), Size = new Vector(300, 300) });
-			Assert.Equal(new Size(60, 30), instrument.CreateImage(60, 30).Size);
+			// One case a distinct path: the overloads that only forward to another are left out, and a single
+			// one writes a file (the file overloads only open it and forward to those taking a stream).
 			Assert.Equal(new Size(120, 60), instrument.CreateImage(60, 30, 2).Size);
-			Assert.Equal(new Size(192, 96), instrument.CreateImage().Size);
-			Assert.Equal(new Size(96, 48), instrument.CreateImage(48f).Size);
 			Assert.Equal(new Size(600, 300), instrument.CreateImage(150f, 2).Size);
 
 			string file = Path.GetTempFileName();
-			var cases = new (Action<Stream> toStream, Action<string> toFile, ImageFormat format, int width)[]
+			var cases = new (Action<Stream> save, ImageFormat format, int width)[]
 			{
-				(s => instrument.SaveAsImage(s, 60, 30, 90), f => instrument.SaveAsImage(f, 60, 30, 90), ImageFormat.Jpeg, 60),
-				(s => instrument.SaveAsImage(s, 60, 30, 2f, 90), f => instrument.SaveAsImage(f, 60, 30, 2f, 90), ImageFormat.Jpeg, 120),
-				(s => instrument.SaveAsImage(s, 90), f => instrument.SaveAsImage(f, 90), ImageFormat.Jpeg, 192),
-				(s => instrument.SaveAsImage(s, 48f, 90), f => instrument.SaveAsImage(f, 48f, 90), ImageFormat.Jpeg, 96),
-				(s => instrument.SaveAsImage(s, 48f, 2f, 90), f => instrument.SaveAsImage(f, 48f, 2f, 90), ImageFormat.Jpeg, 192),
-				(s => instrument.SaveAsImage(s, 60, 30, PictureFormat.Png), f => instrument.SaveAsImage(f, 60, 30, PictureFormat.Png), ImageFormat.Png, 60),
-				(s => instrument.SaveAsImage(s, 60, 30, 2f, PictureFormat.Gif), f => instrument.SaveAsImage(f, 60, 30, 2f, PictureFormat.Gif), ImageFormat.Gif, 120),
-				(s => instrument.SaveAsImage(s, PictureFormat.Bmp), f => instrument.SaveAsImage(f, PictureFormat.Bmp), ImageFormat.Bmp, 192),
-				(s => instrument.SaveAsImage(s, 48f, PictureFormat.Jpeg), f => instrument.SaveAsImage(f, 48f, PictureFormat.Jpeg), ImageFormat.Jpeg, 96),
-				(s => instrument.SaveAsImage(s, 48f, 2f, PictureFormat.Png), f => instrument.SaveAsImage(f, 48f, 2f, PictureFormat.Png), ImageFormat.Png, 192),
+				(s => instrument.SaveAsImage(s, 60, 30, 2f, 90), ImageFormat.Jpeg, 120),
+				(s => instrument.SaveAsImage(s, 48f, 2f, 90), ImageFormat.Jpeg, 192),
+				(s => instrument.SaveAsImage(s, 60, 30, PictureFormat.Png), ImageFormat.Png, 60),
+				(s => { instrument.SaveAsImage(file, 60, 30, 2f, PictureFormat.Gif); using (Stream saved = File.OpenRead(file)) saved.CopyTo(s); }, ImageFormat.Gif, 120),
+				(s => instrument.SaveAsImage(s, PictureFormat.Bmp), ImageFormat.Bmp, 192),
+				(s => instrument.SaveAsImage(s, 48f, PictureFormat.Jpeg), ImageFormat.Jpeg, 96),
+				(s => instrument.SaveAsImage(s, 48f, 2f, PictureFormat.Png), ImageFormat.Png, 192),
 			};
 			try
 			{
 				foreach (var c in cases)
 				{
 					MemoryStream stream = new MemoryStream();
-					c.toStream(stream);
-					c.toFile(file);
-					foreach (byte[] bytes in new byte[][] { stream.ToArray(), File.ReadAllBytes(file) })
-						using (Bitmap image = new Bitmap(new MemoryStream(bytes)))
-						{
-							Assert.Equal(c.format.Guid, image.RawFormat.Guid);
-							Assert.Equal(new Size(c.width, c.width / 2), image.Size);
-							Assert.True(IsRed(image.GetPixel(c.width / 4, c.width / 4)), $"{c.format} {c.width}");
-							Assert.True(image.GetPixel(c.width * 3 / 4, c.width / 4).GetBrightness() > 0.9f);
-						}
+					c.save(stream);
+					using (Bitmap image = new Bitmap(new MemoryStream(stream.ToArray())))
+					{
+						Assert.Equal(c.format.Guid, image.RawFormat.Guid);
+						Assert.Equal(new Size(c.width, c.width / 2), image.Size);
+						Assert.True(IsRed(image.GetPixel(c.width / 4, c.width / 4)), $"{c.format} {c.width}");
+						Assert.True(image.GetPixel(c.width * 3 / 4, c.width / 4).GetBrightness() > 0.9f);
+					}
 				}
 			}
 			finally

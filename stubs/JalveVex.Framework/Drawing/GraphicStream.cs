@@ -26,22 +26,46 @@ namespace JalveVex.Framework.Drawing
 		}
 
 		/// <summary>Draws the part of the ellipse bounded by location and size from startAngle through sweepAngle.</summary>
-		public abstract void DrawArc(Stroke stroke, Vector location, Vector size, double startAngle, double sweepAngle);
+		public void DrawArc(Stroke stroke, Vector location, Vector size, double startAngle, double sweepAngle)
+		{
+			if (stroke != null && size.X > 0 && size.Y > 0 && sweepAngle != 0)
+				Arc(location, size, startAngle, sweepAngle, stroke);
+		}
 
 		public void DrawArc(Stroke stroke, double x, double y, double width, double height, double startAngle, double sweepAngle)
 		{
 			DrawArc(stroke, new Vector(x, y), new Vector(width, height), startAngle, sweepAngle);
 		}
 
-		public abstract void DrawCircle(Stroke stroke, Vector center, double radius);
+		public void DrawCircle(Stroke stroke, Vector center, double radius)
+		{
+			if (stroke != null)
+				Circle(center, radius, stroke, null);
+		}
 
-		public abstract void FillCircle(Fill fill, Vector center, double radius);
+		public void FillCircle(Fill fill, Vector center, double radius)
+		{
+			if (fill != null)
+				Circle(center, radius, null, fill);
+		}
 
-		public abstract void DrawPolygon(Stroke stroke, Vector[] points);
+		public void DrawPolygon(Stroke stroke, Vector[] points)
+		{
+			if (stroke != null && points.Length >= 2)
+				Polyline(points, true, stroke, null);
+		}
 
-		public abstract void FillPolygon(Fill fill, Vector[] points);
+		public void FillPolygon(Fill fill, Vector[] points)
+		{
+			if (fill != null && points.Length >= 3)
+				Polyline(points, true, null, fill);
+		}
 
-		public abstract void DrawRectangle(Stroke stroke, VectorRectangle rect);
+		public void DrawRectangle(Stroke stroke, VectorRectangle rect)
+		{
+			if (stroke != null)
+				Rectangle(rect.GetPositiveRectangle(), stroke, null);
+		}
 
 		/// <summary>Outlines the rectangle with a solid line of width 1.</summary>
 		public void DrawRectangle(Color color, VectorRectangle rect)
@@ -49,11 +73,23 @@ namespace JalveVex.Framework.Drawing
 			DrawRectangle(new SimpleStroke(LineStyle.Solid, color, 1), rect);
 		}
 
-		public abstract void FillRectangle(Fill fill, VectorRectangle rect);
+		public void FillRectangle(Fill fill, VectorRectangle rect)
+		{
+			if (fill != null)
+				Rectangle(rect.GetPositiveRectangle(), null, fill);
+		}
 
-		public abstract void DrawGraphicsPath(Stroke stroke, GraphicsPath path);
+		public void DrawGraphicsPath(Stroke stroke, GraphicsPath path)
+		{
+			if (stroke != null)
+				Path(path, stroke, null);
+		}
 
-		public abstract void FillPath(Fill fill, GraphicsPath path);
+		public void FillPath(Fill fill, GraphicsPath path)
+		{
+			if (fill != null)
+				Path(path, null, fill);
+		}
 
 		public void DrawLine(Stroke stroke, Vector start, Vector end)
 		{
@@ -61,9 +97,36 @@ namespace JalveVex.Framework.Drawing
 		}
 
 		/// <summary>Draws the polyline through the points.</summary>
-		public abstract void DrawLine(Stroke stroke, Vector[] points);
+		public void DrawLine(Stroke stroke, Vector[] points)
+		{
+			if (stroke != null)
+				Polyline(points, false, stroke, null);
+		}
 
 		/// <summary>Draws the text inside the rectangle, painted with the fill; format may be null.</summary>
-		public abstract void DrawString(string text, FontDescriptor font, Fill fill, VectorRectangle rect, StringFormat format);
+		public void DrawString(string text, FontDescriptor font, Fill fill, VectorRectangle rect, StringFormat format)
+		{
+			if (font.Size > 0)
+				Text(text, font, fill, rect.GetPositiveRectangle(), format);
+		}
+
+		/// <summary>Draws the arc: the stroke is set, the size positive and the sweep not zero.</summary>
+		protected abstract void Arc(Vector location, Vector size, double startAngle, double sweepAngle, Stroke stroke);
+
+		/// <summary>
+		/// Paints this shape and those below with the stroke or the fill, whichever is set (the other is null).
+		/// Polyline closes the polygon when asked.
+		/// </summary>
+		protected abstract void Circle(Vector center, double radius, Stroke stroke, Fill fill);
+
+		protected abstract void Polyline(Vector[] points, bool close, Stroke stroke, Fill fill);
+
+		/// <summary>The rectangle is positive.</summary>
+		protected abstract void Rectangle(VectorRectangle rect, Stroke stroke, Fill fill);
+
+		protected abstract void Path(GraphicsPath path, Stroke stroke, Fill fill);
+
+		/// <summary>The font size is positive and the rectangle positive.</summary>
+		protected abstract void Text(string text, FontDescriptor font, Fill fill, VectorRectangle rect, StringFormat format);
 	}
 }

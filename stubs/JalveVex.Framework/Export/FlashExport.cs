@@ -98,68 +98,24 @@ namespace JalveVex.Framework.Export
 			output.Flush();
 		}
 
-		public override void DrawArc(Stroke stroke, Vector location, Vector size, double startAngle, double sweepAngle)
+		protected override void Arc(Vector location, Vector size, double startAngle, double sweepAngle, Stroke stroke)
 		{
-			if (stroke == null || size.X <= 0 || size.Y <= 0 || sweepAngle == 0)
-				return;
-			Arc(location + size / 2, size.X / 2, size.Y / 2, startAngle, Math.Max(-360, Math.Min(360, sweepAngle)));
+			AddArc(location + size / 2, size.X / 2, size.Y / 2, startAngle, Math.Max(-360, Math.Min(360, sweepAngle)));
 			Shape(stroke, null);
 		}
 
-		public override void DrawCircle(Stroke stroke, Vector center, double radius)
+		protected override void Circle(Vector center, double radius, Stroke stroke, Fill fill)
 		{
-			if (stroke != null)
-				Circle(center, radius, stroke, null);
-		}
-
-		public override void FillCircle(Fill fill, Vector center, double radius)
-		{
-			if (fill != null)
-				Circle(center, radius, null, fill);
-		}
-
-		void Circle(Vector center, double radius, Stroke stroke, Fill fill)
-		{
-			Arc(center, Math.Abs(radius), Math.Abs(radius), 0, 360);
+			AddArc(center, radius, radius, 0, 360);
 			Shape(stroke, fill);
 		}
 
-		public override void DrawPolygon(Stroke stroke, Vector[] points)
-		{
-			if (stroke != null && points != null && points.Length >= 2)
-				Polyline(points, true, stroke, null);
-		}
-
-		public override void FillPolygon(Fill fill, Vector[] points)
-		{
-			if (fill != null && points != null && points.Length >= 3)
-				Polyline(points, false, null, fill);
-		}
-
-		public override void DrawLine(Stroke stroke, Vector[] points)
-		{
-			if (stroke != null && points != null && points.Length >= 2)
-				Polyline(points, false, stroke, null);
-		}
-
-		public override void DrawRectangle(Stroke stroke, VectorRectangle rect)
-		{
-			if (stroke != null)
-				Rectangle(rect.GetPositiveRectangle(), stroke, null);
-		}
-
-		public override void FillRectangle(Fill fill, VectorRectangle rect)
-		{
-			if (fill != null)
-				Rectangle(rect.GetPositiveRectangle(), null, fill);
-		}
-
-		void Rectangle(VectorRectangle r, Stroke stroke, Fill fill)
+		protected override void Rectangle(VectorRectangle r, Stroke stroke, Fill fill)
 		{
 			Polyline(new Vector[] { r.TopLeft, r.TopRight, r.BottomRight, r.BottomLeft }, true, stroke, fill);
 		}
 
-		void Polyline(Vector[] points, bool close, Stroke stroke, Fill fill)
+		protected override void Polyline(Vector[] points, bool close, Stroke stroke, Fill fill)
 		{
 			figures.Add(new List<Point[]>());
 			foreach (Vector point in points)
@@ -169,20 +125,8 @@ namespace JalveVex.Framework.Export
 			Shape(stroke, fill);
 		}
 
-		public override void DrawGraphicsPath(Stroke stroke, GraphicsPath path)
-		{
-			if (stroke != null && path != null && path.PointCount > 0)
-				Path(path, stroke, null);
-		}
-
-		public override void FillPath(Fill fill, GraphicsPath path)
-		{
-			if (fill != null && path != null && path.PointCount > 0)
-				Path(path, null, fill);
-		}
-
 		/// <summary>Flattens the path, in twips to within a quarter pixel, into straight edges.</summary>
-		void Path(GraphicsPath path, Stroke stroke, Fill fill)
+		protected override void Path(GraphicsPath path, Stroke stroke, Fill fill)
 		{
 			using (GraphicsPath flat = (GraphicsPath)path.Clone())
 			{
@@ -202,16 +146,15 @@ namespace JalveVex.Framework.Export
 			Shape(stroke, fill);
 		}
 
-		/// <summary>Paints the text's outline, flattened, with the fill.</summary>
-		public override void DrawString(string text, FontDescriptor font, Fill fill, VectorRectangle rect, StringFormat format)
+		/// <summary>Paints the text's outline, flattened, with the fill; blanks have none and paint nothing.</summary>
+		protected override void Text(string text, FontDescriptor font, Fill fill, VectorRectangle rect, StringFormat format)
 		{
-			if (string.IsNullOrEmpty(text) || font == null || font.Size <= 0 || fill == null)
-				return;
 			using (GraphicsPath path = new GraphicsPath())
 			using (Font f = font.ToFont(Unit.Convert(1, Unit.Point, Unit.InternalUnit)))
 			{
-				path.AddString(text, f.FontFamily, (int)f.Style, f.Size, rect.GetPositiveRectangle(), format);
-				FillPath(fill, path);
+				path.AddString(text, f.FontFamily, (int)f.Style, f.Size, rect, format);
+				if (path.PointCount > 0)
+					Path(path, null, fill);
 			}
 		}
 
@@ -219,7 +162,7 @@ namespace JalveVex.Framework.Export
 		/// Adds the part of the ellipse from startAngle through sweep (degrees, the angles of GDI+ arcs) as one quadratic
 		/// curve per eighth of a turn at most.
 		/// </summary>
-		void Arc(Vector center, double rx, double ry, double startAngle, double sweep)
+		void AddArc(Vector center, double rx, double ry, double startAngle, double sweep)
 		{
 			double t0 = Parametric(startAngle, rx, ry), t1 = Parametric(startAngle + sweep, rx, ry);
 			int count = Math.Max(1, (int)Math.Ceiling(Math.Abs(t1 - t0) / (Math.PI / 4) - 1e-9));
@@ -313,19 +256,12 @@ namespace JalveVex.Framework.Export
 			Tag(26, new byte[] { 6, (byte)shapes, (byte)(shapes >> 8), (byte)shapes, (byte)(shapes >> 8), 0 });
 		}
 
-		/// <summary>Writes a straight edge record, split in halves while its deltas need more than 17 bits.</summary>
+		/// <summary>Writes a straight edge record.</summary>
 		static void Straight(Bits shape, Point from, Point to)
 		{
 			int dx = to.X - from.X, dy = to.Y - from.Y, bits = Math.Max(2, Bits.Signed(dx, dy));
 			if (dx == 0 && dy == 0)
 				return;
-			if (bits > 17)
-			{
-				Point middle = new Point(from.X + dx / 2, from.Y + dy / 2);
-				Straight(shape, from, middle);
-				Straight(shape, middle, to);
-				return;
-			}
 			shape.Write(3, 2);
 			shape.Write(bits - 2, 4);
 			if (dx != 0 && dy != 0)
@@ -342,18 +278,10 @@ namespace JalveVex.Framework.Export
 			}
 		}
 
-		/// <summary>Writes a curved edge record, split in halves (de Casteljau) while its deltas need more than 17 bits.</summary>
+		/// <summary>Writes a curved edge record.</summary>
 		static void Curved(Bits shape, Point from, Point control, Point to)
 		{
 			int bits = Math.Max(2, Bits.Signed(control.X - from.X, control.Y - from.Y, to.X - control.X, to.Y - control.Y));
-			if (bits > 17)
-			{
-				Point a = new Point((from.X + control.X) / 2, (from.Y + control.Y) / 2), b = new Point((control.X + to.X) / 2, (control.Y + to.Y) / 2);
-				Point middle = new Point((a.X + b.X) / 2, (a.Y + b.Y) / 2);
-				Curved(shape, from, a, middle);
-				Curved(shape, middle, b, to);
-				return;
-			}
 			shape.Write(2, 2);
 			shape.Write(bits - 2, 4);
 			foreach (int delta in new int[] { control.X - from.X, control.Y - from.Y, to.X - control.X, to.Y - control.Y })

@@ -104,32 +104,17 @@ namespace JalveVex.Framework.Export
 			writer.Flush();
 		}
 
-		public override void DrawArc(Stroke stroke, Vector location, Vector size, double startAngle, double sweepAngle)
+		protected override void Arc(Vector location, Vector size, double startAngle, double sweepAngle, Stroke stroke)
 		{
-			if (stroke == null || size.X <= 0 || size.Y <= 0 || sweepAngle == 0)
-				return;
 			using (GraphicsPath path = new GraphicsPath())
 			{
 				path.AddArc(new VectorRectangle(location, size), (float)startAngle, (float)sweepAngle);
-				DrawGraphicsPath(stroke, path);
+				Path(path, stroke, null);
 			}
 		}
 
-		public override void DrawCircle(Stroke stroke, Vector center, double radius)
+		protected override void Circle(Vector center, double radius, Stroke stroke, Fill fill)
 		{
-			if (stroke != null)
-				Circle(center, radius, stroke, null);
-		}
-
-		public override void FillCircle(Fill fill, Vector center, double radius)
-		{
-			if (fill != null)
-				Circle(center, radius, null, fill);
-		}
-
-		void Circle(Vector center, double radius, Stroke stroke, Fill fill)
-		{
-			radius = Math.Abs(radius);
 			List<KeyValuePair<string, string>> paint = Paint(stroke, fill, new VectorRectangle(center.X - radius, center.Y - radius, 2 * radius, 2 * radius));
 			writer.WriteStartElement("circle");
 			writer.WriteAttributeString("cx", Number(center.X));
@@ -139,49 +124,19 @@ namespace JalveVex.Framework.Export
 			writer.WriteEndElement();
 		}
 
-		public override void DrawPolygon(Stroke stroke, Vector[] points)
-		{
-			if (stroke != null && points != null && points.Length >= 2)
-				Points("polygon", points, stroke, null);
-		}
-
-		public override void FillPolygon(Fill fill, Vector[] points)
-		{
-			if (fill != null && points != null && points.Length >= 3)
-				Points("polygon", points, null, fill);
-		}
-
-		public override void DrawLine(Stroke stroke, Vector[] points)
-		{
-			if (stroke != null && points != null && points.Length >= 2)
-				Points("polyline", points, stroke, null);
-		}
-
-		void Points(string element, Vector[] points, Stroke stroke, Fill fill)
+		protected override void Polyline(Vector[] points, bool close, Stroke stroke, Fill fill)
 		{
 			List<KeyValuePair<string, string>> paint = Paint(stroke, fill, GeometryLogic.GetPolygonBox(points));
 			StringBuilder text = new StringBuilder();
 			foreach (Vector point in points)
 				text.Append(Number(point.X)).Append(',').Append(Number(point.Y)).Append(' ');
-			writer.WriteStartElement(element);
+			writer.WriteStartElement(close ? "polygon" : "polyline");
 			writer.WriteAttributeString("points", text.ToString().TrimEnd());
 			Write(paint);
 			writer.WriteEndElement();
 		}
 
-		public override void DrawRectangle(Stroke stroke, VectorRectangle rect)
-		{
-			if (stroke != null)
-				Rectangle(rect.GetPositiveRectangle(), stroke, null);
-		}
-
-		public override void FillRectangle(Fill fill, VectorRectangle rect)
-		{
-			if (fill != null)
-				Rectangle(rect.GetPositiveRectangle(), null, fill);
-		}
-
-		void Rectangle(VectorRectangle rect, Stroke stroke, Fill fill)
+		protected override void Rectangle(VectorRectangle rect, Stroke stroke, Fill fill)
 		{
 			List<KeyValuePair<string, string>> paint = Paint(stroke, fill, rect);
 			writer.WriteStartElement("rect");
@@ -193,19 +148,7 @@ namespace JalveVex.Framework.Export
 			writer.WriteEndElement();
 		}
 
-		public override void DrawGraphicsPath(Stroke stroke, GraphicsPath path)
-		{
-			if (stroke != null && path != null && path.PointCount > 0)
-				Path(path, stroke, null);
-		}
-
-		public override void FillPath(Fill fill, GraphicsPath path)
-		{
-			if (fill != null && path != null && path.PointCount > 0)
-				Path(path, null, fill);
-		}
-
-		void Path(GraphicsPath path, Stroke stroke, Fill fill)
+		protected override void Path(GraphicsPath path, Stroke stroke, Fill fill)
 		{
 			RectangleF bounds = path.GetBounds();
 			List<KeyValuePair<string, string>> paint = Paint(stroke, fill, new VectorRectangle(bounds.X, bounds.Y, bounds.Width, bounds.Height));
@@ -238,11 +181,8 @@ namespace JalveVex.Framework.Export
 			writer.WriteEndElement();
 		}
 
-		public override void DrawString(string text, FontDescriptor font, Fill fill, VectorRectangle rect, StringFormat format)
+		protected override void Text(string text, FontDescriptor font, Fill fill, VectorRectangle rect, StringFormat format)
 		{
-			if (string.IsNullOrEmpty(text) || font == null || font.Size <= 0 || fill == null)
-				return;
-			rect = rect.GetPositiveRectangle();
 			double size = Unit.Convert(font.Size, Unit.Point, Unit.InternalUnit);
 			StringAlignment alignment = format == null ? StringAlignment.Near : format.Alignment;
 			StringAlignment lineAlignment = format == null ? StringAlignment.Near : format.LineAlignment;
