@@ -4,7 +4,6 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Xml;
 using JalveVex.Framework.Drawing;
-using JalveVex.Framework.Expressions;
 using JalveVex.Framework.Model;
 using JalveVex.Instrumentation.Model;
 using JalveVex.Instrumentation.Model.Drawing;
@@ -274,13 +273,13 @@ namespace JalveVex.Tests
 			Needle needle = new Needle();
 			needle.Expressions.Add(new ExpressionBinding("StartPoint", "Center"));
 			needle.Expressions.Add(new ExpressionBinding("EndPoint", "r(Minimum, 5px)"));
-			needle.Expressions.Add(new ExpressionBinding("StartWidth", "Maximum / 8 - 5px"));
+			needle.Expressions.Add(new ExpressionBinding("StartWidth", "(Maximum + 4 * 2) / 8 - 5px"));
 			needle.Expressions.Add(new ExpressionBinding("EndWidth", "12.35cm"));
 			Label label = new Label();
 			label.Expressions.Add(new ExpressionBinding("Text", "format(Value, \"##0\")"));
 			label.Expressions.Add(new ExpressionBinding("Center", "r(-20px)"));
 			label.Expressions.Add(new ExpressionBinding("Angle", "a()"));
-			label.Expressions.Add(new ExpressionBinding("Style", "if(Instrument.Enabled, \"On\", \"Off\")"));
+			label.Expressions.Add(new ExpressionBinding("Style", "if(Pressed, \"Pressed\", if(Instrument.Enabled, \"On\", \"Off\"))"));
 			ModelSlider slider = new ModelSlider();
 			slider.Elements.Add(needle);
 			slider.Elements.Add(label);
@@ -295,7 +294,7 @@ namespace JalveVex.Tests
 			Assert.Equal(new Vector(300, 200), frame.Center);
 			AssertNear(new Vector(350.4, 200), needle.StartPoint);
 			AssertNear(new Vector(100, 215.625), needle.EndPoint);
-			Assert.Equal(9.375, needle.StartWidth, 6);
+			Assert.Equal(10.375, needle.StartWidth, 6);
 			Assert.Equal(12.35 * 300 / 2.54, needle.EndWidth, 6);
 			Assert.Equal("50", label.Text);
 			AssertNear(new Vector(350.4, 137.5), label.Center);
@@ -306,12 +305,13 @@ namespace JalveVex.Tests
 			slider.Value = 150;
 			Assert.Equal("150", label.Text);
 			AssertNear(new Vector(450, 200), needle.StartPoint);
-			// Text that does not parse gives an error expression; bound, it leaves the property as it was.
-			Assert.IsType<ErrorExp>(new Parser().Parse("format(Value,"));
-			Assert.IsType<ErrorExp>(new Parser().Parse("2 3"));
+			// Text that does not parse leaves the bound property as it was.
 			label.Expressions.Add(new ExpressionBinding("Text", "format(Value,"));
+			needle.Expressions.Add(new ExpressionBinding("EndWidth", "2 3"));
 			slider.Value = 100;
+			AssertNear(new Vector(400, 200), needle.StartPoint);
 			Assert.Equal("150", label.Text);
+			Assert.Equal(12.35 * 300 / 2.54, needle.EndWidth, 6);
 		}
 
 		/// <summary>

@@ -72,11 +72,6 @@ namespace JalveVex.Framework.Expressions
 		{
 			return Convert.ToDouble(value, CultureInfo.InvariantCulture);
 		}
-
-		internal static bool ToBool(object value)
-		{
-			return value != null && Convert.ToBoolean(value, CultureInfo.InvariantCulture);
-		}
 	}
 
 	/// <summary>
@@ -98,7 +93,7 @@ namespace JalveVex.Framework.Expressions
 	}
 
 	/// <summary>
-	/// Member access "a.b": a public property, else a public field, of the value of a.
+	/// Member access "a.b": a public property of the value of a.
 	/// </summary>
 	class MemberExp : Exp
 	{
@@ -114,52 +109,40 @@ namespace JalveVex.Framework.Expressions
 		public override object Evaluate(IExpressionContext context)
 		{
 			object value = target.Evaluate(context);
-			if (value == null)
-				throw new InvalidOperationException("Cannot read '" + name + "' of null");
 			foreach (PropertyInfo property in value.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
 				if (property.Name == name && property.GetIndexParameters().Length == 0)
 					return property.GetValue(value, null);
-			FieldInfo field = value.GetType().GetField(name, BindingFlags.Public | BindingFlags.Instance);
-			if (field != null)
-				return field.GetValue(value);
 			throw new InvalidOperationException("'" + value.GetType().Name + "' has no member '" + name + "'");
 		}
 	}
 
 	/// <summary>
-	/// Unary minus and logical not.
+	/// Unary minus on a number.
 	/// </summary>
 	class UnaryExp : Exp
 	{
-		readonly string op;
 		readonly Exp operand;
 
-		public UnaryExp(string op, Exp operand)
+		public UnaryExp(Exp operand)
 		{
-			this.op = op;
 			this.operand = operand;
 		}
 
 		public override object Evaluate(IExpressionContext context)
 		{
-			object value = operand.Evaluate(context);
-			if (op == "!")
-				return !AtomExp.ToBool(value);
-			if (value is Vector)
-				return (Vector)value * -1.0;
-			return -AtomExp.ToDouble(value);
+			return -AtomExp.ToDouble(operand.Evaluate(context));
 		}
 	}
 
 	/// <summary>
-	/// Arithmetic on numbers and vectors, string concatenation, comparisons and lazy && ||.
+	/// + - * / on numbers, and a vector divided by a number.
 	/// </summary>
 	class BinaryExp : Exp
 	{
-		readonly string op;
+		readonly char op;
 		readonly Exp left, right;
 
-		public BinaryExp(string op, Exp left, Exp right)
+		public BinaryExp(char op, Exp left, Exp right)
 		{
 			this.op = op;
 			this.left = left;
@@ -169,72 +152,17 @@ namespace JalveVex.Framework.Expressions
 		public override object Evaluate(IExpressionContext context)
 		{
 			object a = left.Evaluate(context);
-			if (op == "&&")
-				return AtomExp.ToBool(a) && AtomExp.ToBool(right.Evaluate(context));
-			if (op == "||")
-				return AtomExp.ToBool(a) || AtomExp.ToBool(right.Evaluate(context));
-			object b = right.Evaluate(context);
+			double y = AtomExp.ToDouble(right.Evaluate(context));
+			if (a is Vector && op == '/')
+				return (Vector)a / y;
+			double x = AtomExp.ToDouble(a);
 			switch (op)
 			{
-				case "==": return AreEqual(a, b);
-				case "!=": return !AreEqual(a, b);
-				case "<": return Compare(a, b) < 0;
-				case ">": return Compare(a, b) > 0;
-				case "<=": return Compare(a, b) <= 0;
-				case ">=": return Compare(a, b) >= 0;
+				case '+': return x + y;
+				case '-': return x - y;
+				case '*': return x * y;
 			}
-			if (op == "+" && (a is string || b is string))
-				return Convert.ToString(a, CultureInfo.InvariantCulture) + Convert.ToString(b, CultureInfo.InvariantCulture);
-			if (a is Vector && b is Vector)
-			{
-				if (op == "+")
-					return (Vector)a + (Vector)b;
-				if (op == "-")
-					return (Vector)a - (Vector)b;
-			}
-			else if (a is Vector)
-			{
-				if (op == "*")
-					return (Vector)a * AtomExp.ToDouble(b);
-				if (op == "/")
-					return (Vector)a / AtomExp.ToDouble(b);
-			}
-			else if (b is Vector)
-			{
-				if (op == "*")
-					return (Vector)b * AtomExp.ToDouble(a);
-			}
-			else
-			{
-				double x = AtomExp.ToDouble(a), y = AtomExp.ToDouble(b);
-				switch (op)
-				{
-					case "+": return x + y;
-					case "-": return x - y;
-					case "*": return x * y;
-					case "/": return x / y;
-				}
-			}
-			throw new InvalidOperationException("Operator '" + op + "' cannot be applied to these operands");
-		}
-
-		static bool IsNumber(object value)
-		{
-			return value is IConvertible && !(value is string);
-		}
-
-		static bool AreEqual(object a, object b)
-		{
-			if (IsNumber(a) && IsNumber(b))
-				return AtomExp.ToDouble(a) == AtomExp.ToDouble(b);
-			return Equals(a, b);
-		}
-
-		static int Compare(object a, object b)
-		{
-			if (a is string && b is string)
-				return string.CompareOrdinal((string)a, (string)b);
-			return AtomExp.ToDouble(a).CompareTo(AtomExp.ToDouble(b));
+			return x / y;
 		}
 	}
 
@@ -255,26 +183,13 @@ namespace JalveVex.Framework.Expressions
 		public override object Evaluate(IExpressionContext context)
 		{
 			if (string.Equals(name, "if", StringComparison.OrdinalIgnoreCase))
-			{
-				if (args.Count != 3)
-					throw new InvalidOperationException("if needs 3 arguments");
-				return args[AtomExp.ToBool(args[0].Evaluate(context)) ? 1 : 2].Evaluate(context);
-			}
+				return args[(bool)args[0].Evaluate(context) ? 1 : 2].Evaluate(context);
 			object[] values = new object[args.Count];
 			for (int i = 0; i < values.Length; i++)
 				values[i] = args[i].Evaluate(context);
 			if (string.Equals(name, "format", StringComparison.OrdinalIgnoreCase))
-			{
-				if (values.Length != 2)
-					throw new InvalidOperationException("format needs 2 arguments");
-				IFormattable formattable = values[0] as IFormattable;
-				string format = Convert.ToString(values[1], CultureInfo.InvariantCulture);
-				return formattable != null ? formattable.ToString(format, CultureInfo.InvariantCulture) : Convert.ToString(values[0], CultureInfo.InvariantCulture);
-			}
-			IFunction function = context.GetFunction(name);
-			if (function == null)
-				throw new InvalidOperationException("Unknown function '" + name + "'");
-			return function.Evaluate(name, values);
+				return ((IFormattable)values[0]).ToString((string)values[1], CultureInfo.InvariantCulture);
+			return context.GetFunction(name).Evaluate(name, values);
 		}
 	}
 }

@@ -8,8 +8,8 @@ namespace JalveVex.Framework.Expressions
 {
 	/// <summary>
 	/// Parses the expression language: numbers (with an optional unit suffix such as 5px, converted
-	/// to the internal unit), "strings", names, a.b members, calls f(x, y), unary - and !,
-	/// * / + - &lt; &gt; &lt;= &gt;= == != &amp;&amp; || and parentheses.
+	/// to the internal unit), "strings", names, a.b members, calls f(x, y), unary -, * / + - and
+	/// parentheses.
 	/// </summary>
 	public class Parser
 	{
@@ -37,22 +37,15 @@ namespace JalveVex.Framework.Expressions
 			}
 		}
 
-		static readonly string[][] levels =
-		{
-			new string[] { "||" },
-			new string[] { "&&" },
-			new string[] { "==", "!=", "<=", ">=", "<", ">" },
-			new string[] { "+", "-" },
-			new string[] { "*", "/" }
-		};
+		static readonly string[] levels = { "+-", "*/" };
 
 		Exp ParseBinary(int level)
 		{
 			if (level == levels.Length)
 				return ParseUnary();
 			Exp left = ParseBinary(level + 1);
-			string op;
-			while ((op = TakeOperator(levels[level])) != null)
+			char op;
+			while ((op = TakeOperator(levels[level])) != '\0')
 				left = new BinaryExp(op, left, ParseBinary(level + 1));
 			return left;
 		}
@@ -60,9 +53,7 @@ namespace JalveVex.Framework.Expressions
 		Exp ParseUnary()
 		{
 			if (Take('-'))
-				return new UnaryExp("-", ParseUnary());
-			if (TakeOperator(new string[] { "!" }) != null)
-				return new UnaryExp("!", ParseUnary());
+				return new UnaryExp(ParseUnary());
 			Exp exp = ParsePrimary();
 			while (Take('.'))
 				exp = new MemberExp(exp, ReadName());
@@ -105,8 +96,6 @@ namespace JalveVex.Framework.Expressions
 				}
 				return new CallExp(name, args);
 			}
-			if (name == "true" || name == "false")
-				return new AtomExp(name == "true");
 			return new NameExp(name);
 		}
 
@@ -141,16 +130,12 @@ namespace JalveVex.Framework.Expressions
 			return text.Substring(start, pos - start);
 		}
 
-		string TakeOperator(string[] ops)
+		char TakeOperator(string ops)
 		{
 			SkipSpaces();
-			foreach (string op in ops)
-				if (string.CompareOrdinal(text, pos, op, 0, op.Length) == 0)
-				{
-					pos += op.Length;
-					return op;
-				}
-			return null;
+			if (pos < text.Length && ops.IndexOf(text[pos]) >= 0)
+				return text[pos++];
+			return '\0';
 		}
 
 		bool Take(char c)
