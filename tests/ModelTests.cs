@@ -323,7 +323,7 @@ namespace JalveVex.Tests
 			frame.Expressions.Add(new ExpressionBinding("Size", "Instrument.Size"));
 			frame.Expressions.Add(new ExpressionBinding("Center", "Instrument.Size / 2"));
 			Needle needle = new Needle { Style = "Ink", StartWidth = 0, EndWidth = 30 };
-			needle.NeedlePoints.Add(new NeedlePoint { Portion = 0.7, Width = 40 });
+			((System.Collections.IList)needle.NeedlePoints).Add(new NeedlePoint { Portion = 0.7, Width = 40 });
 			needle.Expressions.Add(new ExpressionBinding("StartPoint", "r(0)"));
 			needle.Expressions.Add(new ExpressionBinding("EndPoint", "r(-60)"));
 			ModelSlider slider = new ModelSlider { Name = "Slider1", Step = 1, UseLimits = true, MinLimit = -40, Value = -30 };

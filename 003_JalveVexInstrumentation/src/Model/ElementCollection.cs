@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 
 namespace JalveVex.Instrumentation.Model
@@ -44,14 +43,6 @@ namespace JalveVex.Instrumentation.Model
 			return List.IndexOf(element);
 		}
 
-		protected override void OnValidate(object value)
-		{
-			if (!(value is Element))
-			{
-				throw new ArgumentException("Only elements can be added.", "value");
-			}
-		}
-
 		protected override void OnInsertComplete(int index, object value)
 		{
 			Element element = (Element)value;
@@ -70,12 +61,6 @@ namespace JalveVex.Instrumentation.Model
 		protected override void OnRemoveComplete(int index, object value)
 		{
 			((Element)value).SetParent(null);
-		}
-
-		protected override void OnSetComplete(int index, object oldValue, object newValue)
-		{
-			((Element)oldValue).SetParent(null);
-			OnInsertComplete(index, newValue);
 		}
 
 		protected override void OnClear()

@@ -14,10 +14,5 @@ namespace JalveVex.Instrumentation.Model
 				return (NeedlePoint)List[index];
 			}
 		}
-
-		public void Add(NeedlePoint point)
-		{
-			List.Add(point);
-		}
 	}
 }

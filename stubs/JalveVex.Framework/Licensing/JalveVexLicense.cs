@@ -6,34 +6,10 @@ namespace JalveVex.Framework.Licensing
 	/// <summary>
 	/// A licence with its registration key. This replacement never issues one (see JalveVexLicenseProvider).
 	/// </summary>
-	public class JalveVexLicense : License
+	public abstract class JalveVexLicense : License
 	{
-		readonly string regKey;
-		readonly bool isTrial;
+		public abstract bool IsTrial { get; }
 
-		public JalveVexLicense(string regKey, bool isTrial)
-		{
-			this.regKey = regKey;
-			this.isTrial = isTrial;
-		}
-
-		public bool IsTrial
-		{
-			get { return isTrial; }
-		}
-
-		public string RegKey
-		{
-			get { return regKey; }
-		}
-
-		public override string LicenseKey
-		{
-			get { return regKey; }
-		}
-
-		public override void Dispose()
-		{
-		}
+		public abstract string RegKey { get; }
 	}
 }

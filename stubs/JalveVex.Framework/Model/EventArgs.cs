@@ -14,20 +14,12 @@ namespace JalveVex.Framework.Model
 	public delegate void PropertyEventHandler(object sender, PropertyEventArgs args);
 
 	/// <summary>
-	/// Data of a repaint request: the part to repaint, in model units.
+	/// Data of a repaint request; the views repaint all, so the rectangle is not kept.
 	/// </summary>
 	public class InvalidateEventArgs : EventArgs
 	{
-		VectorRectangle rectangle;
-
 		public InvalidateEventArgs(VectorRectangle rectangle)
 		{
-			this.rectangle = rectangle;
-		}
-
-		public VectorRectangle Rectangle
-		{
-			get { return rectangle; }
 		}
 	}
 

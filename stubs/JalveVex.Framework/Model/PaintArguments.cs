@@ -4,27 +4,20 @@ using JalveVex.Framework.Drawing;
 namespace JalveVex.Framework.Model
 {
 	/// <summary>
-	/// What an element paints on: the stream, and the part to repaint (model units; Empty = all).
+	/// What an element paints on: the stream (elements paint whole, so the clip is not kept).
 	/// </summary>
 	public class PaintArguments
 	{
 		GraphicStream stream;
-		VectorRectangle clipRectangle;
 
 		public PaintArguments(GraphicStream stream, VectorRectangle clipRectangle)
 		{
 			this.stream = stream;
-			this.clipRectangle = clipRectangle;
 		}
 
 		public GraphicStream Stream
 		{
 			get { return stream; }
-		}
-
-		public VectorRectangle ClipRectangle
-		{
-			get { return clipRectangle; }
 		}
 	}
 }

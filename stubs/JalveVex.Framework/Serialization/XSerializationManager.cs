@@ -193,24 +193,15 @@ namespace JalveVex.Framework.Serialization
 			return TypeDescriptor.GetConverter(value.GetType()).ConvertToInvariantString(value);
 		}
 
-		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
-
 		static Type ResolveType(string name)
 		{
-			Type type;
-			lock (types)
-			{
-				if (types.TryGetValue(name, out type))
-					return type;
-				type = Type.GetType(name);
-				foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
-					if (type == null)
-						type = assembly.GetType(name);
+			Type type = Type.GetType(name);
+			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
 				if (type == null)
-					throw new XmlException("Unknown type " + name);
-				types[name] = type;
-				return type;
-			}
+					type = assembly.GetType(name);
+			if (type == null)
+				throw new XmlException("Unknown type " + name);
+			return type;
 		}
 	}
 }

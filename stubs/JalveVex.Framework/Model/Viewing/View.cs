@@ -72,15 +72,14 @@ namespace JalveVex.Framework.Model.Viewing
 
 		/// <summary>
 		/// Paints the content and then the manager's tool on the frame's graphics, whose origin is the
-		/// document's corner; clip is in view pixels.
+		/// document's corner; the clip is not used (all is painted).
 		/// </summary>
 		public void Paint(Graphics graphics, Rectangle clip)
 		{
 			GraphicsState state = graphics.Save();
 			float k = (float)ViewScale;
 			graphics.ScaleTransform(k, k);
-			Vector location = FromView(new Vector(clip.X, clip.Y));
-			PaintArguments args = new PaintArguments(new GDIPlusStream(graphics), new VectorRectangle(location, FromView(new Vector(clip.Width, clip.Height))));
+			PaintArguments args = new PaintArguments(new GDIPlusStream(graphics), VectorRectangle.Empty);
 			PaintContent(args);
 			if(manager != null && manager.Tool != null)
 				manager.Tool.Paint(args);
