@@ -336,6 +336,19 @@ namespace JalveVex.Instrumentation.Model
 		}
 
 		/// <summary>
+		/// Returns the element's own font, or without one its style's font (for the elements that show text)
+		/// </summary>
+		protected FontDescriptor GetFont(FontDescriptor font)
+		{
+			if (font != null)
+			{
+				return font;
+			}
+			Style current = GetStyle(style);
+			return current != null ? current.Font : null;
+		}
+
+		/// <summary>
 		/// Resolves a name used in an expression; by default the parents answer it
 		/// </summary>
 		public virtual object GetObject(string name)

@@ -6,7 +6,6 @@ using JalveVex.Framework.Model;
 using JalveVex.Framework.Model.Design;
 using JalveVex.Framework.Serialization;
 using JalveVex.Instrumentation.Model.Design;
-using JalveVex.Instrumentation.Styles;
 
 namespace JalveVex.Instrumentation.Model
 {
@@ -58,12 +57,7 @@ namespace JalveVex.Instrumentation.Model
 		{
 			get
 			{
-				if (font != null)
-				{
-					return font;
-				}
-				Style current = GetStyle(Style);
-				return current != null ? current.Font : null;
+				return GetFont(font);
 			}
 			set
 			{

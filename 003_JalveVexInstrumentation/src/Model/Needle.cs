@@ -1,8 +1,8 @@
-using System;
 using System.ComponentModel;
 using JalveVex.Framework.Drawing;
 using JalveVex.Framework.Drawing.Design;
 using JalveVex.Framework.Model;
+using JalveVex.Framework.Model.Design;
 using JalveVex.Framework.Serialization;
 using JalveVex.Instrumentation.Model.Design;
 
@@ -10,14 +10,13 @@ namespace JalveVex.Instrumentation.Model
 {
 	/// <summary>
 	/// Pointer shape from StartPoint to EndPoint whose width runs from StartWidth through the
-	/// needle points to EndWidth
+	/// needle points to EndWidth. It keeps the element designer, not the line's.
 	/// </summary>
-	public class Needle : Element
+	[Designer(typeof(InstrumentationElementDesigner), typeof(ElementDesigner))]
+	public class Needle : LineElement
 	{
 		#region Fields
 
-		private Vector startPoint;
-		private Vector endPoint;
 		private double startWidth = 10;
 		private double endWidth = 10;
 		private ShowMode showMode = ShowMode.ShowBoth;
@@ -26,54 +25,6 @@ namespace JalveVex.Instrumentation.Model
 		#endregion
 
 		#region Properties
-
-		/// <summary>
-		/// Gets or sets the start point
-		/// </summary>
-		[XSerializable]
-		[Calculable]
-		[Category("Geometry")]
-		[ControlPoint(PointMode.MovePoint, true)]
-		public Vector StartPoint
-		{
-			get
-			{
-				return startPoint;
-			}
-			set
-			{
-				if (startPoint != value)
-				{
-					startPoint = value;
-					Recalculate();
-					Invalidate();
-				}
-			}
-		}
-
-		/// <summary>
-		/// Gets or sets the end point
-		/// </summary>
-		[XSerializable]
-		[Calculable]
-		[Category("Geometry")]
-		[ControlPoint(PointMode.MovePoint, true)]
-		public Vector EndPoint
-		{
-			get
-			{
-				return endPoint;
-			}
-			set
-			{
-				if (endPoint != value)
-				{
-					endPoint = value;
-					Recalculate();
-					Invalidate();
-				}
-			}
-		}
 
 		/// <summary>
 		/// Gets or sets the full width at the start point

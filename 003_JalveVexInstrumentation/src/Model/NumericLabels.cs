@@ -1,11 +1,9 @@
-using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using JalveVex.Framework.Drawing;
 using JalveVex.Framework.Model;
 using JalveVex.Framework.Serialization;
-using JalveVex.Instrumentation.Styles;
 
 namespace JalveVex.Instrumentation.Model
 {
@@ -16,40 +14,12 @@ namespace JalveVex.Instrumentation.Model
 	{
 		#region Fields
 
-		private int divisions = 10;
 		private TextRotationMode textRotationMode = TextRotationMode.Scale;
 		private FontDescriptor font;
 
 		#endregion
 
 		#region Properties
-
-		/// <summary>
-		/// Gets or sets the number of intervals between labels
-		/// </summary>
-		[XSerializable]
-		[Calculable]
-		[DefaultValue(10)]
-		[Category("Data")]
-		public int Divisions
-		{
-			get
-			{
-				return divisions;
-			}
-			set
-			{
-				if (value < 0)
-				{
-					throw new ArgumentException(String.Format("{0} is not valid value for 'Divisions'. 'Divisions' can not be negative number.", value), "Divisions");
-				}
-				if (divisions != value)
-				{
-					divisions = value;
-					Invalidate();
-				}
-			}
-		}
 
 		/// <summary>
 		/// Gets or sets whether labels stand upright (Screen) or follow the scale's direction (Scale)
@@ -82,12 +52,7 @@ namespace JalveVex.Instrumentation.Model
 		{
 			get
 			{
-				if (font != null)
-				{
-					return font;
-				}
-				Style current = GetStyle(Style);
-				return current != null ? current.Font : null;
+				return GetFont(font);
 			}
 			set
 			{

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Drawing;
 using JalveVex.Framework.Drawing;
@@ -19,6 +20,7 @@ namespace JalveVex.Instrumentation.Model
 		#region Fields
 
 		private double distance = 0;
+		private int divisions = 10;
 
 		#endregion
 
@@ -44,6 +46,33 @@ namespace JalveVex.Instrumentation.Model
 				{
 					distance = value;
 					Recalculate();
+					Invalidate();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the number of intervals between main ticks or labels
+		/// </summary>
+		[XSerializable]
+		[Calculable]
+		[DefaultValue(10)]
+		[Category("Data")]
+		public int Divisions
+		{
+			get
+			{
+				return divisions;
+			}
+			set
+			{
+				if (value < 0)
+				{
+					throw new ArgumentException(String.Format("{0} is not valid value for 'Divisions'. 'Divisions' can not be negative number.", value), "Divisions");
+				}
+				if (divisions != value)
+				{
+					divisions = value;
 					Invalidate();
 				}
 			}

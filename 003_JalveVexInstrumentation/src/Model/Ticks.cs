@@ -18,7 +18,6 @@ namespace JalveVex.Instrumentation.Model
 
 		private double length = 30;
 		private double subLength = 15;
-		private int divisions = 10;
 		private int subDivisions = 2;
 		private SubTicksPosition subTicksPosition = SubTicksPosition.Near;
 
@@ -69,33 +68,6 @@ namespace JalveVex.Instrumentation.Model
 				if (subLength != value)
 				{
 					subLength = value;
-					Invalidate();
-				}
-			}
-		}
-
-		/// <summary>
-		/// Gets or sets the number of intervals between main ticks
-		/// </summary>
-		[XSerializable]
-		[Calculable]
-		[DefaultValue(10)]
-		[Category("Data")]
-		public int Divisions
-		{
-			get
-			{
-				return divisions;
-			}
-			set
-			{
-				if (value < 0)
-				{
-					throw new ArgumentException(String.Format("{0} is not valid value for 'Divisions'. 'Divisions' can not be negative number.", value), "Divisions");
-				}
-				if (divisions != value)
-				{
-					divisions = value;
 					Invalidate();
 				}
 			}
