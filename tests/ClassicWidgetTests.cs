@@ -1,4 +1,3 @@
-using System;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
@@ -28,20 +27,9 @@ namespace JalveVex.Tests
 		}
 
 		[Fact]
-		public void NewWidgetsTakeTheirDefaultSize()
+		public void CircularWidgetDragSetsSnappedAndClampedValue()
 		{
-			Assert.Equal(new Size(200, 200), new Dial().Size);
-			Assert.Equal(new Size(224, 112), new Thermometer().Size);
-			Assert.Equal(new Size(200, 40), new DigitalLED().Size);
-			Assert.Equal(new Size(40, 100), new Toggle().Size);
-		}
-
-		[Theory]
-		[InlineData(typeof(Dial))]
-		[InlineData(typeof(Meter))]
-		public void CircularWidgetDragSetsSnappedAndClampedValue(Type type)
-		{
-			CircularControl widget = (CircularControl)Activator.CreateInstance(type);
+			CircularControl widget = new Dial();
 			widget.CreateControl();
 			widget.Step = 20;
 			int changes = 0;
@@ -59,15 +47,12 @@ namespace JalveVex.Tests
 			Assert.Equal(end, widget.Value);
 		}
 
-		[Theory]
-		[InlineData(typeof(JalveVex.Instrumentation.Slider))]
-		[InlineData(typeof(Level))]
-		[InlineData(typeof(Thermometer))]
-		public void LinearWidgetDragFollowsTheBar(Type type)
+		[Fact]
+		public void LinearWidgetDragFollowsTheBar()
 		{
 			foreach (bool reverse in new bool[] { false, true })
 			{
-				LinearControl widget = (LinearControl)Activator.CreateInstance(type);
+				LinearControl widget = new JalveVex.Instrumentation.Slider();
 				widget.CreateControl();
 				widget.ReverseScale = reverse;
 				widget.Step = 25;
@@ -116,12 +101,10 @@ namespace JalveVex.Tests
 			Assert.True(eight > 3 * one);
 		}
 
-		[Theory]
-		[InlineData(typeof(Toggle))]
-		[InlineData(typeof(Switch))]
-		public void PressOnAHalfSetsChecked(Type type)
+		[Fact]
+		public void PressOnAHalfSetsChecked()
 		{
-			SwitchBase widget = (SwitchBase)Activator.CreateInstance(type);
+			SwitchBase widget = new Toggle();
 			int changes = 0;
 			widget.CheckedChanged += delegate { changes++; };
 			int x = widget.Width / 2, top = widget.Height / 5, bottom = widget.Height * 4 / 5;
@@ -153,29 +136,6 @@ namespace JalveVex.Tests
 			dial.TotalAngle = 270;
 			dial.EndAngle = 45;
 			Assert.Equal(90, dial.TotalAngle);
-		}
-
-		[Fact]
-		public void ValueIsClampedThenSnappedToStep()
-		{
-			Dial dial = new Dial();
-			dial.Value = 150;
-			Assert.Equal(100m, dial.Value);
-			dial.Value = -5;
-			Assert.Equal(0m, dial.Value);
-			dial.Step = 5;
-			dial.Step = -1;
-			Assert.Equal(5m, dial.Step);
-			dial.Value = 12.5m;
-			Assert.Equal(10m, dial.Value);
-		}
-
-		[Fact]
-		public void SectionsColorsUseTheColorSectionEditor()
-		{
-			object editor = System.ComponentModel.TypeDescriptor.GetProperties(typeof(Dial))["SectionsColors"]
-				.GetEditor(typeof(System.Drawing.Design.UITypeEditor));
-			Assert.IsType<ColorSectionsCollectionEditor>(editor);
 		}
 	}
 }

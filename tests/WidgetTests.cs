@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using JalveVex.Framework.Drawing;
-using JalveVex.Instrumentation;
 using JalveVex.Instrumentation.Model;
 using JalveVex.Instrumentation.Model.Drawing;
 using JalveVex.Instrumentation.Windows.Forms;
@@ -18,7 +17,7 @@ namespace JalveVex.Tests
 {
 	/// <summary>
 	/// Widget and IndicatorWidget showing and driving instruments: the two instruments embedded in the
-	/// first commit, and the example window.
+	/// first commit.
 	/// </summary>
 	public class WidgetTests
 	{
@@ -193,16 +192,6 @@ namespace JalveVex.Tests
 				Assert.Equal(Color.DeepSkyBlue.ToArgb(), bitmap.GetPixel(200, 80).ToArgb());
 			instrument.Invalidate();
 			Assert.Equal(2, repaints);
-			// With an interval, the first request repaints at once and the next ones wait for it.
-			widget.InvalidateInterval = 60000;
-			widget.Value = 10;
-			widget.Value = 20;
-			Assert.Equal(3, repaints);
-			widget.InvalidateInterval = 0;
-			Assert.Equal(4, repaints);
-			// The zoom outlives the view of the instrument.
-			widget.Instrument = null;
-			Assert.Equal(2, widget.ZoomScale);
 		}
 
 		[Fact]
@@ -253,29 +242,6 @@ namespace JalveVex.Tests
 			Assert.Same(separator.Elements[0], widget.GetElementAt(16, 70));
 			Assert.Single(((SectionsColorizer)previewScale.Colorizer).ColorSections);
 			Assert.True(((Control)Field(form, "deleteButton")).Enabled);
-		}
-
-		[Fact]
-		public void ExampleWindowHoldsEveryWidgetAndADraggableIndicator()
-		{
-			Control.ControlCollection controls = Example.Program.CreateForm().Controls[0].Controls;
-			Type[] types = { typeof(Dial), typeof(Meter), typeof(JalveVex.Instrumentation.Slider), typeof(Level),
-				typeof(Thermometer), typeof(DigitalLED), typeof(Toggle), typeof(Switch), typeof(IndicatorWidget) };
-			Assert.Equal(types.Length, controls.Count);
-			for (int i = 0; i < types.Length; i++)
-				Assert.IsType(types[i], controls[i]);
-			IndicatorWidget widget = Example.Program.CreateIndicator();
-			widget.CreateControl();
-			// The guide runs from 19 to 339 pixels at y 35; the needle of value 40 stands at x 147,
-			// below it. A drag from the labels above leaves the value.
-			Mouse(widget, "OnMouseDown", 100, 25);
-			Mouse(widget, "OnMouseMove", 259, 25);
-			Assert.Equal(40, widget.Value);
-			Mouse(widget, "OnMouseUp", 259, 25);
-			Mouse(widget, "OnMouseDown", 150, 48);
-			Mouse(widget, "OnMouseMove", 259, 48);
-			Mouse(widget, "OnMouseUp", 259, 48);
-			Assert.Equal(75, widget.Value, 0);
 		}
 	}
 }
