@@ -134,6 +134,7 @@ namespace Example
 			widget.Size = new System.Drawing.Size(360, 100);
 			widget.Instrument = instrument;
 			widget.SliderName = "Slider1";
+			widget.Increment = 5;
 			return widget;
 		}
 	}

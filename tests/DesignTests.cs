@@ -24,6 +24,9 @@ using Xunit;
 using Label = JalveVex.Instrumentation.Model.Label;
 using Slider = JalveVex.Instrumentation.Model.Slider;
 
+// The dialogs are found in Application.OpenForms, which all the tests share.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace JalveVex.Tests
 {
 	/// <summary>
@@ -34,7 +37,7 @@ namespace JalveVex.Tests
 	{
 		/// <summary>
 		/// A 1200x400 instrument: a guide with a 0..100 scale whose slider (value 40) holds a needle and
-		/// the circle "Knob" 100 units off its line, and the circle "Dot" at (600, 325).
+		/// the circle "Knob" 100 units off its line, and the circle "Dot" at (600, 300).
 		/// </summary>
 		static Instrument CreateInstrument()
 		{
@@ -59,7 +62,7 @@ namespace JalveVex.Tests
 			scale.Elements.Add(slider);
 			guide.Elements.Add(scale);
 			instrument.Elements.Add(guide);
-			instrument.Elements.Add(CreateCircle("Dot", new Vector(600, 325), 50));
+			instrument.Elements.Add(CreateCircle("Dot", new Vector(600, 300), 50));
 			instrument.Recalculate();
 			return instrument;
 		}
@@ -197,6 +200,41 @@ namespace JalveVex.Tests
 			return TypeDescriptor.GetProperties(component)[name];
 		}
 
+		/// <summary>
+		/// The grid item of the label under the item, searched in depth.
+		/// </summary>
+		static GridItem Item(GridItem parent, string label)
+		{
+			foreach (GridItem item in parent.GridItems)
+			{
+				GridItem found = item.Label == label ? item : Item(item, label);
+				if (found != null)
+				{
+					return found;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Selects the item of the grid's selected objects and types or picks the value, as a user does;
+		/// gives the text the item showed before.
+		/// </summary>
+		static string SetInGrid(PropertyGrid grid, string label, object value)
+		{
+			GridItem root = grid.SelectedGridItem;
+			while (root.Parent != null)
+			{
+				root = root.Parent;
+			}
+			GridItem item = Item(root, label);
+			item.Select();
+			string text = item.PropertyDescriptor.Converter.ConvertToString((ITypeDescriptorContext)item, item.Value);
+			object[] args = new object[] { value, null };
+			Assert.True((bool)item.GetType().GetMethod("SetValue").Invoke(item, args), label + ": " + args[1]);
+			return text;
+		}
+
 		[Fact]
 		public void RunDesignerVerbEditsACopyAndOkWritesItBack()
 		{
@@ -233,39 +271,98 @@ namespace JalveVex.Tests
 			{
 				SimpleViewFrame frame = Find<SimpleViewFrame>(form);
 				Click(form.Menu, "Label");
-				Drag(frame, new Vector(200, 300), new Vector(300, 325), new Vector(400, 375));
+				// The corners snap to the grid of 50 units.
+				Drag(frame, new Vector(190, 310), new Vector(300, 325), new Vector(405, 380));
 				Label label = instrument.Elements[2] as Label;
 				Assert.Equal("Label1", label.Name);
 				Assert.Equal("Label", label.Text);
 				Assert.Equal(Color.Black, ((SolidFill)label.Fill).Color);
-				Assert.Equal(new Vector(300, 337.5), label.Center);
-				Assert.Equal(new Vector(200, 75), label.Size);
+				Assert.Equal("Microsoft Sans Serif", label.Font.FamilyName);
+				Assert.Equal(1, label.Stroke.Width);
+				Assert.Equal(new Vector(300, 350), label.Center);
+				Assert.Equal(new Vector(200, 100), label.Size);
 				Assert.IsType<InstrumentationSelectTool>(frame.Manager.Tool);
-				Assert.Same(label, ((ISelection)frame.Manager.GetService(typeof(ISelection))).Primary);
+				ISelection selection = (ISelection)frame.Manager.GetService(typeof(ISelection));
+				Assert.Same(label, selection.Primary);
 				Assert.Same(label, Find<PropertyGrid>(form).SelectedObject);
+				// Undoing the insertion leaves nothing of it selected.
+				Click(form.Menu, "Undo");
+				Assert.Null(label.Parent);
+				Assert.Empty(selection.SelectedObjects);
+				Assert.Empty(Find<PropertyGrid>(form).SelectedObjects);
 			}
 		}
 
 		[Fact]
-		public void DraggingAControlPointOrTheSelectionChangesItAndUndoRestoresIt()
+		public void DraggingAControlPointOrTheSelectionSnapsToTheGridAndUndoRestoresIt()
 		{
 			Instrument instrument = CreateInstrument();
 			Circle dot = (Circle)instrument.GetByName("Dot");
 			using (DesignerForm form = Open(instrument))
 			{
 				SimpleViewFrame frame = Find<SimpleViewFrame>(form);
-				Drag(frame, new Vector(600, 325));
-				// The radius point of the selected circle.
-				Drag(frame, new Vector(650, 325), new Vector(700, 325));
+				Drag(frame, new Vector(600, 300));
+				// The radius point of the selected circle, dropped next to a grid point.
+				Drag(frame, new Vector(650, 300), new Vector(690, 310));
 				Assert.Equal(100, dot.Radius);
-				Assert.Equal(new Vector(600, 325), dot.Center);
-				// A point of the circle away from its control points.
-				Drag(frame, new Vector(625, 350), new Vector(725, 375));
-				Assert.Equal(new Vector(700, 350), dot.Center);
+				Assert.Equal(new Vector(600, 300), dot.Center);
+				// A point of the circle away from its control points, moved by about two steps.
+				Drag(frame, new Vector(625, 325), new Vector(735, 340));
+				Assert.Equal(new Vector(700, 300), dot.Center);
 				Click(form.Menu, "Undo");
-				Assert.Equal(new Vector(600, 325), dot.Center);
+				Assert.Equal(new Vector(600, 300), dot.Center);
 				Click(form.Menu, "Undo");
 				Assert.Equal(50, dot.Radius);
+				instrument.SnapToGrid = false;
+				Drag(frame, new Vector(625, 325), new Vector(637.5, 337.5));
+				Assert.Equal(new Vector(612.5, 312.5), dot.Center);
+
+				// The grid lines every 50 units: the one at x 1150 is pixel 368, beside the elements.
+				foreach (bool grid in new bool[] { true, false })
+				{
+					instrument.ShowGrid = grid;
+					using (Bitmap bitmap = new Bitmap(frame.Width, frame.Height))
+					{
+						frame.DrawToBitmap(bitmap, new System.Drawing.Rectangle(0, 0, frame.Width, frame.Height));
+						Color pixel = bitmap.GetPixel(368, 20);
+						Assert.Equal(grid, pixel.ToArgb() != Color.White.ToArgb());
+					}
+				}
+			}
+		}
+
+		[Fact]
+		public void GridEditsShowLengthsInTheMeasureUnitExpandColoursAndUndoFirst()
+		{
+			Instrument instrument = CreateInstrument();
+			Needle needle = (Needle)((Slider)instrument.GetByName("Slider1")).Elements[0];
+			Circle dot = (Circle)instrument.GetByName("Dot");
+			using (DesignerForm form = Open(instrument))
+			{
+				PropertyGrid grid = Find<PropertyGrid>(form);
+				ISelection selection = (ISelection)Find<SimpleViewFrame>(form).Manager.GetService(typeof(ISelection));
+				selection.Select(needle, JalveVex.Framework.Model.Design.SelectionMode.Down);
+				// 40 units of 1/300 inch are 12.8 pixels at 96 dpi.
+				Assert.Equal("12.8 px", SetInGrid(grid, "EndWidth", "2mm"));
+				Assert.Equal(2 / 25.4 * 300, needle.EndWidth, 6);
+				selection.Clear();
+				selection.Select(instrument, JalveVex.Framework.Model.Design.SelectionMode.Down);
+				SetInGrid(grid, "MeasureUnit", JalveVex.Framework.Drawing.Unit.Millimeter);
+				selection.Clear();
+				selection.Select(needle, JalveVex.Framework.Model.Design.SelectionMode.Down);
+				Assert.Equal("2 mm", SetInGrid(grid, "EndWidth", "5"));
+				Assert.Equal(5 / 25.4 * 300, needle.EndWidth, 6);
+				selection.Clear();
+				selection.Select(dot, JalveVex.Framework.Model.Design.SelectionMode.Down);
+				SetInGrid(grid, "Color", Color.Red);
+				Assert.Equal(Color.Red, ((SolidFill)dot.Fill).Color);
+				Click(form.Menu, "Undo");
+				Assert.Equal(Color.White, ((SolidFill)dot.Fill).Color);
+				Click(form.Menu, "Undo");
+				Assert.Equal(2 / 25.4 * 300, needle.EndWidth, 6);
+				Click(form.Menu, "Undo");
+				Click(form.Menu, "Undo");
+				Assert.Equal(40, needle.EndWidth);
 			}
 		}
 
@@ -278,10 +375,9 @@ namespace JalveVex.Tests
 			{
 				SimpleViewFrame frame = Find<SimpleViewFrame>(form);
 				Drag(frame, knob.Center);
-				Vector point = frame.View.ToView(knob, knob.Center);
 				for (int i = 0; i < 2; i++)
 				{
-					frame.Manager.Tool.MouseDown(new MouseArguments(MouseButtons.Left, true, point.X, point.Y, knob.Center));
+					frame.Manager.Tool.MouseDown(new MouseArguments(MouseButtons.Left, true, knob.Center.X, knob.Center.Y));
 					if (i == 0)
 					{
 						// 100 units from the guide is 32 pixels; the knob stays where it was.
@@ -324,9 +420,11 @@ namespace JalveVex.Tests
 				Mouse(tree, "OnMouseUp", into);
 				Assert.Same(guide, dot.Parent);
 				Assert.Same(dot, guide.Elements[1]);
+				Assert.Same(dot, tree.Nodes[0].Nodes[0].Nodes[1].Tag);
 				Click(form.Menu, "Undo");
 				Assert.Equal(new Element[] { guide, dot }, instrument.Elements.Cast<Element>());
 				Assert.Single(guide.Elements);
+				Assert.Same(dot, tree.Nodes[0].Nodes[1].Tag);
 			}
 		}
 
@@ -406,20 +504,36 @@ namespace JalveVex.Tests
 		}
 
 		[Fact]
-		public void ExportDialogWritesAJpegOfTheChosenSize()
+		public void ExportDialogWritesAJpegOfTheChosenSizeAndTellsAWrongNumber()
 		{
 			string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".jpg");
 			using (DesignerForm form = Open(CreateInstrument()))
 			{
-				WhenShown<Form>(dialog =>
+				// A width that is not a number is told in a message, and the designer stays.
+				foreach (string width in new string[] { "abc", "120" })
 				{
-					dialog.Controls.Find("fileName", true)[0].Text = file;
-					((RadioButton)dialog.Controls.Find("sizeRadioButton", true)[0]).Checked = true;
-					dialog.Controls.Find("widthTextBox", true)[0].Text = "120";
-					dialog.Controls.Find("heightTextBox", true)[0].Text = "80";
-					dialog.DialogResult = DialogResult.OK;
-				});
-				Click(form.Menu, "Export as Image...");
+					bool told = false;
+					WhenShown<Form>(dialog =>
+					{
+						dialog.Controls.Find("fileName", true)[0].Text = file;
+						((RadioButton)dialog.Controls.Find("sizeRadioButton", true)[0]).Checked = true;
+						dialog.Controls.Find("widthTextBox", true)[0].Text = width;
+						dialog.Controls.Find("heightTextBox", true)[0].Text = "80";
+						dialog.DialogResult = DialogResult.OK;
+						if (width == "abc")
+						{
+							WhenShown<Form>(message =>
+							{
+								told = true;
+								message.Close();
+							});
+						}
+					});
+					Click(form.Menu, "Export as Image...");
+					Assert.Equal(width == "abc", told);
+					Assert.Equal(width == "120", File.Exists(file));
+					Assert.True(form.Visible);
+				}
 			}
 			using (Image image = Image.FromFile(file))
 			{

@@ -68,7 +68,7 @@ namespace JalveVex.Tests
 
 		static MouseArguments At(Vector point)
 		{
-			return new MouseArguments(System.Windows.Forms.MouseButtons.Left, false, point.X, point.Y, point);
+			return new MouseArguments(System.Windows.Forms.MouseButtons.Left, false, point.X, point.Y);
 		}
 
 		static void AssertNear(Vector expected, Vector actual)

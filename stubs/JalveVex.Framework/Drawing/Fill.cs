@@ -7,8 +7,9 @@ using JalveVex.Framework.Serialization;
 namespace JalveVex.Framework.Drawing
 {
 	/// <summary>
-	/// How areas are filled.
+	/// How areas are filled; the property grid expands it.
 	/// </summary>
+	[TypeConverter(typeof(ExpandableObjectConverter))]
 	public abstract class Fill
 	{
 		/// <summary>Creates the GDI+ brush that fills a shape with these bounds.</summary>

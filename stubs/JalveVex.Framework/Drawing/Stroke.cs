@@ -19,8 +19,9 @@ namespace JalveVex.Framework.Drawing
 	}
 
 	/// <summary>
-	/// How lines are drawn. Width is in model units.
+	/// How lines are drawn. Width is in model units. The property grid expands it.
 	/// </summary>
+	[TypeConverter(typeof(ExpandableObjectConverter))]
 	public abstract class Stroke
 	{
 		double width = 1;

@@ -5,7 +5,7 @@ using JalveVex.Framework.Drawing;
 namespace JalveVex.Framework.Model
 {
 	/// <summary>
-	/// A mouse event of a view: X and Y in view pixels, and the same point in model units.
+	/// A mouse event of a view: X and Y are the point in model units.
 	/// </summary>
 	public class MouseArguments
 	{
@@ -13,16 +13,13 @@ namespace JalveVex.Framework.Model
 		bool ctrl;
 		double x;
 		double y;
-		Vector position;
 
-		/// <param name="position">The point (x, y) converted to model units by the view.</param>
-		public MouseArguments(MouseButtons button, bool ctrl, double x, double y, Vector position)
+		public MouseArguments(MouseButtons button, bool ctrl, double x, double y)
 		{
 			this.button = button;
 			this.ctrl = ctrl;
 			this.x = x;
 			this.y = y;
-			this.position = position;
 		}
 
 		public MouseButtons Button
@@ -52,7 +49,7 @@ namespace JalveVex.Framework.Model
 		/// </summary>
 		public Vector GetPosition(IElement element)
 		{
-			return position;
+			return new Vector(x, y);
 		}
 	}
 }

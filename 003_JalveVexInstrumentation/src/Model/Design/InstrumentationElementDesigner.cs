@@ -1,5 +1,6 @@
 using System.Collections;
 using System.ComponentModel;
+using System.Drawing;
 using JalveVex.Framework;
 using JalveVex.Framework.Drawing;
 using JalveVex.Framework.Model;
@@ -32,18 +33,39 @@ namespace JalveVex.Instrumentation.Model.Design
 		}
 
 		/// <summary>
-		/// A new element, already put into its parent, gets its name.
+		/// A new element, already put into its parent, gets its name, and is visible at once: a stroke
+		/// of width 1 and, where it writes text, an 8 point font.
 		/// </summary>
 		public override void InitNew()
 		{
 			SetNewName();
+			Element element = Element as Element;
+			element.Stroke = new SimpleStroke();
+			PropertyDescriptor font = TypeDescriptor.GetProperties(element)["Font"];
+			if (font != null)
+			{
+				font.SetValue(element, new FontDescriptor("Microsoft Sans Serif", 8));
+			}
 		}
 
 		/// <summary>
-		/// Paints what the designer adds to the element.
+		/// Paints what the designer adds to the element; an instrument with ShowGrid gets its grid lines.
 		/// </summary>
 		public virtual void Paint(PaintArguments args, View view)
 		{
+			Instrument instrument = Element as Instrument;
+			if (instrument != null && instrument.ShowGrid)
+			{
+				Stroke stroke = new SimpleStroke(LineStyle.Solid, Color.Gainsboro, 0);
+				for (double x = 0; x <= instrument.Size.X; x += instrument.GridStep)
+				{
+					args.Stream.DrawLine(stroke, new Vector(x, 0), new Vector(x, instrument.Size.Y));
+				}
+				for (double y = 0; y <= instrument.Size.Y; y += instrument.GridStep)
+				{
+					args.Stream.DrawLine(stroke, new Vector(0, y), new Vector(instrument.Size.X, y));
+				}
+			}
 			PaintContent(args);
 		}
 
@@ -72,13 +94,13 @@ namespace JalveVex.Instrumentation.Model.Design
 		}
 
 		/// <summary>
-		/// The control point of the element or of this designer lying within 4 pixels of the point (view pixels).
+		/// The control point of the element or of this designer lying within 4 view pixels of the point.
 		/// </summary>
 		public override object GetAdornment(Vector point, View view)
 		{
 			foreach (PointDescriptor descriptor in GetPoints())
 			{
-				if ((view.ToView(Element, descriptor.Position) - point).Abs() <= 4)
+				if ((view.ToView(Element, descriptor.Position) - view.ToView(Element, point)).Abs() <= 4)
 				{
 					return descriptor;
 				}

@@ -73,7 +73,7 @@ namespace JalveVex.Instrumentation.Model.Design
 							}
 							else
 							{
-								foundAdornment.SetLink(args.GetPosition(null));
+								foundAdornment.SetLink(mousePoint);
 							}
 							// Without an undo stack the toggle still applies, but it cannot be
 							// undone.

@@ -17,6 +17,7 @@ using IO= System.IO;
 using JalveVex.Instrumentation.Model;
 using JalveVex.Instrumentation.Windows.Forms.Design;
 using JalveVex.Instrumentation.Design;
+using Rectangle = System.Drawing.Rectangle;
 namespace JalveVex.Instrumentation.Windows.Forms{
 /// <summary>
 /// Defines the Widget class.
@@ -317,7 +318,7 @@ public class Widget:SimpleViewFrame
 		{
 			Pen pen=new Pen(Color.Black,1);
 			pen.DashStyle=DashStyle.Dash;
-			System.Drawing.Rectangle rectangle=DisplayRectangle;
+			Rectangle rectangle=DisplayRectangle;
 			// Width-1 and Height-1 keep the right and bottom sides of the outline inside the
 			// control.
 			e.Graphics.DrawRectangle(pen,rectangle.X,rectangle.Y,rectangle.Width-1,rectangle.Height-1);

@@ -1,4 +1,5 @@
 // Replacement for the maker's JalveVex framework library (not available): only the members this library calls.
+using System;
 using System.Collections;
 using System.ComponentModel;
 
@@ -146,12 +147,15 @@ namespace JalveVex.Framework.Model.CommandsModel
 		CompositeCommand transaction;
 		int depth;
 
+		/// <summary>Raised after a step is recorded or undone.</summary>
+		public event EventHandler Changed;
+
 		public void AddCommand(Command command)
 		{
 			if(depth > 0)
 				transaction.Commands.Add(command);
 			else
-				steps.Push(command);
+				Push(command);
 		}
 
 		public void BeginTransaction()
@@ -164,7 +168,19 @@ namespace JalveVex.Framework.Model.CommandsModel
 		public void Commit()
 		{
 			if(--depth == 0 && transaction.Commands.Count > 0)
-				steps.Push(transaction);
+				Push(transaction);
+		}
+
+		void Push(Command command)
+		{
+			steps.Push(command);
+			OnChanged();
+		}
+
+		void OnChanged()
+		{
+			if(Changed != null)
+				Changed(this, EventArgs.Empty);
 		}
 
 		public bool CanUndo
@@ -176,7 +192,10 @@ namespace JalveVex.Framework.Model.CommandsModel
 		public void Undo()
 		{
 			if(CanUndo)
+			{
 				((Command)steps.Pop()).Undo();
+				OnChanged();
+			}
 		}
 	}
 }

@@ -34,7 +34,7 @@ namespace JalveVex.Framework.Model.Design
 			return provider != null ? provider.GetService(service) : null;
 		}
 
-		/// <summary>The adornment (control point) at the point in view pixels, or null.</summary>
+		/// <summary>The adornment (control point) at the point (model units), or null.</summary>
 		public virtual object GetAdornment(Vector point, View view)
 		{
 			return null;

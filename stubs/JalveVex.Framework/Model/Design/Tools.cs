@@ -13,7 +13,7 @@ namespace JalveVex.Framework.Model.Design
 	/// Design-time tool that creates an element of a type by a drag: the press puts the element into the
 	/// deepest composite under it that its designer accepts (IsValidParent) and calls InitNew; the drag
 	/// shapes it through DragNew. The release records the insertion for undo, selects the element and
-	/// gives the frame NextTool.
+	/// gives the frame NextTool. The points placed snap to the grid.
 	/// </summary>
 	public class NewElementTool : Tool
 	{
@@ -29,12 +29,6 @@ namespace JalveVex.Framework.Model.Design
 			this.elementType = elementType;
 		}
 
-		/// <summary>The type of the elements created.</summary>
-		public Type ElementType
-		{
-			get { return elementType; }
-		}
-
 		/// <summary>The tool that follows the creation of an element; null keeps this one.</summary>
 		public Tool NextTool
 		{
@@ -47,10 +41,10 @@ namespace JalveVex.Framework.Model.Design
 			IElementDesignerHost host = Manager.GetService(typeof(IElementDesignerHost)) as IElementDesignerHost;
 			if(host == null)
 				return;
-			start = args.GetPosition(null);
+			start = Snap(Manager, args.GetPosition(null));
 			IElement created = (IElement)Activator.CreateInstance(elementType);
 			designer = host.GetDesigner(created);
-			IElement parent = Manager.View.GetElementAt(start);
+			IElement parent = Manager.View.GetElementAt(args.GetPosition(null));
 			while(parent != null && !(parent is ICompositeElement && designer.IsValidParent((ICompositeElement)parent)))
 				parent = ElementDesigner.GetProperty(parent, "Parent") as IElement;
 			if(parent == null)
@@ -64,9 +58,10 @@ namespace JalveVex.Framework.Model.Design
 
 		public override void MouseMove(MouseArguments args)
 		{
-			if(element != null && args.GetPosition(null) != start)
+			Vector end = Snap(Manager, args.GetPosition(null));
+			if(element != null && end != start)
 			{
-				designer.DragNew(start, args.GetPosition(null));
+				designer.DragNew(start, end);
 				Manager.Invalidate();
 			}
 		}
@@ -89,12 +84,26 @@ namespace JalveVex.Framework.Model.Design
 			if(nextTool != null)
 				Manager.Tool = nextTool;
 		}
+
+		/// <summary>
+		/// The nearest grid point (every GridStep) when the element shown has SnapToGrid set,
+		/// otherwise the point itself.
+		/// </summary>
+		internal static Vector Snap(ViewManager manager, Vector point)
+		{
+			ElementView view = manager.View as ElementView;
+			if(view == null || !true.Equals(ElementDesigner.GetProperty(view.Element, "SnapToGrid")))
+				return point;
+			double step = (double)ElementDesigner.GetProperty(view.Element, "GridStep");
+			return new Vector(Math.Round(point.X / step) * step, Math.Round(point.Y / step) * step);
+		}
 	}
 
 	/// <summary>
 	/// Design-time tool: a press on a control point of the selection drags that point; a press on an
-	/// element selects it (Ctrl adds to the selection) and the drag moves the selection. The release
-	/// records the change for undo. It paints the adornments of the selection.
+	/// element selects it (Ctrl adds to the selection) and the drag moves the selection; the point
+	/// dragged, or the offset of the selection, snaps to the grid. The release records the change for
+	/// undo. It paints the adornments of the selection.
 	/// </summary>
 	public class SelectTool : Tool
 	{
@@ -159,6 +168,8 @@ namespace JalveVex.Framework.Model.Design
 			if(!pressed)
 				return;
 			offset = args.GetPosition(null) - pressPoint;
+			if(offset != Vector.Empty)
+				offset = point != null ? NewElementTool.Snap(Manager, pointStart + offset) - pointStart : NewElementTool.Snap(Manager, offset);
 			if(point != null)
 				point.Position = pointStart + offset;
 			else if(moved != null)

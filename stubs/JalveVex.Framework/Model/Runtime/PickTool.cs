@@ -1,4 +1,5 @@
 // Replacement for the maker's JalveVex framework library (not available): only the members this library calls.
+using JalveVex.Framework.Drawing;
 using JalveVex.Framework.Model.Viewing;
 
 namespace JalveVex.Framework.Model.Runtime
@@ -58,7 +59,8 @@ namespace JalveVex.Framework.Model.Runtime
 		{
 			if(captured != null)
 				return;
-			bool inside = Manager.Frame.ClientRectangle.Contains((int)args.X, (int)args.Y);
+			Vector point = Manager.View.ToView(null, args.GetPosition(null));
+			bool inside = Manager.Frame.ClientRectangle.Contains((int)point.X, (int)point.Y);
 			SetHot(inside ? Manager.View.GetElementAt(args.GetPosition(null)) : null, args);
 		}
 

@@ -8,7 +8,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using JalveVex.Instrumentation.Model;
 using JalveVex.Instrumentation.Model.Drawing;
-using System.Drawing.Design; using Rectangle = System.Drawing.Rectangle;
+using System.Drawing.Design;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace JalveVex.Instrumentation.Windows.Forms.Design {
 	/// <summary>

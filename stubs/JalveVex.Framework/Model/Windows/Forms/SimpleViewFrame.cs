@@ -43,12 +43,12 @@ namespace JalveVex.Framework.Model.Windows.Forms
 			View.Paint(e.Graphics, e.ClipRectangle);
 		}
 
-		/// <summary>Mouse data for the tool: view pixels and model units.</summary>
+		/// <summary>Mouse data for the tool: the point in model units.</summary>
 		MouseArguments CreateArguments(MouseButtons button, int x, int y)
 		{
 			VectorRectangle r = ViewRectangle;
-			Vector point = new Vector(x - r.Left, y - r.Top);
-			return new MouseArguments(button, (ModifierKeys & Keys.Control) != 0, point.X, point.Y, View.FromView(point));
+			Vector point = View.FromView(new Vector(x - r.Left, y - r.Top));
+			return new MouseArguments(button, (ModifierKeys & Keys.Control) != 0, point.X, point.Y);
 		}
 
 		protected override void OnMouseDown(MouseEventArgs e)
