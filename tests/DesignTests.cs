@@ -337,6 +337,9 @@ namespace JalveVex.Tests
 			Instrument instrument = CreateInstrument();
 			Needle needle = (Needle)((Slider)instrument.GetByName("Slider1")).Elements[0];
 			Circle dot = (Circle)instrument.GetByName("Dot");
+			Label label = new Label();
+			label.Font = new JalveVex.Framework.Drawing.FontDescriptor("Arial", 8);
+			instrument.Elements.Add(label);
 			using (DesignerForm form = Open(instrument))
 			{
 				PropertyGrid grid = Find<PropertyGrid>(form);
@@ -356,6 +359,12 @@ namespace JalveVex.Tests
 				selection.Select(dot, JalveVex.Framework.Model.Design.SelectionMode.Down);
 				SetInGrid(grid, "Color", Color.Red);
 				Assert.Equal(Color.Red, ((SolidFill)dot.Fill).Color);
+				selection.Clear();
+				selection.Select(label, JalveVex.Framework.Model.Design.SelectionMode.Down);
+				SetInGrid(grid, "Size", "33");
+				Assert.Equal(33, label.Font.Size);
+				Click(form.Menu, "Undo");
+				Assert.Equal(8, label.Font.Size);
 				Click(form.Menu, "Undo");
 				Assert.Equal(Color.White, ((SolidFill)dot.Fill).Color);
 				Click(form.Menu, "Undo");

@@ -6,8 +6,9 @@ using JalveVex.Framework.Serialization;
 namespace JalveVex.Framework.Drawing
 {
 	/// <summary>
-	/// Describes the font of a text: family name and size in points.
+	/// Describes the font of a text: family name and size in points; the property grid expands it.
 	/// </summary>
+	[TypeConverter(typeof(ExpandableObjectConverter))]
 	public class FontDescriptor
 	{
 		string familyName = "Microsoft Sans Serif";
