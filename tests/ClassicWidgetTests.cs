@@ -43,12 +43,20 @@ namespace JalveVex.Tests
 			Mouse(widget, "OnMouseDown", 100, 20);
 			Assert.Equal(40m, widget.Value);
 			Assert.Equal(1, changes);
+			// A move that snaps to the same value changes nothing.
+			Mouse(widget, "OnMouseMove", 99, 20);
+			Assert.Equal(1, changes);
 			// Dragging into the gap below the arc, next to the lower right end, clamps to that end.
 			Mouse(widget, "OnMouseMove", 170, 175);
 			decimal end = widget.ReverseScale ? widget.Maximum : widget.Minimum;
 			Assert.Equal(end, widget.Value);
 			Mouse(widget, "OnMouseUp", 170, 175);
 			Mouse(widget, "OnMouseMove", 100, 20);
+			Assert.Equal(end, widget.Value);
+			// A step that does not divide the range still keeps the end within it.
+			widget.Step = 60;
+			widget.Value = 60;
+			Mouse(widget, "OnMouseDown", 170, 175);
 			Assert.Equal(end, widget.Value);
 		}
 

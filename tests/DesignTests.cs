@@ -317,6 +317,18 @@ namespace JalveVex.Tests
 				Drag(frame, new Vector(625, 325), new Vector(637.5, 337.5));
 				Assert.Equal(new Vector(612.5, 312.5), dot.Center);
 
+				// The amplitude handle of a spring of four coils, on a peak below its line, dragged further down.
+				Spring spring = new Spring();
+				spring.Style = "Default";
+				spring.StartPoint = new Vector(200, 300);
+				spring.EndPoint = new Vector(400, 300);
+				spring.CoilsCount = 4;
+				spring.Amplitude = 20;
+				instrument.Elements.Add(spring);
+				Drag(frame, new Vector(200, 300));
+				Drag(frame, new Vector(275, 320), new Vector(275, 340));
+				Assert.InRange(spring.Amplitude, 35, 45);
+
 				// The grid lines every 50 units: the one at x 1150 is pixel 368, beside the elements.
 				foreach (bool grid in new bool[] { true, false })
 				{
@@ -446,6 +458,11 @@ namespace JalveVex.Tests
 			Element dot = widget.Instrument.GetByName("Dot");
 			Assert.Equal("Slider1", Edit(widget, Property(widget, "SliderName"), "Slider1", null));
 			Assert.Equal("Bold", Edit(dot, Property(dot, "Style"), "Bold", null));
+			// Without an instrument no list is shown, and the value stays.
+			IndicatorWidget alone = new IndicatorWidget();
+			Assert.Equal(alone.SliderName, Edit(alone, Property(alone, "SliderName"), "Slider1", null));
+			Circle loose = CreateCircle("Loose", new Vector(0, 0), 1);
+			Assert.Equal("Default", Edit(loose, Property(loose, "Style"), "Bold", null));
 		}
 
 		[Fact]
@@ -456,6 +473,10 @@ namespace JalveVex.Tests
 
 			PropertyDescriptor expression = new ExpressionPropertyTab().GetProperties(label, null)["Text"];
 			Assert.Equal("\"a\" + \"b\"", Edit(label, expression, null, form => Find<TextBox>(form).Text = "\"a\" + \"b\""));
+			int changes = 0;
+			expression.AddValueChanged(label, delegate { changes++; });
+			expression.SetValue(label, "\"c\"");
+			Assert.Equal(1, changes);
 			UITypeEditor editor = (UITypeEditor)expression.GetEditor(typeof(UITypeEditor));
 			using (Bitmap marks = new Bitmap(2, 1))
 			using (Graphics graphics = Graphics.FromImage(marks))
@@ -464,6 +485,8 @@ namespace JalveVex.Tests
 				editor.PaintValue(new PaintValueEventArgs(null, "1 + ", graphics, new System.Drawing.Rectangle(1, 0, 1, 1)));
 				Assert.True(marks.GetPixel(0, 0).G > marks.GetPixel(0, 0).R);
 				Assert.True(marks.GetPixel(1, 0).R > marks.GetPixel(1, 0).G);
+				// Several elements whose expressions differ show no text, and nothing is painted.
+				editor.PaintValue(new PaintValueEventArgs(null, null, graphics, new System.Drawing.Rectangle(0, 0, 1, 1)));
 			}
 
 			Scale scale = new Scale();

@@ -45,7 +45,8 @@ namespace JalveVex.Instrumentation {
 				Point end=new Point(r.Location.X+r.Size.Width,r.Location.Y+r.Size.Height);
 				// The outer border takes the outermost ring, so the bevel lines move in by one.
 				if (outterBorder) {
-					g.DrawRectangle(new Pen(Color.Black),r);
+					using (Pen pen=new Pen(Color.Black))
+						g.DrawRectangle(pen,r);
 					start.X++;
 					start.Y++;
 					end.X--;
@@ -55,6 +56,8 @@ namespace JalveVex.Instrumentation {
 				Pen PenDark=new Pen(SystemColors.ControlDark);
 				Pen P1=new Pen(Color.Black);
 				Pen P2=new Pen(Color.Black);
+				P1.Dispose();
+				P2.Dispose();
 				switch (style) {
 					case BevelStyle.Flat:
 						P1=PenDark;
@@ -117,10 +120,15 @@ namespace JalveVex.Instrumentation {
 					g.DrawLine(P2,start.X,end.Y,end.X,end.Y);
 					g.DrawLine(P2,end.X,start.Y,end.X,end.Y);
 				}
+				P1.Dispose();
+				P2.Dispose();
+				PenLight.Dispose();
+				PenDark.Dispose();
 				if (innerBorder) {
 					// The inner border is drawn one pixel inside the last bevel ring.
 					Rectangle rect=new Rectangle(start.X+1,start.Y+1,end.X-start.X-2,end.Y-start.Y-2);
-					g.DrawRectangle(new Pen(Color.Black),rect);
+					using (Pen pen=new Pen(Color.Black))
+						g.DrawRectangle(pen,rect);
 				}
 			}
 		}

@@ -27,7 +27,8 @@ namespace JalveVex.Instrumentation
                     decimal v = PercentToValue(value);
                     Vector p = ToPoint(v, TicksRadius);
                     Vector p1 = ToPoint(v, TicksRadius + ticksLenght);
-                    g.DrawLine(new Pen(GetColor(value * 100)), Round(p.X), Round(p.Y), Round(p1.X), Round(p1.Y));
+                    using (Pen pen = new Pen(GetColor(value * 100)))
+                        g.DrawLine(pen, Round(p.X), Round(p.Y), Round(p1.X), Round(p1.Y));
                     // The last major tick ends the scale, so it gets no minor ticks after it.
                     if (i != ticksCount)
                     {
@@ -42,7 +43,8 @@ namespace JalveVex.Instrumentation
                             Vector p1_k = ToPoint(v_k, ticksLenght / 2 + TicksRadius);
                             // GetColor expects a percentage, so the 0..1 fraction is scaled by
                             // 100.
-                            g.DrawLine(new Pen(GetColor(value_k * 100)), Round(p_k.X), Round(p_k.Y), Round(p1_k.X), Round(p1_k.Y));
+                            using (Pen pen_k = new Pen(GetColor(value_k * 100)))
+                                g.DrawLine(pen_k, Round(p_k.X), Round(p_k.Y), Round(p1_k.X), Round(p1_k.Y));
                         }
                     }
                 }
@@ -82,10 +84,11 @@ namespace JalveVex.Instrumentation
                     Vector size = new Vector(g.MeasureString(str, this.Font).ToSize());
                     Vector p = ToPoint(v, this.labelsRadius);
 
-                    g.DrawString(
+                    using (SolidBrush brush = new SolidBrush(GetColor(value * 100)))
+                        g.DrawString(
                         str,
                         this.Font,
-                        new SolidBrush(GetColor(value * 100)),
+                        brush,
                         (float)(p.X - size.Width / 2),
                         (float)(p.Y - size.Height / 2));
                 }
@@ -115,7 +118,8 @@ namespace JalveVex.Instrumentation
             // ToPoint gives the centre of the circle; shifting by pointerSize on both axes gives
             // the top-left corner of its 2*pointerSize bounding box.
             Vector point = ToPoint(this.Value, externalPointerRadius) - new Vector(pointerSize, pointerSize);
-            g.FillEllipse(new SolidBrush(this.pointerColor),
+            using (SolidBrush brush = new SolidBrush(this.pointerColor))
+                g.FillEllipse(brush,
                 Round(point.X),
                 Round(point.Y),
                 Round(2 * pointerSize),
@@ -128,7 +132,8 @@ namespace JalveVex.Instrumentation
             Vector p = ToPoint(this.Value, internalPointerRadius);
             Vector p1 = ToPoint(this.Value, externalPointerRadius);
 
-            g.DrawLine(new Pen(pointerColor), Round(p.X), Round(p.Y), Round(p1.X), Round(p1.Y));
+            using (Pen pen = new Pen(pointerColor))
+                g.DrawLine(pen, Round(p.X), Round(p.Y), Round(p1.X), Round(p1.Y));
         }
 
         private void DrawTrianglePointer(Graphics g)
@@ -147,7 +152,8 @@ namespace JalveVex.Instrumentation
             p4.Rotation -= a;
 
             Point[] points = { p.Truncate(), (p2 + p3 + CenterPoint).Truncate(), (p2 + p4 + CenterPoint).Truncate() };
-            g.FillPolygon(new SolidBrush(pointerColor), points);
+            using (SolidBrush brush = new SolidBrush(pointerColor))
+                g.FillPolygon(brush, points);
 
         }
         protected override void DrawStatic(Graphics g)

@@ -259,9 +259,9 @@ namespace JalveVex.Instrumentation
 				else
 				{
 					// When the midpoint is straight above or below the centre the slope is
-					// undefined, so the side is decided from X and StartAngle instead.
-					above = (t.X < CenterPoint.X);
-					bool left = (StartAngle > 90 && StartAngle < 270);
+					// undefined, so the side is decided from X, StartAngle and ReverseScale instead.
+					above = (v.X < CenterPoint.X);
+					bool left = (StartAngle > 90 && StartAngle < 270) != reverseScale;
 					if((above && left) || ((!above) && !left))
 						return Minimum;
 					else return Maximum;

@@ -61,20 +61,23 @@ namespace JalveVex.Instrumentation
                     default:
                         break;
                 }
+                attr.Dispose();
                 base.DrawStatic(g);
                 return;
             }
             // Отображение внешнего круга циферблата 
             if (externalCircleColor != Color.Transparent)
             {
-                g.FillEllipse(new SolidBrush(externalCircleColor),
+                using (SolidBrush brush = new SolidBrush(externalCircleColor))
+                    g.FillEllipse(brush,
                     new VectorRectangle(CenterPoint.X - externalCircleRadius, CenterPoint.Y - externalCircleRadius,
                     2 * externalCircleRadius, 2 * externalCircleRadius).Truncate());
             }
             // Отображение границы внешнего круга циферблата 
             if (externalCircleBorderColor != Color.Transparent)
             {
-                g.DrawEllipse(new Pen(externalCircleBorderColor),
+                using (Pen pen = new Pen(externalCircleBorderColor))
+                    g.DrawEllipse(pen,
                     new VectorRectangle(CenterPoint.X - externalCircleRadius, CenterPoint.Y - externalCircleRadius,
                                 2 * externalCircleRadius, 2 * externalCircleRadius).Truncate());
             }
@@ -110,18 +113,21 @@ namespace JalveVex.Instrumentation
                 g.DrawLine(p, Round(p1.X), Round(p1.Y), Round(p2.X), Round(p2.Y));
                 angle += step;
             }
+            p.Dispose();
 
             // Отображение внутреннего круга циферблата 
             if (internalCircleColor != Color.Transparent)
             {
-                g.FillEllipse(new SolidBrush(internalCircleColor),
+                using (SolidBrush brush = new SolidBrush(internalCircleColor))
+                    g.FillEllipse(brush,
                     new VectorRectangle(CenterPoint.X - internalCircleRadius, CenterPoint.Y - internalCircleRadius,
                     2 * internalCircleRadius, 2 * internalCircleRadius).Truncate());
             }
             // Отображение границы внутреннего круга циферблата 
             if (internalCircleBorderColor != Color.Transparent)
             {
-                g.DrawEllipse(new Pen(internalCircleBorderColor),
+                using (Pen pen = new Pen(internalCircleBorderColor))
+                    g.DrawEllipse(pen,
                     new VectorRectangle(CenterPoint.X - internalCircleRadius, CenterPoint.Y - internalCircleRadius,
                                                         2 * internalCircleRadius, 2 * internalCircleRadius).Truncate());
             }
@@ -143,7 +149,8 @@ namespace JalveVex.Instrumentation
                     // angle.
                     Vector p = ToPoint(AngleToValue(angle), internalCircleRadius);
                     Vector p1 = ToPoint(AngleToValue(angle), externalCircleRadius);
-                    g.DrawLine(new Pen(NotchesColor), Round(p.X), Round(p.Y), Round(p1.X), Round(p1.Y));
+                    using (Pen pen = new Pen(NotchesColor))
+                        g.DrawLine(pen, Round(p.X), Round(p.Y), Round(p1.X), Round(p1.Y));
                 }
             }
             // The pointer is drawn after the notches so it lies over them.

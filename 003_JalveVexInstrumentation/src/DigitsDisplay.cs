@@ -344,6 +344,8 @@ namespace JalveVex.Instrumentation
 					seg >>= 1;
 				}
 			}
+			activeBrush.Dispose();
+			inactiveBrush.Dispose();
 		}
 
 		#endregion
@@ -384,6 +386,8 @@ namespace JalveVex.Instrumentation
 					pos.X += digitSpace + SegmentThickness;
 				}
 			}
+			activeBrush.Dispose();
+			inactiveBrush.Dispose();
 		}
 	}
 }

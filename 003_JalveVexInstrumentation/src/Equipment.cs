@@ -30,7 +30,8 @@ namespace JalveVex.Instrumentation
          VectorRectangle rl = new VectorRectangle(loc, sz);
          // Rounding each decimal field keeps the liquid edge within half a pixel of the scale
          // point instead of always cutting toward zero.
-         g.FillRectangle(new SolidBrush(LiquidColor), rl.PositiveRectangle().Round());
+         using (SolidBrush brush = new SolidBrush(LiquidColor))
+            g.FillRectangle(brush, rl.PositiveRectangle().Round());
       }
 
       private void DrawInactiveBar(Graphics g)
@@ -39,7 +40,8 @@ namespace JalveVex.Instrumentation
          Vector loc=new Vector(Direction, StartPoint[Direction],CenterLine - BarWidth / 2);
          Vector sz = new Vector(Direction, EndPoint[Direction] - StartPoint[Direction], BarWidth);
          VectorRectangle rl = new VectorRectangle(loc, sz);
-         g.FillRectangle(new SolidBrush(TankColor), rl.PositiveRectangle().Round()); 
+         using (SolidBrush brush = new SolidBrush(TankColor))
+            g.FillRectangle(brush, rl.PositiveRectangle().Round()); 
         // use PositiveRectangle to get correct rectangle on either reverse or direct scale
          
          // Then draw the circles at both ends of the tank, depending on the scale direction
@@ -50,10 +52,12 @@ namespace JalveVex.Instrumentation
          Vector loc2 = new Vector(Direction, EndPoint[Direction] - BarWidth / 2, CenterLine - BarWidth / 2);
 
          // The bulb is filled with the liquid color, so it always looks full whatever the Value.
-         g.FillEllipse(new SolidBrush(LiquidColor), new VectorRectangle(loc1, (Vector)new Size(Round(2 * BarWidth), Round(2 * BarWidth))).PositiveRectangle().Round());
+         using (SolidBrush brush = new SolidBrush(LiquidColor))
+            g.FillEllipse(brush, new VectorRectangle(loc1, (Vector)new Size(Round(2 * BarWidth), Round(2 * BarWidth))).PositiveRectangle().Round());
          // Size is BarWidth - 1 on both axes, so the cap at the far end is one pixel narrower than
          // the tank.
-         g.FillEllipse(new SolidBrush(TankColor), new VectorRectangle(loc2, (Vector)new Size(BarWidth - 1, BarWidth - 1)).PositiveRectangle().Round());  
+         using (SolidBrush brush = new SolidBrush(TankColor))
+            g.FillEllipse(brush, new VectorRectangle(loc2, (Vector)new Size(BarWidth - 1, BarWidth - 1)).PositiveRectangle().Round());  
       }
 
       protected override void DrawStatic(Graphics g)

@@ -131,9 +131,9 @@ namespace JalveVex.Instrumentation
 
 				// LEDs past the leftover pixels keep the base length and are only shifted by the
 				// total extra.
-				if (i > lightDiff)
+				if (i >= lightDiff)
 				{
-					ledRect = new VectorRectangle(new Vector(Direction,jl[Direction]+direction*(lightDiff+2),jl.GetSecondaryValue(Direction)),new Vector(Direction,ledSize[Direction],ledSize.GetSecondaryValue(Direction)));
+					ledRect = new VectorRectangle(new Vector(Direction,jl[Direction]+direction*(lightDiff+1),jl.GetSecondaryValue(Direction)),new Vector(Direction,ledSize[Direction],ledSize.GetSecondaryValue(Direction)));
 				}
 				else
 				{
@@ -142,8 +142,9 @@ namespace JalveVex.Instrumentation
 
 				// Each LED's colour comes from its upper-edge percent. For example, LED 5 of 10 is
 				// at 50% and falls in the first section.
-				g.FillRectangle(
-					new SolidBrush(GetColor((i+1)/(decimal)Divisions*100,color)),
+				using (SolidBrush brush = new SolidBrush(GetColor((i+1)/(decimal)Divisions*100,color)))
+					g.FillRectangle(
+					brush,
 					ledRect.PositiveRectangle().Round()
 					);
 			}

@@ -34,10 +34,12 @@ namespace JalveVex.Instrumentation
 			// Each row of ticks is drawn only when TicksPosition asks for that side; None draws
 			// nothing because neither test matches.
 			if ((ticksPosition == SliderElementsPosition.TopLeft | ticksPosition == SliderElementsPosition.Both))
-				g.DrawLine(new Pen(c), (int)Math.Round(v1.X, 0), (int)Math.Round(v1.Y, 0), (int)Math.Round(v2.X, 0), (int)Math.Round(v2.Y, 0));
+				using (Pen pen = new Pen(c))
+					g.DrawLine(pen, (int)Math.Round(v1.X, 0), (int)Math.Round(v1.Y, 0), (int)Math.Round(v2.X, 0), (int)Math.Round(v2.Y, 0));
 
 			if ((ticksPosition == SliderElementsPosition.BottomRight | ticksPosition == SliderElementsPosition.Both))
-				g.DrawLine(new Pen(c), (int)Math.Round(v4.X, 0), (int)Math.Round(v4.Y, 0), (int)Math.Round(v3.X, 0), (int)Math.Round(v3.Y, 0));
+				using (Pen pen = new Pen(c))
+					g.DrawLine(pen, (int)Math.Round(v4.X, 0), (int)Math.Round(v4.Y, 0), (int)Math.Round(v3.X, 0), (int)Math.Round(v3.Y, 0));
 
 		}
 
@@ -73,15 +75,19 @@ namespace JalveVex.Instrumentation
 				// A transparent background skips the fill, so labels, which always pass
 				// Transparent, never get a box.
 				if (color != Color.Transparent)
-					g.FillRectangle(new SolidBrush(color), Round(CornerTopLeft.X), Round(CornerTopLeft.Y), Round(s.Width), Round(s.Height));
-				g.DrawString(text, Font, new SolidBrush(c), (float)Round(CornerTopLeft.X), (float)Round(CornerTopLeft.Y));
+					using (SolidBrush backBrush = new SolidBrush(color))
+						g.FillRectangle(backBrush, Round(CornerTopLeft.X), Round(CornerTopLeft.Y), Round(s.Width), Round(s.Height));
+				using (SolidBrush textBrush = new SolidBrush(c))
+					g.DrawString(text, Font, textBrush, (float)Round(CornerTopLeft.X), (float)Round(CornerTopLeft.Y));
 			}
 
 			if (position == SliderElementsPosition.BottomRight | position == SliderElementsPosition.Both)
 			{
 				if (color != Color.Transparent)
-					g.FillRectangle(new SolidBrush(color), Round(CornerBottomRight.X), Round(CornerBottomRight.Y), Round(s.Width), Round(s.Height));
-				g.DrawString(text, Font, new SolidBrush(c), (float)Round(CornerBottomRight.X), (float)Round(CornerBottomRight.Y));
+					using (SolidBrush backBrush = new SolidBrush(color))
+						g.FillRectangle(backBrush, Round(CornerBottomRight.X), Round(CornerBottomRight.Y), Round(s.Width), Round(s.Height));
+				using (SolidBrush textBrush = new SolidBrush(c))
+					g.DrawString(text, Font, textBrush, (float)Round(CornerBottomRight.X), (float)Round(CornerBottomRight.Y));
 			}
 
 			// Internal text is centred on the scale point itself; the corner is built without a
@@ -90,8 +96,10 @@ namespace JalveVex.Instrumentation
 			{
 				CornerTopLeft = new Vector(SDisplacedPont[this.Direction] - s.Width / 2, SDisplacedPont.GetSecondaryValue(this.Direction) - s.Height / 2);
 				if (color != Color.Transparent)
-					g.FillRectangle(new SolidBrush(color), Round(CornerTopLeft.X), Round(CornerTopLeft.Y), Round(s.Width), Round(s.Height));
-				g.DrawString(text, Font, new SolidBrush(c), (float)Round(CornerTopLeft.X), (float)Round(CornerTopLeft.Y));
+					using (SolidBrush backBrush = new SolidBrush(color))
+						g.FillRectangle(backBrush, Round(CornerTopLeft.X), Round(CornerTopLeft.Y), Round(s.Width), Round(s.Height));
+				using (SolidBrush textBrush = new SolidBrush(c))
+					g.DrawString(text, Font, textBrush, (float)Round(CornerTopLeft.X), (float)Round(CornerTopLeft.Y));
 			}
 		}
 

@@ -74,8 +74,10 @@ namespace JalveVex.Instrumentation
 		{
 			// The disc is painted before base.DrawStatic so that anything the base draws appears
 			// on top. Fill and border use the same truncated bounding box.
-			g.FillEllipse(new SolidBrush(CircleColor), new VectorRectangle(CenterPoint.X - CircleRadius, CenterPoint.Y - CircleRadius, 2*CircleRadius,2*CircleRadius).Truncate());
-			g.DrawEllipse(new Pen(BorderCircleColor), new VectorRectangle(CenterPoint.X - CircleRadius, CenterPoint.Y - CircleRadius, 2*CircleRadius,2*CircleRadius).Truncate());
+			using (SolidBrush brush = new SolidBrush(CircleColor))
+				g.FillEllipse(brush, new VectorRectangle(CenterPoint.X - CircleRadius, CenterPoint.Y - CircleRadius, 2*CircleRadius,2*CircleRadius).Truncate());
+			using (Pen pen = new Pen(BorderCircleColor))
+				g.DrawEllipse(pen, new VectorRectangle(CenterPoint.X - CircleRadius, CenterPoint.Y - CircleRadius, 2*CircleRadius,2*CircleRadius).Truncate());
 
 			base.DrawStatic (g);
 		}

@@ -33,7 +33,8 @@ namespace JalveVex.Instrumentation
 			Vector topLeftActiveBar = new Vector(Direction, StartPoint[Direction], CenterLine - BarWidth / 2);
 			Vector sizeActiveBar = new Vector(Direction, ToPoint(Value)[Direction] - StartPoint[Direction], BarWidth);
 			VectorRectangle activeBarRectangle = new VectorRectangle(topLeftActiveBar, sizeActiveBar);
-			g.FillRectangle(new SolidBrush(ActiveBarColor), activeBarRectangle.PositiveRectangle().Round());
+			using (SolidBrush brush = new SolidBrush(ActiveBarColor))
+				g.FillRectangle(brush, activeBarRectangle.PositiveRectangle().Round());
 		}
 
 		/// <summary>
@@ -45,7 +46,8 @@ namespace JalveVex.Instrumentation
 			Vector topLeftActiveBar = new Vector(Direction, StartPoint[Direction], CenterLine - BarWidth / 2);
 			Vector sizeActiveBar = new Vector(Direction, EndPoint[Direction] - StartPoint[Direction], BarWidth);
 			VectorRectangle activeBarRectangle = new VectorRectangle(topLeftActiveBar, sizeActiveBar);
-			g.FillRectangle(new SolidBrush(InactiveBarColor), activeBarRectangle.PositiveRectangle().Round());
+			using (SolidBrush brush = new SolidBrush(InactiveBarColor))
+				g.FillRectangle(brush, activeBarRectangle.PositiveRectangle().Round());
 		}
 
 		/// <summary>
@@ -66,15 +68,18 @@ namespace JalveVex.Instrumentation
 					(int)(SliderRectangle.X + SliderRectangle.Width / 2 - SliderImage.Size.Width/2),
 					(int)(SliderRectangle.Y + SliderRectangle.Height/2 - SliderImage.Size.Height/2),
 					SliderImage.Width, SliderImage.Height), 0, 0, SliderImage.Width, SliderImage.Height, GraphicsUnit.Pixel, attributes);
+				attributes.Dispose();
 			}
 			else
 			{
 				System.Drawing.Rectangle rect = new System.Drawing.Rectangle((int)SliderRectangle.X, (int)SliderRectangle.Y, (int)SliderRectangle.Width, (int)SliderRectangle.Height);
-				g.FillRectangle(new SolidBrush(SliderBarColor), rect);
+				using (SolidBrush brush = new SolidBrush(SliderBarColor))
+					g.FillRectangle(brush, rect);
 				// Shrinking by 3 on every side leaves a 3-pixel border of SliderBarColor around
 				// the LED fill; a slider smaller than 6 pixels leaves no LED area.
 				rect.Inflate(-3, -3);
-				g.FillRectangle(new SolidBrush(LedColor), rect);
+				using (SolidBrush brush = new SolidBrush(LedColor))
+					g.FillRectangle(brush, rect);
 			}
 		}
 		

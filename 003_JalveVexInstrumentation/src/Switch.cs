@@ -237,9 +237,12 @@ namespace JalveVex.Instrumentation
 					controlTopLeftOuter,
 					(Vector)semisizeMiddle).PositiveRectangle();
 				
-				g.FillRectangle(new SolidBrush(LightColor),drawTopOuter.Round());
-				g.FillRectangle(new SolidBrush(LightLightColor), drawButtomInner.Round());
-				g.FillRectangle(new SolidBrush(DarkColor), drawButtomOuter.Round());
+				using (SolidBrush brush = new SolidBrush(LightColor))
+					g.FillRectangle(brush,drawTopOuter.Round());
+				using (SolidBrush brush = new SolidBrush(LightLightColor))
+					g.FillRectangle(brush, drawButtomInner.Round());
+				using (SolidBrush brush = new SolidBrush(DarkColor))
+					g.FillRectangle(brush, drawButtomOuter.Round());
 			}
 			else
 			{
@@ -255,9 +258,12 @@ namespace JalveVex.Instrumentation
 					(Vector)semisizeMiddle).PositiveRectangle();
 				drawButtomOuter = new VectorRectangle(controlTopLeftInner, (Vector)choiceSize).PositiveRectangle();
 
-				g.FillRectangle(new SolidBrush(LightLightColor),drawTopInner.Round());
-				g.FillRectangle(new SolidBrush(MiddleColor), drawMiddle.Round());
-				g.FillRectangle(new SolidBrush(LightColor),drawButtomOuter.Round());
+				using (SolidBrush brush = new SolidBrush(LightLightColor))
+					g.FillRectangle(brush,drawTopInner.Round());
+				using (SolidBrush brush = new SolidBrush(MiddleColor))
+					g.FillRectangle(brush, drawMiddle.Round());
+				using (SolidBrush brush = new SolidBrush(LightColor))
+					g.FillRectangle(brush,drawButtomOuter.Round());
 			}
 
 			// LED
@@ -308,6 +314,7 @@ namespace JalveVex.Instrumentation
 			VectorRectangle ledRect = new VectorRectangle(ledCenter, ledSizePrivate).PositiveRectangle();
 
 			g.FillRectangle(ledBrush, ledRect.Round());
+			ledBrush.Dispose();
 
 			if (FaceStyle != FaceStyle.Smooth)
 			{
@@ -318,7 +325,7 @@ namespace JalveVex.Instrumentation
 				// Ribs cover the lower half, starting 4 pixels below the midline. In Reverse they
 				// move to the upper half. A depth adjustment keeps them off the pressed strip when
 				// Checked.
-				to = controlSize.Height;
+				to = controlTopLeft.Y+controlSize.Height;
 				curentY = controlTopLeft.Y+controlSize.Height/2+4;
 
 				if (Checked)
@@ -350,7 +357,9 @@ namespace JalveVex.Instrumentation
 				// RaisedNotch swaps the pens so each rib reads as raised.
 				if (this.faceStyle == FaceStyle.RaisedNotch)
 				{
+					cutLightPen.Dispose();
 					cutLightPen = new Pen(NotchLightColor);
+					cutDarkPen.Dispose();
 					cutDarkPen = new Pen(NotchDarkColor);
 				}
 				
@@ -368,6 +377,8 @@ namespace JalveVex.Instrumentation
 
 					curentY += 3;
 				}
+				cutDarkPen.Dispose();
+				cutLightPen.Dispose();
 			}
 		}
 		#endregion

@@ -91,14 +91,14 @@ namespace JalveVex.Instrumentation {
 				return value;
 			}
 			set {
-				// The value is clamped before the comparison and snapped after it. For example,
+				// The value is snapped, then clamped, before the comparison. For example,
 				// with a step of 5, an input of 12.5 becomes 10, because 2.5 rounds to 2.
+				if (step!=0)
+					value=Round(value/step)*step;
 				if (value>maximum) value=maximum;
 				if (value<minimum) value=minimum;
 				if (value!=this.value) {
-					if (step!=0)
-						this.value=Round(value/step)*step;
-					else this.value=value;
+					this.value=value;
 					OnValueChanged(EventArgs.Empty);
 					Invalidate();
 				}

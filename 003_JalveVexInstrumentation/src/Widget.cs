@@ -175,9 +175,11 @@ namespace JalveVex.Instrumentation {
 				Graphics gstat=Graphics.FromImage(staticLayer);
 				// A new bitmap starts transparent, so it is filled with BackColor first. The bevel
 				// is drawn after DrawStatic so that it stays on top.
-				gstat.FillRectangle(new SolidBrush(BackColor),0,0,Width,Height);
+				using(SolidBrush back=new SolidBrush(BackColor))
+					gstat.FillRectangle(back,0,0,Width,Height);
 				DrawStatic(gstat);
 				DrawBevel(gstat);
+				gstat.Dispose();
 				updateStatic=false;
 			}
 			{
@@ -189,6 +191,7 @@ namespace JalveVex.Instrumentation {
 				// One blit to the screen keeps the control flicker-free; the empty
 				// OnPaintBackground relies on this covering every pixel.
 				pe.Graphics.DrawImage(buffer,0,0);
+				g.Dispose();
 			}
 		}
 		#region Standard code

@@ -141,7 +141,8 @@ namespace JalveVex.Instrumentation {
 		/// <param name="g"><para>Graphics object to draw.</para></param>
 		protected override void DrawStatic(Graphics g) {
 			base.DrawStatic(g);
-			g.FillRectangle(new SolidBrush(BackColor),WorkRectangle);
+			using (SolidBrush brush=new SolidBrush(BackColor))
+				g.FillRectangle(brush,WorkRectangle);
 		}
 		/// <summary>
 		/// <para>Overrides Widget.DrawDynamic(<paramref name="g"/>).</para>
@@ -166,7 +167,8 @@ namespace JalveVex.Instrumentation {
 			size2=new Vector(Direction,size.Width,size.Height/2);
 			if (isDown) start2=new Vector(Direction,start.X,start.Y);
 			else start2=new Vector(Direction,start.X,start.Y+size.Height/2);
-			g.FillRectangle(new SolidBrush(FaceColor),Round(start2.X),Round(start2.Y),Round(size2.Width),Round(size2.Height));
+			using (SolidBrush brush=new SolidBrush(FaceColor))
+				g.FillRectangle(brush,Round(start2.X),Round(start2.Y),Round(size2.Width),Round(size2.Height));
 			// Two light lines on the top and left edges and two dark lines on the bottom and right
 			// edges give the face a raised edge two pixels thick.
 			g.DrawLine(pf,(int)start2.X,(int)start2.Y,(int)(start2.X+size2.Width),(int) start2.Y);
@@ -179,7 +181,9 @@ namespace JalveVex.Instrumentation {
 			g.DrawLine(pd,(int)(start2.X+size2.Width-1),(int)(start2.Y+size2.Height-1),(int)(start2.X+1),(int) (start2.Y+size2.Height-1));
 			// RaisedNotch swaps the pens, which inverts the color order of each notch's line pair.
 			if (faceStyle==FaceStyle.RaisedNotch) {
+				pd.Dispose();
 				pd=new Pen(NotchLightColor);
+				pf.Dispose();
 				pf=new Pen(NotchDarkColor);
 			}
 			Brush b;
@@ -201,6 +205,7 @@ namespace JalveVex.Instrumentation {
 			// orientation.
 			ledSize=new Vector(Direction,LedSize.Width,LedSize.Height);
 			g.FillRectangle(b,Round(ledStart.X),Round(ledStart.Y),Round(ledSize.X),Round(ledSize.Y));
+			b.Dispose();
 			if (FaceStyle!=FaceStyle.Smooth) {
 				// maxX is the limit along the travel and ticY is the position of the first notch.
 				// With start.Y=0, a length of 100, an LED 10 long, no Reverse and isDown, notches
@@ -232,6 +237,8 @@ namespace JalveVex.Instrumentation {
 					ticY+=3;
 				}
 			}
+			pd.Dispose();
+			pf.Dispose();
 		}
 		/// <summary>
 		/// <para>Gets or sets size of led.</para>

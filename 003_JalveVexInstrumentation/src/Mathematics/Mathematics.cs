@@ -59,7 +59,8 @@ namespace JalveVex.Instrumentation.Mathematics
 		public bool Contains(Vector v)
 		{
 			bool ret=false;
-			if(Left <= v.X && v.X <= Right  &&  Top <= v.Y && v.Y <= Bottom) ret=true;
+			VectorRectangle r=PositiveRectangle();
+			if(r.Left <= v.X && v.X <= r.Right  &&  r.Top <= v.Y && v.Y <= r.Bottom) ret=true;
 			else ret = false;
 			return ret;
 		}

@@ -182,8 +182,8 @@ namespace JalveVex.Instrumentation.Model
             {
                 if (this.transformMatrix == null)
                 {
-                    // The matrix rotates around the bounds center by 90 minus Angle degrees; with
-                    // Angle 0 this is a 90 degree rotation, not the identity.
+                    // GetTransformMatrix turns by 90 degrees less the angle it is given, so the
+                    // matrix rotates around the bounds center by Angle; Angle 0 is the identity.
                     transformMatrix = GeometryLogic.GetTransformMatrix(this.Bounds.Center, Vector.ToRadians(-this.Angle + 90));
                 }
                 return this.transformMatrix;

@@ -82,6 +82,7 @@ namespace JalveVex.Instrumentation.Model
 			path.AddLine(point3, point1);
 			args.Stream.FillPath(Fill, path);
 			args.Stream.DrawGraphicsPath(Stroke, path);
+			path.Dispose();
 		}
 		public override bool GetHitTest(Vector point)
 		{

@@ -74,6 +74,7 @@ namespace JalveVex.Instrumentation.Model
 
 			args.Stream.FillPath(Fill, path);
 			args.Stream.DrawGraphicsPath(Stroke, path);
+			path.Dispose();
 		}
 	}
 }

@@ -154,7 +154,7 @@ namespace JalveVex.Instrumentation.Model
 			{
 				// This records the unshifted scale value under the pointer at press time; the drag
 				// deltas are measured from it.
-				oldValue = RoundValue(InnerPointToValue(args.GetPosition(this)));
+				oldValue = InnerPointToValue(args.GetPosition(this));
 
 				SetDragged(true);
 				SetPressed(true);

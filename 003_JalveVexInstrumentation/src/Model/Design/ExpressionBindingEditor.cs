@@ -64,13 +64,13 @@ namespace JalveVex.Instrumentation.Model.Design
 			return true;
 		}
 		/// <summary>
-		/// Blank or whitespace-only text draws nothing. Otherwise a parse returning ErrorExp
-		/// selects the error icon.
+		/// No text (as for a selection whose expressions differ), blank or whitespace-only text
+		/// draws nothing. Otherwise a parse returning ErrorExp selects the error icon.
 		/// </summary>
 		public override void PaintValue(PaintValueEventArgs e)
 		{
 			string expression = (string) e.Value;
-			if(expression.Trim().Length > 0)
+			if(expression != null && expression.Trim().Length > 0)
 			{
 				Parser parser = new Parser();
 				ErrorExp error = parser.Parse(expression) as ErrorExp;

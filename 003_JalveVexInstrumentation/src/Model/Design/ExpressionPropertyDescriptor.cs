@@ -142,7 +142,7 @@ namespace JalveVex.Instrumentation.Model.Design
             {
                 GetBinding(component).Expression = newValue;
             }
-            OnValueChanged(this, new EventArgs());
+            OnValueChanged(component, new EventArgs());
         }
 
         /// <summary>

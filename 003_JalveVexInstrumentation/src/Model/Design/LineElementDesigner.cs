@@ -30,9 +30,8 @@ namespace JalveVex.Instrumentation.Model.Design {
             Stroke solidStroke = new SimpleStroke(LineStyle.Solid, System.Drawing.Color.Blue, 1.0d);
             Vector startPointNorm = view.ToView(LineElement, LineElement.StartPoint);
             Vector endPointNorm = view.ToView(LineElement, LineElement.EndPoint);
-            // The direction comes from element coordinates, while the arrow ends come from view
-            // coordinates.
-            Vector distanse = LineElement.EndPoint - LineElement.StartPoint;
+            // The direction and the arrow ends come from view coordinates.
+            Vector distanse = endPointNorm - startPointNorm;
             stream.BeginGroup();
             //draw arrows
             distanse.Length = arrowSize; 

@@ -22,6 +22,9 @@ namespace JalveVex.Instrumentation.Model.Design {
         /// <param name="value"></param>
         /// <returns></returns>
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value) {
+            // Stored before the drop-down opens, so closing without a click, or showing no
+            // drop-down at all, returns the original value.
+            oldValue = value as string;
             if (context != null && context.Instance != null && provider != null) {
                 edSvc = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
                 if (edSvc != null) {
@@ -49,13 +52,11 @@ namespace JalveVex.Instrumentation.Model.Design {
                             listBox.SelectedIndex = listBox.Items.IndexOf(value);
                         }
                         listBox.Click += ValueChanged;
-                        // Stored before the drop-down opens, so closing without a click returns
-                        // the original value.
-                        oldValue = value as string;
                         // Blocks until the drop-down is closed, either by ValueChanged or by the
                         // user leaving it.
                         edSvc.DropDownControl(listBox);
                     }
+                    listBox.Dispose();
                 }
             }
 

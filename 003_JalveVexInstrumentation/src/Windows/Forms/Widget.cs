@@ -322,6 +322,7 @@ public class Widget:SimpleViewFrame
 			// Width-1 and Height-1 keep the right and bottom sides of the outline inside the
 			// control.
 			e.Graphics.DrawRectangle(pen,rectangle.X,rectangle.Y,rectangle.Width-1,rectangle.Height-1);
+			pen.Dispose();
 		}
 		// A missing license counts as trial.
 		if(license==null || license.IsTrial)

@@ -39,7 +39,7 @@ namespace JalveVex.Instrumentation.Windows.Forms.Design
 			heightTextBox.Text = ((int) Unit.Convert(size.Height, Unit.InternalUnit, Unit.Pixel)).ToString();
 			// Pixels per inch, taken as the ratio of the inch and pixel unit factors, is shown as
 			// the default dpi.
-			resolutionTextBox.Text = (Unit.Inch.K / Unit.Pixel.K).ToString();
+			resolutionTextBox.Text = (Unit.Inch.K / Unit.Pixel.K).ToString(CultureInfo.InvariantCulture);
 		}
 
 		public int ImageHeight

@@ -15,6 +15,7 @@ namespace JalveVex.Instrumentation.Windows.Forms.Design
 		
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value) 
 		{
+			this.oldValue = value as string;
 			if(context != null && context.Instance != null && provider != null) 
 			{
 				edSvc = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
@@ -55,8 +56,8 @@ namespace JalveVex.Instrumentation.Windows.Forms.Design
 						
 						// DropDownControl blocks until closed; if the user dismisses without
 						// clicking, this incoming value is returned unchanged.
-						this.oldValue = value as string;
 						edSvc.DropDownControl(rangeList);
+						rangeList.Dispose();
 					}
 				}
 			}

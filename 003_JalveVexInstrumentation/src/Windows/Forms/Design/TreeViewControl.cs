@@ -430,6 +430,9 @@ namespace JalveVex.Instrumentation.Windows.Forms.Design {
 				ChangeParent(e1, n1, d1i, n2, d2i);
 			}
 
+			if (isDragDrop) {
+				nodeToBeDeleted.ForeColor = Color.Empty;
+			}
 			isDragDrop = false;
 			canDrop = false;
 			this.Cursor = Cursors.Default;
@@ -483,6 +486,8 @@ namespace JalveVex.Instrumentation.Windows.Forms.Design {
 
 
 				if (selectedNode != dropNode) {
+					if (selectedNode != null)
+						SelectNode(selectedNode);
 					selectedNode = dropNode;
 					dropNode.BackColor = DropNodeColor;
 				}
@@ -490,8 +495,8 @@ namespace JalveVex.Instrumentation.Windows.Forms.Design {
 			else {
 				this.Cursor = InstrumentationCursors.InsertBehind;
 				if (selectedNode != null) {
+					SelectNode(selectedNode);
 					selectedNode = null;
-					SelectNode(dropNode);
 				}
 			}
 		}
@@ -506,6 +511,7 @@ namespace JalveVex.Instrumentation.Windows.Forms.Design {
 				return;
 			}
 			if (isDragDrop) {
+				nodeToBeDeleted.ForeColor = Color.Empty;
 				UpdateTreeView();
 				this.Cursor = Cursors.Default;
 			}

@@ -81,7 +81,9 @@ namespace JalveVex.Instrumentation.Windows.Forms.Design {
 			stringFormat.LineAlignment = System.Drawing.StringAlignment.Far;
 			stringFormat.Alignment = System.Drawing.StringAlignment.Far;
 			// The hint is drawn in the widget's bottom-right corner.
-			e.Graphics.DrawString("Double click to run designer.", new System.Drawing.Font("Times", 8), System.Drawing.Brushes.Blue, widget.ClientRectangle.Right, widget.ClientRectangle.Bottom, stringFormat);
+			using (System.Drawing.Font font = new System.Drawing.Font("Times", 8))
+				e.Graphics.DrawString("Double click to run designer.", font, System.Drawing.Brushes.Blue, widget.ClientRectangle.Right, widget.ClientRectangle.Bottom, stringFormat);
+			stringFormat.Dispose();
 		}
 	}
 }
