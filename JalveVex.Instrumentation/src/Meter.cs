@@ -16,13 +16,13 @@ namespace JalveVex.Instrumentation
 		{
 			get
 			{
-				return borderCircleСolor;
+				return borderCircleColor;
 			}
 			set
 			{
-				if (this.borderCircleСolor != value)
+				if (this.borderCircleColor != value)
 				{
-					this.borderCircleСolor = value;
+					this.borderCircleColor = value;
 					InvalidateStatic();
 				}
 			}
@@ -32,13 +32,13 @@ namespace JalveVex.Instrumentation
 		{
 			get
 			{
-				return circleСolor;
+				return circleColor;
 			}
 			set
 			{
-				if (this.circleСolor != value)
+				if (this.circleColor != value)
 				{
-					this.circleСolor = value;
+					this.circleColor = value;
 					InvalidateStatic();
 				}
 			}
@@ -48,15 +48,15 @@ namespace JalveVex.Instrumentation
 		{
 			get
 			{
-				return сircleRadius;
+				return circleRadius;
 			}
 			set
 			{
 				// The radius is not checked against the control size, so large values are clipped
 				// by the control bounds.
-				if (this.сircleRadius != value)
+				if (this.circleRadius != value)
 				{
-					this.сircleRadius = value;
+					this.circleRadius = value;
 					InvalidateStatic();
 				}
 			}
@@ -66,9 +66,9 @@ namespace JalveVex.Instrumentation
 		
 		#region Private
 
-		private Color borderCircleСolor = Color.Black;
-		private Color circleСolor = Color.LightSkyBlue;
-		private int сircleRadius = 90;
+		private Color borderCircleColor = Color.Black;
+		private Color circleColor = Color.LightSkyBlue;
+		private int circleRadius = 90;
 		
 		protected override void DrawStatic(Graphics g)
 		{
