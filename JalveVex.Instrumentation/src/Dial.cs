@@ -51,8 +51,8 @@ namespace JalveVex.Instrumentation
                         {
                             // Centres the image on the dial centre, which can differ from the work
                             // rectangle's centre.
-                            Rectangle r = new Rectangle(Round(CenterPoint.X - (decimal)(dialImage.Width / 2)),
-                                Round(CenterPoint.Y - (decimal)(dialImage.Height / 2)),
+                            Rectangle r = new Rectangle(Round(CenterPoint.X - dialImage.Width / 2),
+                                Round(CenterPoint.Y - dialImage.Height / 2),
                                 dialImage.Width, dialImage.Height);
 
                             g.DrawImage(dialImage, r, 0, 0, dialImage.Width, dialImage.Height, GraphicsUnit.Pixel, attr);

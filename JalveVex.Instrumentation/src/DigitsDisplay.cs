@@ -374,15 +374,15 @@ namespace JalveVex.Instrumentation
 				{
 					// Colon dots sit at 30% and 70% of the digit height. For example, a height of
 					// 24 puts them 7 and 16 pixels down, using integer math.
-					g.FillRectangle((Brush)activeBrush,(int)Math.Round(pos.X,0),(int)Math.Round(pos.Y+digitHeight*3/10,0),(int)Math.Round((decimal)segmentThickness,0),(int)Math.Round((decimal)segmentThickness,0));
-					g.FillRectangle((Brush)activeBrush,(int)Math.Round(pos.X,0),(int)Math.Round(pos.Y+digitHeight*7/10,0),(int)Math.Round((decimal)segmentThickness,0),(int)Math.Round((decimal)segmentThickness,0));
+					g.FillRectangle(activeBrush,(int)Math.Round(pos.X,0),(int)Math.Round(pos.Y+digitHeight*3/10,0),(int)Math.Round((decimal)segmentThickness,0),(int)Math.Round((decimal)segmentThickness,0));
+					g.FillRectangle(activeBrush,(int)Math.Round(pos.X,0),(int)Math.Round(pos.Y+digitHeight*7/10,0),(int)Math.Round((decimal)segmentThickness,0),(int)Math.Round((decimal)segmentThickness,0));
 					pos.X += digitSpace + SegmentThickness;
 				}
 				else if (c == '.' || c == ',')
 				{
 					// The decimal point is drawn just below the digit's baseline, at pos.Y plus
 					// DigitHeight, and is not centred on a digit cell.
-					g.FillRectangle((Brush)activeBrush,(int)Math.Round(pos.X,0),(int)Math.Round(pos.Y+digitHeight,0),(int)Math.Round((decimal)segmentThickness,0),(int)Math.Round((decimal)segmentThickness,0));
+					g.FillRectangle(activeBrush,(int)Math.Round(pos.X,0),(int)Math.Round(pos.Y+digitHeight,0),(int)Math.Round((decimal)segmentThickness,0),(int)Math.Round((decimal)segmentThickness,0));
 					pos.X += digitSpace + SegmentThickness;
 				}
 			}

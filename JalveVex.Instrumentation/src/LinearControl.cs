@@ -64,10 +64,10 @@ namespace JalveVex.Instrumentation
 			// The top text sits above the scale: half the scale width, the ticks on that side if
 			// they are drawn, a gap of 2 and the text height. With width 20, ticks 8 and text 13
 			// high, the top is 10 + 8 + 2 + 13 = 33 above the centre line.
-			Vector CornerTopLeft = new Vector(this.Direction, SDisplacedPont.X - s[this.Direction] / 2, SDisplacedPont.Y - (decimal)(this.TicksPosition == SliderElementsPosition.Both || this.TicksPosition == SliderElementsPosition.TopLeft ? this.TicksLenght : 0) - (decimal)(this.ScaleWidth/2)- 2 - s.GetSecondaryValue(this.Direction));
+			Vector CornerTopLeft = new Vector(this.Direction, SDisplacedPont.X - s[this.Direction] / 2, SDisplacedPont.Y - (this.TicksPosition == SliderElementsPosition.Both || this.TicksPosition == SliderElementsPosition.TopLeft ? this.TicksLenght : 0) - this.ScaleWidth/2- 2 - s.GetSecondaryValue(this.Direction));
 			// The bottom text starts just below the scale and any bottom ticks, so its height is
 			// not subtracted.
-			Vector CornerBottomRight = new Vector(this.Direction, SDisplacedPont.X - s[this.Direction] / 2, SDisplacedPont.Y + (decimal)(this.TicksPosition == SliderElementsPosition.Both || this.TicksPosition == SliderElementsPosition.BottomRight ? this.TicksLenght : 0) + (decimal)(this.ScaleWidth / 2) + 2);
+			Vector CornerBottomRight = new Vector(this.Direction, SDisplacedPont.X - s[this.Direction] / 2, SDisplacedPont.Y + (this.TicksPosition == SliderElementsPosition.Both || this.TicksPosition == SliderElementsPosition.BottomRight ? this.TicksLenght : 0) + this.ScaleWidth / 2 + 2);
 
 			// Both matches the top and the bottom branches, so the text is drawn twice.
 			if (position == SliderElementsPosition.TopLeft | position == SliderElementsPosition.Both)
@@ -78,7 +78,7 @@ namespace JalveVex.Instrumentation
 					using (SolidBrush backBrush = new SolidBrush(color))
 						g.FillRectangle(backBrush, Round(CornerTopLeft.X), Round(CornerTopLeft.Y), Round(s.Width), Round(s.Height));
 				using (SolidBrush textBrush = new SolidBrush(c))
-					g.DrawString(text, Font, textBrush, (float)Round(CornerTopLeft.X), (float)Round(CornerTopLeft.Y));
+					g.DrawString(text, Font, textBrush, Round(CornerTopLeft.X), Round(CornerTopLeft.Y));
 			}
 
 			if (position == SliderElementsPosition.BottomRight | position == SliderElementsPosition.Both)
@@ -87,7 +87,7 @@ namespace JalveVex.Instrumentation
 					using (SolidBrush backBrush = new SolidBrush(color))
 						g.FillRectangle(backBrush, Round(CornerBottomRight.X), Round(CornerBottomRight.Y), Round(s.Width), Round(s.Height));
 				using (SolidBrush textBrush = new SolidBrush(c))
-					g.DrawString(text, Font, textBrush, (float)Round(CornerBottomRight.X), (float)Round(CornerBottomRight.Y));
+					g.DrawString(text, Font, textBrush, Round(CornerBottomRight.X), Round(CornerBottomRight.Y));
 			}
 
 			// Internal text is centred on the scale point itself; the corner is built without a
@@ -99,7 +99,7 @@ namespace JalveVex.Instrumentation
 					using (SolidBrush backBrush = new SolidBrush(color))
 						g.FillRectangle(backBrush, Round(CornerTopLeft.X), Round(CornerTopLeft.Y), Round(s.Width), Round(s.Height));
 				using (SolidBrush textBrush = new SolidBrush(c))
-					g.DrawString(text, Font, textBrush, (float)Round(CornerTopLeft.X), (float)Round(CornerTopLeft.Y));
+					g.DrawString(text, Font, textBrush, Round(CornerTopLeft.X), Round(CornerTopLeft.Y));
 			}
 		}
 
@@ -115,10 +115,10 @@ namespace JalveVex.Instrumentation
 				for (int mainNotch = 0; mainNotch <= this.ScaleDivisions; mainNotch++)
 				{
 					Vector mainPoint = FromPoint(mainNotch / (decimal)this.ScaleDivisions);
-					Vector mainPoint1 = new Vector(Direction, mainPoint.X, mainPoint.Y - TicksLenght - (decimal)(this.ScaleWidth / 2));
-					Vector mainPoint2 = new Vector(Direction, mainPoint.X, mainPoint.Y - (decimal)(this.ScaleWidth / 2));
-					Vector mainPoint3 = new Vector(Direction, mainPoint.X, mainPoint.Y + (decimal)(this.ScaleWidth / 2));
-					Vector mainPoint4 = new Vector(Direction, mainPoint.X, mainPoint.Y + TicksLenght + (decimal)(this.ScaleWidth / 2));
+					Vector mainPoint1 = new Vector(Direction, mainPoint.X, mainPoint.Y - TicksLenght - this.ScaleWidth / 2);
+					Vector mainPoint2 = new Vector(Direction, mainPoint.X, mainPoint.Y - this.ScaleWidth / 2);
+					Vector mainPoint3 = new Vector(Direction, mainPoint.X, mainPoint.Y + this.ScaleWidth / 2);
+					Vector mainPoint4 = new Vector(Direction, mainPoint.X, mainPoint.Y + TicksLenght + this.ScaleWidth / 2);
 					this.DrawLine(g, GetColor(mainNotch * 100 / this.ScaleDivisions), mainPoint1, mainPoint2, mainPoint3, mainPoint4);
 					// The last main tick has no sub-ticks after it; the inner loop starts at 1 so
 					// it never repeats a main tick.
@@ -128,14 +128,14 @@ namespace JalveVex.Instrumentation
 							// The fraction of a sub-tick is the main step plus a share of one
 							// division; with 10 divisions and 5 sub-divisions, main 2 and sub 3
 							// gives 0.2 + 0.06 = 0.26.
-							decimal value = mainNotch / (decimal)this.ScaleDivisions + secondNotch / (decimal)this.ScaleSubDivisions / (decimal)this.ScaleDivisions;
+							decimal value = mainNotch / (decimal)this.ScaleDivisions + secondNotch / (decimal)this.ScaleSubDivisions / ScaleDivisions;
 							Vector secondPoint = FromPoint(value);
 							// Sub-ticks hang out half as far as main ticks; TicksLenght / 2 is
 							// integer division, so a length of 9 gives 4.
-							Vector secondPoint1 = new Vector(Direction, secondPoint.X, secondPoint.Y - (decimal)(TicksLenght / 2) - (decimal)(this.ScaleWidth / 2));
-							Vector secondPoint2 = new Vector(Direction, secondPoint.X, secondPoint.Y - (decimal)(this.ScaleWidth / 2));
-							Vector secondPoint3 = new Vector(Direction, secondPoint.X, secondPoint.Y + (decimal)(this.ScaleWidth / 2));
-							Vector secondPoint4 = new Vector(Direction, secondPoint.X, secondPoint.Y + (decimal)(TicksLenght / 2) + (decimal)(this.ScaleWidth / 2));
+							Vector secondPoint1 = new Vector(Direction, secondPoint.X, secondPoint.Y - TicksLenght / 2 - this.ScaleWidth / 2);
+							Vector secondPoint2 = new Vector(Direction, secondPoint.X, secondPoint.Y - this.ScaleWidth / 2);
+							Vector secondPoint3 = new Vector(Direction, secondPoint.X, secondPoint.Y + this.ScaleWidth / 2);
+							Vector secondPoint4 = new Vector(Direction, secondPoint.X, secondPoint.Y + TicksLenght / 2 + this.ScaleWidth / 2);
 							this.DrawLine(g, GetColor(value * 100), secondPoint1, secondPoint2, secondPoint3, secondPoint4);
 						}
 				}

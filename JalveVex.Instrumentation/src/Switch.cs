@@ -207,14 +207,14 @@ namespace JalveVex.Instrumentation
 			bool outer = Checked && !Reverse || !Checked && Reverse;
 
 			VectorRectangle clickableZone = (VectorRectangle)WorkRectangle; 
-			Vector controlTopLeft = new Vector(Direction, (decimal)clickableZone.X, (decimal)clickableZone.Y);
-			Vector controlSize = new Vector(Direction,  (decimal)clickableZone.Width, (decimal)clickableZone.Height);
-			Vector choiceSize = new Vector(Direction, (decimal)controlSize.X,  (decimal)controlSize.Y/2);
+			Vector controlTopLeft = new Vector(Direction, clickableZone.X, clickableZone.Y);
+			Vector controlSize = new Vector(Direction,  clickableZone.Width, clickableZone.Height);
+			Vector choiceSize = new Vector(Direction, controlSize.X,  controlSize.Y/2);
 			// The pressed half is shortened by depth, and a depth-thick strip is drawn separately
 			// to suggest the step between the halves.
-			Vector semisizeMiddle = new Vector(Direction,(decimal)controlSize.X,  controlSize.Y/2-depth); 
+			Vector semisizeMiddle = new Vector(Direction,controlSize.X,  controlSize.Y/2-depth); 
 			Vector semisizeMiddle2 =
-				new Vector(Direction, (decimal)controlSize.X,  depth);
+				new Vector(Direction, controlSize.X,  depth);
 			Vector controlTopLeftOuter;
 			Vector controlTopLeftInner;
 			VectorRectangle drawTopOuter;
@@ -228,14 +228,14 @@ namespace JalveVex.Instrumentation
 				// Checked and not reversed: the top half is drawn flat in LightColor, and the
 				// lower half is split into a LightLightColor body and a DarkColor strip of depth
 				// at the bottom edge.
-				controlTopLeftOuter = new Vector(Direction, (decimal)controlTopLeft.X, (decimal)controlTopLeft.Y + controlSize.Y/2);
-				controlTopLeftInner=new Vector(Direction,  (decimal)controlTopLeft.X, (decimal)controlTopLeft.Y + controlSize.Y - depth);
+				controlTopLeftOuter = new Vector(Direction, controlTopLeft.X, controlTopLeft.Y + controlSize.Y/2);
+				controlTopLeftInner=new Vector(Direction,  controlTopLeft.X, controlTopLeft.Y + controlSize.Y - depth);
 				
-				drawTopOuter = new VectorRectangle(controlTopLeft, (Vector)choiceSize).PositiveRectangle();
-				drawButtomOuter = new VectorRectangle(controlTopLeftInner, (Vector)semisizeMiddle2).PositiveRectangle();
+				drawTopOuter = new VectorRectangle(controlTopLeft, choiceSize).PositiveRectangle();
+				drawButtomOuter = new VectorRectangle(controlTopLeftInner, semisizeMiddle2).PositiveRectangle();
 				drawButtomInner = new VectorRectangle(
 					controlTopLeftOuter,
-					(Vector)semisizeMiddle).PositiveRectangle();
+					semisizeMiddle).PositiveRectangle();
 				
 				using (SolidBrush brush = new SolidBrush(LightColor))
 					g.FillRectangle(brush,drawTopOuter.Round());
@@ -248,15 +248,15 @@ namespace JalveVex.Instrumentation
 			{
 				// Otherwise: a depth-high LightLightColor strip at the top, then MiddleColor down
 				// to the midline, then the lower half in LightColor.
-				controlTopLeftOuter=new Vector(Direction, (decimal)controlTopLeft.X, (decimal)controlTopLeft.Y + depth); 
-				controlTopLeftInner=new Vector(Direction, (decimal)controlTopLeft.X, (decimal)controlTopLeft.Y + controlSize.Y/2); 
+				controlTopLeftOuter=new Vector(Direction, controlTopLeft.X, controlTopLeft.Y + depth); 
+				controlTopLeftInner=new Vector(Direction, controlTopLeft.X, controlTopLeft.Y + controlSize.Y/2); 
 				drawTopInner = new VectorRectangle(
 					controlTopLeft,
-					(Vector)semisizeMiddle2).PositiveRectangle();
+					semisizeMiddle2).PositiveRectangle();
 				drawMiddle = new VectorRectangle(
 					controlTopLeftOuter,
-					(Vector)semisizeMiddle).PositiveRectangle();
-				drawButtomOuter = new VectorRectangle(controlTopLeftInner, (Vector)choiceSize).PositiveRectangle();
+					semisizeMiddle).PositiveRectangle();
+				drawButtomOuter = new VectorRectangle(controlTopLeftInner, choiceSize).PositiveRectangle();
 
 				using (SolidBrush brush = new SolidBrush(LightLightColor))
 					g.FillRectangle(brush,drawTopInner.Round());
@@ -294,7 +294,7 @@ namespace JalveVex.Instrumentation
 				{
 					ledCenter = new Vector(Direction,controlTopLeft.X + (controlSize.X/2-ledSize.Width/2),controlTopLeft.Y+3);
 				}
-				ledSizePrivate = new Vector(Direction,(decimal)ledSize.Width,(decimal)ledSize.Height);
+				ledSizePrivate = new Vector(Direction,ledSize.Width,ledSize.Height);
 			}
 			else
 			{
@@ -308,7 +308,7 @@ namespace JalveVex.Instrumentation
 				}
 				// Negative sizes let the LED be placed from its far corner. PositiveRectangle
 				// normalises the result before filling.
-				ledSizePrivate = new Vector(Direction,(decimal)-ledSize.Width,(decimal)-ledSize.Height);
+				ledSizePrivate = new Vector(Direction,-ledSize.Width,-ledSize.Height);
 			}
 
 			VectorRectangle ledRect = new VectorRectangle(ledCenter, ledSizePrivate).PositiveRectangle();
@@ -330,7 +330,7 @@ namespace JalveVex.Instrumentation
 
 				if (Checked)
 				{
-					to -= (decimal)depth;
+					to -= depth;
 				}
 
 				if (Reverse)
@@ -339,8 +339,8 @@ namespace JalveVex.Instrumentation
 					curentY -= controlSize.Height/2;
 					if (Checked)
 					{
-						to += (decimal)depth;
-						curentY += (decimal)depth;
+						to += depth;
+						curentY += depth;
 					}
 				}
 

@@ -547,7 +547,7 @@ namespace JalveVex.Instrumentation.Model
 		{
 			// setup jpeg compression info
 			ImageCodecInfo codec = GetEncoderInfo("image/jpeg");
-			EncoderParameter parameter = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)jpegQuality);
+			EncoderParameter parameter = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, jpegQuality);
 			EncoderParameters ecodecParameters = new EncoderParameters(1);
 			ecodecParameters.Param[0] = parameter;
 				

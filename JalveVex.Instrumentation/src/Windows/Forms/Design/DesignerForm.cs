@@ -248,7 +248,7 @@ namespace JalveVex.Instrumentation.Windows.Forms.Design
 		void TestMode(object sender, EventArgs e)
 		{
 			testMode.Checked = !testMode.Checked;
-			frame.Manager.Tool = testMode.Checked ? (Tool)new InstrumentationPickTool(frame.Manager) : selectTool;
+			frame.Manager.Tool = testMode.Checked ? new InstrumentationPickTool(frame.Manager) : selectTool;
 		}
 
 		/// <summary>
