@@ -164,7 +164,6 @@ namespace JalveVex.Instrumentation
 					if(useLabels)
 						s = labels[n];
 
-					Vector size = new Vector(g.MeasureString(s, Font).ToSize());
 					DrawText(g, labelsCount != 0 ? n / (decimal)(labelsCount) : .5m, s, LabelsPosition, Color.Transparent);
 				}
 			}

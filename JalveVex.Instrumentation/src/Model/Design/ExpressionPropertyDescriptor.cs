@@ -132,7 +132,6 @@ namespace JalveVex.Instrumentation.Model.Design
         public override void SetValue(object component, object value)
         {
             ExpressionBinding eb = GetBinding(component);
-            string expression = eb.Expression;
             string newValue = (string) value;
             if (newValue.Trim() == string.Empty)
             {

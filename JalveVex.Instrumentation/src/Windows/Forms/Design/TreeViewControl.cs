@@ -375,7 +375,6 @@ namespace JalveVex.Instrumentation.Windows.Forms.Design {
 		private void treeView1_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e) {
 
 			if (nodeToBeDeleted != null) {
-				Rectangle r = nodeToBeDeleted.Bounds;
 				ISelection selection = GetService(typeof(ISelection)) as ISelection;
 				if (selection != null) {
 					// Shift alone adds to the current selection; any other modifier state replaces
@@ -388,8 +387,6 @@ namespace JalveVex.Instrumentation.Windows.Forms.Design {
 			}
 
 			if (isDragDrop && canDrop) {
-				ISelection selection = GetService(typeof(ISelection)) as ISelection;
-
 				Rectangle r1 = dropNode.Bounds;
 
 
