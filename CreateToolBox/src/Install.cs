@@ -51,12 +51,12 @@ namespace CreateToolBox {
 			EnvDTE.ToolBox toolBox = (EnvDTE.ToolBox)window.Object;
 			EnvDTE.ToolBoxTabs toolBoxTabs = toolBox.ToolBoxTabs;
 
-			EnvDTE.ToolBoxTab addIn = toolBoxTabs.Add(name);
+			EnvDTE.ToolBoxTab toolBoxTab = toolBoxTabs.Add(name);
 
 			window.Visible = true;
 			window.DTE.ExecuteCommand("View.PropertiesWindow", "");
 
-			return addIn;
+			return toolBoxTab;
 		}
 
 		private static EnvDTE.ToolBoxTab GetToolBoxTab(string name, EnvDTE.DTE dteObject) {

@@ -23,11 +23,11 @@ namespace JalveVex.Instrumentation
                 {
                     // Tick positions are fractions of the scale from 0 to 1; with ticksCount 10,
                     // tick 3 sits at 0.3 and PercentToValue maps that onto the value range.
-                    decimal value = (decimal)i / ticksCount;
-                    decimal v = PercentToValue(value);
+                    decimal percent = (decimal)i / ticksCount;
+                    decimal v = PercentToValue(percent);
                     Vector p = ToPoint(v, TicksRadius);
                     Vector p1 = ToPoint(v, TicksRadius + ticksLenght);
-                    using (Pen pen = new Pen(GetColor(value * 100)))
+                    using (Pen pen = new Pen(GetColor(percent * 100)))
                         g.DrawLine(pen, Round(p.X), Round(p.Y), Round(p1.X), Round(p1.Y));
                     // The last major tick ends the scale, so it gets no minor ticks after it.
                     if (i != ticksCount)
@@ -36,14 +36,14 @@ namespace JalveVex.Instrumentation
                         {
                             // Minor tick k lies k/(sub*count) past its major tick; with 5
                             // subdivisions and 10 ticks, k=2 after 0.3 gives 0.34.
-                            decimal value_k = value + (decimal)k / ticksSubDivisionsCount / ticksCount;
-                            decimal v_k = PercentToValue(value_k);
+                            decimal percent_k = percent + (decimal)k / ticksSubDivisionsCount / ticksCount;
+                            decimal v_k = PercentToValue(percent_k);
                             Vector p_k = ToPoint(v_k, TicksRadius);
                             // Minor ticks are half the length of major ticks.
                             Vector p1_k = ToPoint(v_k, ticksLenght / 2 + TicksRadius);
                             // GetColor expects a percentage, so the 0..1 fraction is scaled by
                             // 100.
-                            using (Pen pen_k = new Pen(GetColor(value_k * 100)))
+                            using (Pen pen_k = new Pen(GetColor(percent_k * 100)))
                                 g.DrawLine(pen_k, Round(p_k.X), Round(p_k.Y), Round(p1_k.X), Round(p1_k.Y));
                         }
                     }
@@ -74,8 +74,8 @@ namespace JalveVex.Instrumentation
                 {
                     // With a single label there is no spacing to divide by, so it is placed at the
                     // middle of the scale.
-                    decimal value = count != 0 ? (decimal)i / count : 0.5m;
-                    decimal v = PercentToValue(value);
+                    decimal percent = count != 0 ? (decimal)i / count : 0.5m;
+                    decimal v = PercentToValue(percent);
                     string str = FormatValue(v);
                     if (fixedLabels) str = labels[i];
 
@@ -84,7 +84,7 @@ namespace JalveVex.Instrumentation
                     Vector size = new Vector(g.MeasureString(str, this.Font).ToSize());
                     Vector p = ToPoint(v, this.labelsRadius);
 
-                    using (SolidBrush brush = new SolidBrush(GetColor(value * 100)))
+                    using (SolidBrush brush = new SolidBrush(GetColor(percent * 100)))
                         g.DrawString(
                         str,
                         this.Font,

@@ -236,13 +236,13 @@ namespace JalveVex.Instrumentation
 			// The angle is measured forward from the start across 0°, so start 315 and a pointer
 			// at 45 gives 90.
 			decimal totalAcross = (angle - startAngle + 360) % 360; 
-			decimal a = totalAcross / totalAngle;
+			decimal percent = totalAcross / totalAngle;
 			if(reverseScale)
-				a = 1 - a;
+				percent = 1 - percent;
 			// The point lies in the gap outside the arc, or exactly on one end. The result snaps
 			// to Minimum or Maximum by which side of the centre-to-midpoint line it falls on,
 			// compared with the side where Minimum lies.
-			if(a <= 0 || a >= 1)
+			if(percent <= 0 || percent >= 1)
 			{
 				Vector t = ToPoint((Maximum + Minimum) / 2);
 				bool above;
@@ -251,8 +251,8 @@ namespace JalveVex.Instrumentation
 					decimal k = (t.Y - CenterPoint.Y) / (t.X - CenterPoint.X);
 					above = ((v.X - CenterPoint.X) * k + CenterPoint.Y < v.Y);
 					t = ToPoint(Minimum);
-					bool b = ((t.X - CenterPoint.X) * k + CenterPoint.Y < t.Y);
-					if((above && b) || ((!above) && !b))
+					bool minimumAbove = ((t.X - CenterPoint.X) * k + CenterPoint.Y < t.Y);
+					if((above && minimumAbove) || ((!above) && !minimumAbove))
 						return Minimum;
 					else return Maximum;
 				}
@@ -269,7 +269,7 @@ namespace JalveVex.Instrumentation
 				
 			}
 				
-			return PercentToValue(a);
+			return PercentToValue(percent);
 		}
 		#endregion Point - Value caculation
 

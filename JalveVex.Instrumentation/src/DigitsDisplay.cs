@@ -322,12 +322,12 @@ namespace JalveVex.Instrumentation
 			
 			for (int i = 0; i < 7; ++i)
 			{
-				Point[] temp = new Point[segmentPaths[i].Length];
+				Point[] points = new Point[segmentPaths[i].Length];
 
-				for (int j = 0; j < temp.Length; j++)
+				for (int j = 0; j < points.Length; j++)
 				{
-					temp[j].X = (int)Math.Round(segmentPaths[i][j].X+pos.X,0);
-					temp[j].Y = (int)Math.Round(segmentPaths[i][j].Y+pos.Y,0);
+					points[j].X = (int)Math.Round(segmentPaths[i][j].X+pos.X,0);
+					points[j].Y = (int)Math.Round(segmentPaths[i][j].Y+pos.Y,0);
 				}
 				if (segmentPaths[i] != null)
 				{
@@ -340,7 +340,7 @@ namespace JalveVex.Instrumentation
 					{
 						brush = inactiveBrush;
 					}
-					g.FillPolygon(brush,temp);
+					g.FillPolygon(brush,points);
 					seg >>= 1;
 				}
 			}

@@ -109,7 +109,7 @@ namespace JalveVex.Instrumentation
 		/// ReverseScale is set. ledSize is negative in reversed mode so that positions step
 		/// backwards.
 		/// </summary>
-		private void DrawLevel(Graphics g, ColorSection[] color, int count)
+		private void DrawLevel(Graphics g, ColorSection[] sections, int count)
 		{
 			int direction = ReverseScale ? -1 : 1;
 
@@ -126,23 +126,23 @@ namespace JalveVex.Instrumentation
 
 			for (int i = 0; i < count; i++)
 			{
-				Vector jl = new Vector(Direction,start[Direction]+i*(ledSize[Direction]+direction*Space),start.GetSecondaryValue(Direction)); 
+				Vector ledPos = new Vector(Direction,start[Direction]+i*(ledSize[Direction]+direction*Space),start.GetSecondaryValue(Direction)); 
 				VectorRectangle ledRect;
 
 				// LEDs past the leftover pixels keep the base length and are only shifted by the
 				// total extra.
 				if (i >= lightDiff)
 				{
-					ledRect = new VectorRectangle(new Vector(Direction,jl[Direction]+direction*(lightDiff+1),jl.GetSecondaryValue(Direction)),new Vector(Direction,ledSize[Direction],ledSize.GetSecondaryValue(Direction)));
+					ledRect = new VectorRectangle(new Vector(Direction,ledPos[Direction]+direction*(lightDiff+1),ledPos.GetSecondaryValue(Direction)),new Vector(Direction,ledSize[Direction],ledSize.GetSecondaryValue(Direction)));
 				}
 				else
 				{
-					ledRect = new VectorRectangle(new Vector(Direction,jl[Direction]+direction*(i+1),jl.GetSecondaryValue(Direction)),new Vector(Direction,ledSize[Direction]+direction,ledSize.GetSecondaryValue(Direction)));
+					ledRect = new VectorRectangle(new Vector(Direction,ledPos[Direction]+direction*(i+1),ledPos.GetSecondaryValue(Direction)),new Vector(Direction,ledSize[Direction]+direction,ledSize.GetSecondaryValue(Direction)));
 				}
 
 				// Each LED's colour comes from its upper-edge percent. For example, LED 5 of 10 is
 				// at 50% and falls in the first section.
-				using (SolidBrush brush = new SolidBrush(GetColor((i+1)/(decimal)Divisions*100,color)))
+				using (SolidBrush brush = new SolidBrush(GetColor((i+1)/(decimal)Divisions*100,sections)))
 					g.FillRectangle(
 					brush,
 					ledRect.PositiveRectangle().Round()
@@ -172,9 +172,9 @@ namespace JalveVex.Instrumentation
 		/// Returns the colour of the first section whose MaximumPercent is at least the value.
 		/// Values above every section fall back to black.
 		/// </summary>
-		private Color GetColor(decimal curentValue, ColorSection[] color)
+		private Color GetColor(decimal curentValue, ColorSection[] sections)
 		{
-			foreach(ColorSection cs in color)
+			foreach(ColorSection cs in sections)
 			{
 				if (cs.MaximumPercent >= curentValue)
 				{

@@ -60,14 +60,14 @@ namespace JalveVex.Instrumentation
 
 			// FromPoint returns the position in control coordinates as a (main, cross) pair, so X
 			// is along the scale and Y is across it whatever the orientation.
-			Vector SDisplacedPont = FromPoint(k);
+			Vector scalePoint = FromPoint(k);
 			// The top text sits above the scale: half the scale width, the ticks on that side if
 			// they are drawn, a gap of 2 and the text height. With width 20, ticks 8 and text 13
 			// high, the top is 10 + 8 + 2 + 13 = 33 above the centre line.
-			Vector CornerTopLeft = new Vector(this.Direction, SDisplacedPont.X - s[this.Direction] / 2, SDisplacedPont.Y - (this.TicksPosition == SliderElementsPosition.Both || this.TicksPosition == SliderElementsPosition.TopLeft ? this.TicksLenght : 0) - this.ScaleWidth/2- 2 - s.GetSecondaryValue(this.Direction));
+			Vector CornerTopLeft = new Vector(this.Direction, scalePoint.X - s[this.Direction] / 2, scalePoint.Y - (this.TicksPosition == SliderElementsPosition.Both || this.TicksPosition == SliderElementsPosition.TopLeft ? this.TicksLenght : 0) - this.ScaleWidth/2- 2 - s.GetSecondaryValue(this.Direction));
 			// The bottom text starts just below the scale and any bottom ticks, so its height is
 			// not subtracted.
-			Vector CornerBottomRight = new Vector(this.Direction, SDisplacedPont.X - s[this.Direction] / 2, SDisplacedPont.Y + (this.TicksPosition == SliderElementsPosition.Both || this.TicksPosition == SliderElementsPosition.BottomRight ? this.TicksLenght : 0) + this.ScaleWidth / 2 + 2);
+			Vector CornerBottomRight = new Vector(this.Direction, scalePoint.X - s[this.Direction] / 2, scalePoint.Y + (this.TicksPosition == SliderElementsPosition.Both || this.TicksPosition == SliderElementsPosition.BottomRight ? this.TicksLenght : 0) + this.ScaleWidth / 2 + 2);
 
 			// Both matches the top and the bottom branches, so the text is drawn twice.
 			if (position == SliderElementsPosition.TopLeft | position == SliderElementsPosition.Both)
@@ -94,7 +94,7 @@ namespace JalveVex.Instrumentation
 			// direction, so it is already in screen X and Y.
 			if (position == SliderElementsPosition.Internal)
 			{
-				CornerTopLeft = new Vector(SDisplacedPont[this.Direction] - s.Width / 2, SDisplacedPont.GetSecondaryValue(this.Direction) - s.Height / 2);
+				CornerTopLeft = new Vector(scalePoint[this.Direction] - s.Width / 2, scalePoint.GetSecondaryValue(this.Direction) - s.Height / 2);
 				if (color != Color.Transparent)
 					using (SolidBrush backBrush = new SolidBrush(color))
 						g.FillRectangle(backBrush, Round(CornerTopLeft.X), Round(CornerTopLeft.Y), Round(s.Width), Round(s.Height));

@@ -43,11 +43,11 @@ namespace JalveVex.Instrumentation
 		/// <param name="g">Graphics to draw on.</param>
 		protected virtual void DrawInactiveBar(Graphics g)
 		{
-			Vector topLeftActiveBar = new Vector(Direction, StartPoint[Direction], CenterLine - BarWidth / 2);
-			Vector sizeActiveBar = new Vector(Direction, EndPoint[Direction] - StartPoint[Direction], BarWidth);
-			VectorRectangle activeBarRectangle = new VectorRectangle(topLeftActiveBar, sizeActiveBar);
+			Vector topLeftInactiveBar = new Vector(Direction, StartPoint[Direction], CenterLine - BarWidth / 2);
+			Vector sizeInactiveBar = new Vector(Direction, EndPoint[Direction] - StartPoint[Direction], BarWidth);
+			VectorRectangle inactiveBarRectangle = new VectorRectangle(topLeftInactiveBar, sizeInactiveBar);
 			using (SolidBrush brush = new SolidBrush(InactiveBarColor))
-				g.FillRectangle(brush, activeBarRectangle.PositiveRectangle().Round());
+				g.FillRectangle(brush, inactiveBarRectangle.PositiveRectangle().Round());
 		}
 
 		/// <summary>

@@ -279,7 +279,7 @@ namespace JalveVex.Instrumentation
 				ledBrush = new SolidBrush(inactiveLedColor);
 			}
 
-			Vector ledCenter;
+			Vector ledCorner;
 			Vector ledSizePrivate;
 
 			// The LED sits 3 pixels from the top edge, or 4 from the bottom when reversed. When
@@ -288,11 +288,11 @@ namespace JalveVex.Instrumentation
 			{
 				if(!Checked)
 				{
-					ledCenter = new Vector(Direction,controlTopLeft.X + (controlSize.X/2-ledSize.Width/2),controlTopLeft.Y+3+depth);
+					ledCorner = new Vector(Direction,controlTopLeft.X + (controlSize.X/2-ledSize.Width/2),controlTopLeft.Y+3+depth);
 				}
 				else
 				{
-					ledCenter = new Vector(Direction,controlTopLeft.X + (controlSize.X/2-ledSize.Width/2),controlTopLeft.Y+3);
+					ledCorner = new Vector(Direction,controlTopLeft.X + (controlSize.X/2-ledSize.Width/2),controlTopLeft.Y+3);
 				}
 				ledSizePrivate = new Vector(Direction,ledSize.Width,ledSize.Height);
 			}
@@ -300,18 +300,18 @@ namespace JalveVex.Instrumentation
 			{
 				if(!Checked)
 				{
-					ledCenter = new Vector(Direction,controlTopLeft.X + controlSize.X-(controlSize.X/2-ledSize.Width/2),controlTopLeft.Y+ controlSize.Y-4-depth);
+					ledCorner = new Vector(Direction,controlTopLeft.X + controlSize.X-(controlSize.X/2-ledSize.Width/2),controlTopLeft.Y+ controlSize.Y-4-depth);
 				}
 				else
 				{
-					ledCenter = new Vector(Direction,controlTopLeft.X + controlSize.X-(controlSize.X/2-ledSize.Width/2),controlTopLeft.Y+ controlSize.Y-4);
+					ledCorner = new Vector(Direction,controlTopLeft.X + controlSize.X-(controlSize.X/2-ledSize.Width/2),controlTopLeft.Y+ controlSize.Y-4);
 				}
 				// Negative sizes let the LED be placed from its far corner. PositiveRectangle
 				// normalises the result before filling.
 				ledSizePrivate = new Vector(Direction,-ledSize.Width,-ledSize.Height);
 			}
 
-			VectorRectangle ledRect = new VectorRectangle(ledCenter, ledSizePrivate).PositiveRectangle();
+			VectorRectangle ledRect = new VectorRectangle(ledCorner, ledSizePrivate).PositiveRectangle();
 
 			g.FillRectangle(ledBrush, ledRect.Round());
 			ledBrush.Dispose();

@@ -207,25 +207,25 @@ namespace JalveVex.Instrumentation {
 			g.FillRectangle(b,Round(ledStart.X),Round(ledStart.Y),Round(ledSize.X),Round(ledSize.Y));
 			b.Dispose();
 			if (FaceStyle!=FaceStyle.Smooth) {
-				// maxX is the limit along the travel and ticY is the position of the first notch.
+				// maxY is the limit along the travel and ticY is the position of the first notch.
 				// With start.Y=0, a length of 100, an LED 10 long, no Reverse and isDown, notches
 				// fall at 18, 21 … 48, which is 11 notches.
-				decimal maxX;
+				decimal maxY;
 				decimal ticY;
 				if (Reverse) {
-					maxX=size.Height/2-5-LedSize.Height;
+					maxY=size.Height/2-5-LedSize.Height;
 					ticY=start.Y+5;
 				}
 				else {
-					maxX=size.Height/2-2;
+					maxY=size.Height/2-2;
 					ticY=start.Y+8+LedSize.Height;
 				}
 				// When the face is in the second half, both bounds move along by half the length.
 				if (!isDown) {
-					maxX+=size.Height/2;
+					maxY+=size.Height/2;
 					ticY+=size.Height/2;
 				}
-				while (ticY<=maxX) {
+				while (ticY<=maxY) {
 					ledStart=new Vector(Direction,start.X+3,ticY);
 					// ledSize is reused here as the line's end point; each notch spans from 3 px
 					// to 4 px inside the two sides.

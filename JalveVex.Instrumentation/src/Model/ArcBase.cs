@@ -16,7 +16,7 @@ using VectorRectangle=JalveVex.Framework.Drawing.VectorRectangle;
 namespace JalveVex.Instrumentation.Model
 {
 	/// <summary>
-	/// Base class for arc-like figures as Arc and RingSegment
+	/// Base class for arc-like figures as Arc and RingSector
 	/// </summary>
 	[System.ComponentModel.DesignerAttribute(typeof(ArcBaseDesigner),typeof(ElementDesigner))]
     [ToolboxBitmap(typeof(Arc))]
@@ -130,17 +130,17 @@ namespace JalveVex.Instrumentation.Model
 
             // A value of 1 or less means the point lies inside the widened ellipse.
             double dist_sq  = vec.X * vec.X / xradius / xradius + vec.Y * vec.Y / yradius / yradius;
-            double start = StartAngle, end = SweepAngle;
+            double start = StartAngle, sweep = SweepAngle;
             // A negative sweep is turned into the same range walked forwards; start 30 with sweep
             // -60 becomes start -30 with sweep 60.
-            if ( end < 0) 
+            if ( sweep < 0) 
             {
-                start += end;
-                end = -end;
+                start += sweep;
+                sweep = -sweep;
             }
             // The angular test adds 360 before the remainder so that offsets below start wrap
             // correctly.
-            return dist_sq <=1 && ((angle-start+360)%360 <= end);
+            return dist_sq <=1 && ((angle-start+360)%360 <= sweep);
         }
             #endregion
     }

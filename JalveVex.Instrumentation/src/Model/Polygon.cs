@@ -56,10 +56,10 @@ namespace JalveVex.Instrumentation.Model
 
 		public override void OnPaint(PaintArguments args)
 		{
-			Vector[] pointF = GetVertex();
+			Vector[] vertices = GetVertex();
 			// The fill goes first so the outline is drawn over it.
-			args.Stream.FillPolygon(Fill, pointF);
-			args.Stream.DrawPolygon(Stroke, pointF);
+			args.Stream.FillPolygon(Fill, vertices);
+			args.Stream.DrawPolygon(Stroke, vertices);
 		}
 		public override VectorRectangle GetBoundedBox()
 		{

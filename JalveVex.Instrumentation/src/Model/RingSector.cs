@@ -49,12 +49,12 @@ namespace JalveVex.Instrumentation.Model
 			double startEllipseRadius = GeometryLogic.GetEllipseRadius(Bounds, startRad);
 			double endEllipseRadius = GeometryLogic.GetEllipseRadius(Bounds, endRad);
 
-			Vector pointEnd = Vector.FromPolar(startEllipseRadius, startRad);
+			Vector pointStart = Vector.FromPolar(startEllipseRadius, startRad);
 			// point1 and point3 are the outer and inner points at StartAngle; point2 and point4
 			// are the outer and inner points at the end angle.
-			Vector point1 = pointEnd + Bounds.Center;
-			Vector pointStart = Vector.FromPolar(endEllipseRadius, endRad);
-			Vector point2 = pointStart + Bounds.Center;
+			Vector point1 = pointStart + Bounds.Center;
+			Vector pointEnd = Vector.FromPolar(endEllipseRadius, endRad);
+			Vector point2 = pointEnd + Bounds.Center;
 
 			Vector point3 = Bounds.Center + Vector.FromPolar(startEllipseRadius * InternalRadius, startRad);
 			Vector point4 = Bounds.Center + Vector.FromPolar(endEllipseRadius * InternalRadius, endRad);

@@ -42,11 +42,11 @@ namespace JalveVex.Instrumentation.Model
 			// The star uses twice Sides vertices, alternating between Radius (even index) and
 			// InternalRadius (odd index). Here InternalRadius is an absolute length. For example,
 			// Sides 5 gives 10 vertices 36 degrees apart.
-			int sides = Sides * 2;
+			int vertexCount = Sides * 2;
 
-			double stepAngle = 2 * Math.PI / (sides);
-			Vector[] result = new Vector[sides];
-			for (int i = 0; i < sides; i++)
+			double stepAngle = 2 * Math.PI / (vertexCount);
+			Vector[] result = new Vector[vertexCount];
+			for (int i = 0; i < vertexCount; i++)
 				result[i] = Vector.FromPolar(i % 2 == 0 ? Radius : InternalRadius, stepAngle * i - Math.PI / 2 + Vector.ToRadians(Angle)) + Center;
 			return result;
 		}

@@ -83,9 +83,9 @@ namespace JalveVex.Instrumentation.Model.Design
 		/// Each icon is loaded once per editor instance and then reused. Resource names resolve
 		/// against ExpressionPropertyTab's namespace.
 		/// </summary>
-		Image LoadImage(bool fl)
+		Image LoadImage(bool syntaxOK)
 		{
-			if(fl)
+			if(syntaxOK)
 			{
 				if(syntaxOKImage == null)
 				{

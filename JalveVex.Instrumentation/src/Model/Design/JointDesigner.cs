@@ -67,12 +67,12 @@ namespace JalveVex.Instrumentation.Model.Design {
         /// nearer, so 355 is returned.
         /// </summary>
         private double GetTotalAngle(double oldTotalAngle, double totalAngle) {
-            double f = totalAngle - oldTotalAngle;
-            double additional = 360*Math.Sign(-f);
-            if (Math.Abs(f) < Math.Abs(f + additional)) {
+            double angleDiff = totalAngle - oldTotalAngle;
+            double addAngle = 360*Math.Sign(-angleDiff);
+            if (Math.Abs(angleDiff) < Math.Abs(angleDiff + addAngle)) {
                 return totalAngle;
             } else {
-                return totalAngle + additional;
+                return totalAngle + addAngle;
             }
         }
 

@@ -122,16 +122,16 @@ namespace JalveVex.Instrumentation.Model.Design {
                 if (linked!=null) {
                     double newradius = linked.GetRadius(value);
                     // Falls back to the internal unit when the element has no instrument.
-                    Unit MeasureUnit = Unit.InternalUnit;
+                    Unit measureUnit = Unit.InternalUnit;
                     Instrument instrument = element.Instrument;
                     if (instrument != null) {
-                        MeasureUnit = instrument.MeasureUnit;
+                        measureUnit = instrument.MeasureUnit;
                     }
-                    double realradius = Unit.Convert(newradius, Unit.InternalUnit, MeasureUnit);
+                    double realradius = Unit.Convert(newradius, Unit.InternalUnit, measureUnit);
                     // The radius is rounded to two decimals with the invariant culture, so the
                     // decimal point is always '.'. Example: 12.345 gives "r(12.35" followed by the
                     // unit short name and ")".
-                    newExpression = "r(" + Math.Round(realradius, 2).ToString(System.Globalization.CultureInfo.InvariantCulture) + MeasureUnit.ShortName + ")";
+                    newExpression = "r(" + Math.Round(realradius, 2).ToString(System.Globalization.CultureInfo.InvariantCulture) + measureUnit.ShortName + ")";
                     if (element.Expressions[property.Name] == null) {
                         element.Expressions.Add(new ExpressionBinding(property.Name, newExpression));
                     } else {

@@ -52,8 +52,8 @@ namespace JalveVex.Instrumentation.Model.Design {
             VectorRectangle rect = bounds.GetPositiveRectangle();
             double radians = Vector.ToRadians(angle);
             double dist = GeometryLogic.GetEllipseRadius(rect, radians);
-            Vector dir = Vector.FromPolar(dist, radians) + rect.Center;//relative to rect
-            return GeometryLogic.RotateVector(dir, rect.Center, Vector.ToRadians(RingSector.Angle));
+            Vector point = Vector.FromPolar(dist, radians) + rect.Center;//relative to rect
+            return GeometryLogic.RotateVector(point, rect.Center, Vector.ToRadians(RingSector.Angle));
         }
     }
 }

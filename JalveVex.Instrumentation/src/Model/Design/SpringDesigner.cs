@@ -28,10 +28,10 @@ namespace JalveVex.Instrumentation.Model.Design {
                 // pr runs from the pointer to its foot on the line. Its length is the amplitude,
                 // and the cross-product sign picks the side, mirrored for an even coil as in the getter.
                 Vector pr = value.GetProjection(Spring.StartPoint, Spring.EndPoint) - value;
-                Vector diameterPer = Spring.StartPoint - Spring.EndPoint;
-                double pos = pr.X * diameterPer.Y - pr.Y * diameterPer.X;
+                Vector axis = Spring.StartPoint - Spring.EndPoint;
+                double side = pr.X * axis.Y - pr.Y * axis.X;
                 int coil = Spring.CoilsCount / 2 + Spring.CoilsCount % 2;
-                Spring.Amplitude = pr.Length*Math.Sign(pos)*(coil%2==1 ? 1 : -1);
+                Spring.Amplitude = pr.Length*Math.Sign(side)*(coil%2==1 ? 1 : -1);
             }
         }
 

@@ -316,9 +316,9 @@ namespace JalveVex.Instrumentation.Model.Drawing.Design
 				else if (value is SingleColorColorizer)
 				{
 					// clone given colorizer
-					SingleColorColorizer parent = value as SingleColorColorizer;
+					SingleColorColorizer source = value as SingleColorColorizer;
 					SingleColorColorizer colorizer = new SingleColorColorizer();
-					colorizer.Color = parent.Color;
+					colorizer.Color = source.Color;
 					scale.Colorizer = colorizer;				
 				}
 				else
@@ -488,8 +488,7 @@ namespace JalveVex.Instrumentation.Model.Drawing.Design
 
 		private void UpdateActions()
 		{
-			// True for one or more separators, not only for several.
-			bool many = (separators.Count > 0);
+			bool hasSeparators = (separators.Count > 0);
 			bool sectionColorizer = this.Colorizer is SectionsColorizer;
 			bool isNone = this.Colorizer == null;
 			bool isSingleColor = this.Colorizer is SingleColorColorizer;
@@ -498,10 +497,10 @@ namespace JalveVex.Instrumentation.Model.Drawing.Design
 			singleColorColorizerRadioButton.Checked = isSingleColor;
 			addButton.Enabled = sectionColorizer;
 			addMenuItem.Enabled = sectionColorizer;
-			deleteButton.Enabled = many && sectionColorizer;
-			deleteMenuItem.Enabled = many && sectionColorizer;
-			colorEditButton.Enabled = (many && sectionColorizer) || isSingleColor;
-			editMenuItem.Enabled = (many && sectionColorizer) || isSingleColor;
+			deleteButton.Enabled = hasSeparators && sectionColorizer;
+			deleteMenuItem.Enabled = hasSeparators && sectionColorizer;
+			colorEditButton.Enabled = (hasSeparators && sectionColorizer) || isSingleColor;
+			editMenuItem.Enabled = (hasSeparators && sectionColorizer) || isSingleColor;
 		}
 
 		private void addButton_Click(object sender, System.EventArgs e)

@@ -41,23 +41,23 @@ namespace JalveVex.Instrumentation.Windows.Forms.Design
 					
 					if(widget != null && widget.Instrument != null) 
 					{
-						ListBox rangeList = new ListBox();
+						ListBox listBox = new ListBox();
 						
 						ArrayList names = this.GetObjectNames(widget.Instrument, typeof(SliderBase));
 						
 						foreach(string name in names) 
 						{
-							rangeList.Items.Add(name);
+							listBox.Items.Add(name);
 						}
 						
 						// IndexOf gives -1 for an unknown name, which leaves nothing selected.
-						if(value != null) rangeList.SelectedIndex = rangeList.Items.IndexOf(value);
-						rangeList.Click += new EventHandler(ValueChanged);
+						if(value != null) listBox.SelectedIndex = listBox.Items.IndexOf(value);
+						listBox.Click += new EventHandler(ValueChanged);
 						
 						// DropDownControl blocks until closed; if the user dismisses without
 						// clicking, this incoming value is returned unchanged.
-						edSvc.DropDownControl(rangeList);
-						rangeList.Dispose();
+						edSvc.DropDownControl(listBox);
+						listBox.Dispose();
 					}
 				}
 			}
@@ -105,13 +105,13 @@ namespace JalveVex.Instrumentation.Windows.Forms.Design
 		{
 			if(edSvc != null) 
 			{
-				ListBox rl = sender as ListBox;
+				ListBox listBox = sender as ListBox;
 
 				// A click that leaves nothing selected keeps the previous value but still closes
 				// the list.
-				if(rl.SelectedIndex != -1) 
+				if(listBox.SelectedIndex != -1) 
 				{
-					this.oldValue = (string)rl.SelectedItem;
+					this.oldValue = (string)listBox.SelectedItem;
 				}
 				
 				edSvc.CloseDropDown();

@@ -158,10 +158,10 @@ namespace JalveVex.Instrumentation.Windows.Forms.Design {
 		/// Searches direct children only and matches Tag by reference; returns null when no child
 		/// holds the element.
 		/// </summary>
-		TreeNode GetNode(TreeNode parentNode, Element control) {
+		TreeNode GetNode(TreeNode parentNode, Element element) {
 
 			foreach (TreeNode node in parentNode.Nodes) {
-				if (node.Tag == control) {
+				if (node.Tag == element) {
 					return node;
 				}
 			}
@@ -179,15 +179,15 @@ namespace JalveVex.Instrumentation.Windows.Forms.Design {
 
 			SelectNode(node);
 
-			IList childControls = null;
+			IList childElements = null;
 			if (node.Tag is Composite) {
-				childControls = (node.Tag as Composite).Elements;
+				childElements = (node.Tag as Composite).Elements;
 			}
 
-			if (childControls != null) {
+			if (childElements != null) {
 				ArrayList removeList = new ArrayList();
 				foreach (TreeNode childNode in node.Nodes) {
-					if (!childControls.Contains(childNode.Tag)) {
+					if (!childElements.Contains(childNode.Tag)) {
 						removeList.Add(childNode);
 					}
 				}
@@ -195,17 +195,17 @@ namespace JalveVex.Instrumentation.Windows.Forms.Design {
 					node.Nodes.Remove(removeNode);
 				}
 
-				foreach (Element childControl in childControls) {
-					TreeNode childNode = GetNode(node, childControl);
+				foreach (Element childElement in childElements) {
+					TreeNode childNode = GetNode(node, childElement);
 					if (childNode == null) {
-						childNode = new TreeNode(childControl.Name);
-						childNode.Tag = childControl;
-						node.Nodes.Insert(childControls.IndexOf(childControl), childNode);
+						childNode = new TreeNode(childElement.Name);
+						childNode.Tag = childElement;
+						node.Nodes.Insert(childElements.IndexOf(childElement), childNode);
 
 					}
-					else if (node.Nodes.IndexOf(childNode) != childControls.IndexOf(childControl)) {
+					else if (node.Nodes.IndexOf(childNode) != childElements.IndexOf(childElement)) {
 						node.Nodes.Remove(childNode);
-						node.Nodes.Insert(childControls.IndexOf(childControl), childNode);
+						node.Nodes.Insert(childElements.IndexOf(childElement), childNode);
 					}
 					UpdateNode(childNode);
 				}
@@ -392,25 +392,25 @@ namespace JalveVex.Instrumentation.Windows.Forms.Design {
 
 				Element e1 = nodeToBeDeleted.Tag as Element;
 				// The old index is taken before removal so undo can restore the original slot.
-				int d1i = e1.Parent.Elements.IndexOf(e1);
-				IList n1 = e1.Parent.Elements;
+				int oldPosition = e1.Parent.Elements.IndexOf(e1);
+				IList oldCollection = e1.Parent.Elements;
 				e1.Parent.Elements.Remove(e1);
 
-				IList n2 = null;
-				int d2i = 0;
+				IList newCollection = null;
+				int newPosition = 0;
 
 				// The drop node equals selectedNode only when the middle "into" zone was chosen,
 				// so the element is appended to that composite.
 				if (selectedNode == dropNode) {
 					(dropNode.Tag as Composite).Elements.Add(e1);
 
-					n2 = (dropNode.Tag as Composite).Elements;
-					d2i = n2.IndexOf(e1);
+					newCollection = (dropNode.Tag as Composite).Elements;
+					newPosition = newCollection.IndexOf(e1);
 					SelectNode(dropNode);
 				}
 				else {
 					Element e2 = dropNode.Tag as Element;
-					n2 = e2.Parent.Elements;
+					newCollection = e2.Parent.Elements;
 					int d = e2.Parent.Elements.IndexOf(e2);
 					// Below the vertical midpoint inserts after the target. Example: Top 40,
 					// Height 16 gives midpoint 48; release at Y 50 inserts after.
@@ -422,9 +422,9 @@ namespace JalveVex.Instrumentation.Windows.Forms.Design {
 					}
 					// Read back after insertion because removing from the same parent can shift
 					// indexes. Example: [A,B,C], drag A below C gives [B,C,A] and index 2.
-					d2i = e2.Parent.Elements.IndexOf(e1);
+					newPosition = e2.Parent.Elements.IndexOf(e1);
 				}
-				ChangeParent(e1, n1, d1i, n2, d2i);
+				ChangeParent(e1, oldCollection, oldPosition, newCollection, newPosition);
 			}
 
 			if (isDragDrop) {
