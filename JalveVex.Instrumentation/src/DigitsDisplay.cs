@@ -361,7 +361,6 @@ namespace JalveVex.Instrumentation
 			CalculateRegions(); //recalculate the regions (if everything went all right they wont be recalculated)
 
 			Brush activeBrush = new SolidBrush(activeColor);
-			Brush inactiveBrush = new SolidBrush(inactiveColor);
 
 			foreach (char c in text)
 			{
@@ -374,20 +373,19 @@ namespace JalveVex.Instrumentation
 				{
 					// Colon dots sit at 30% and 70% of the digit height. For example, a height of
 					// 24 puts them 7 and 16 pixels down, using integer math.
-					g.FillRectangle(activeBrush,(int)Math.Round(pos.X,0),(int)Math.Round(pos.Y+digitHeight*3/10,0),(int)Math.Round((decimal)segmentThickness,0),(int)Math.Round((decimal)segmentThickness,0));
-					g.FillRectangle(activeBrush,(int)Math.Round(pos.X,0),(int)Math.Round(pos.Y+digitHeight*7/10,0),(int)Math.Round((decimal)segmentThickness,0),(int)Math.Round((decimal)segmentThickness,0));
+					g.FillRectangle(activeBrush,(int)Math.Round(pos.X,0),(int)Math.Round(pos.Y+digitHeight*3/10,0),segmentThickness,segmentThickness);
+					g.FillRectangle(activeBrush,(int)Math.Round(pos.X,0),(int)Math.Round(pos.Y+digitHeight*7/10,0),segmentThickness,segmentThickness);
 					pos.X += digitSpace + SegmentThickness;
 				}
 				else if (c == '.' || c == ',')
 				{
 					// The decimal point is drawn just below the digit's baseline, at pos.Y plus
 					// DigitHeight, and is not centred on a digit cell.
-					g.FillRectangle(activeBrush,(int)Math.Round(pos.X,0),(int)Math.Round(pos.Y+digitHeight,0),(int)Math.Round((decimal)segmentThickness,0),(int)Math.Round((decimal)segmentThickness,0));
+					g.FillRectangle(activeBrush,(int)Math.Round(pos.X,0),(int)Math.Round(pos.Y+digitHeight,0),segmentThickness,segmentThickness);
 					pos.X += digitSpace + SegmentThickness;
 				}
 			}
 			activeBrush.Dispose();
-			inactiveBrush.Dispose();
 		}
 	}
 }

@@ -53,11 +53,11 @@ namespace JalveVex.Instrumentation
 
          // The bulb is filled with the liquid color, so it always looks full whatever the Value.
          using (SolidBrush brush = new SolidBrush(LiquidColor))
-            g.FillEllipse(brush, new VectorRectangle(loc1, (Vector)new Size(Round(2 * BarWidth), Round(2 * BarWidth))).PositiveRectangle().Round());
+            g.FillEllipse(brush, new VectorRectangle(loc1, new Size(Round(2 * BarWidth), Round(2 * BarWidth))).PositiveRectangle().Round());
          // Size is BarWidth - 1 on both axes, so the cap at the far end is one pixel narrower than
          // the tank.
          using (SolidBrush brush = new SolidBrush(TankColor))
-            g.FillEllipse(brush, new VectorRectangle(loc2, (Vector)new Size(BarWidth - 1, BarWidth - 1)).PositiveRectangle().Round());  
+            g.FillEllipse(brush, new VectorRectangle(loc2, new Size(BarWidth - 1, BarWidth - 1)).PositiveRectangle().Round());  
       }
 
       protected override void DrawStatic(Graphics g)
@@ -144,7 +144,7 @@ namespace JalveVex.Instrumentation
          // The digits are inset 5 pixels from the left and centred vertically; for a 40 high work
          // area and 20 high digits, top = Top + 20 - 10.
          Point position=new Point(r.Left+5, r.Top+r.Height/2-digits.DigitHeight/2);
-         digits.PaintString(g, (Vector)position, Text);
+         digits.PaintString(g, position, Text);
       }
 
       public DigitsDisplay Digits

@@ -362,11 +362,9 @@ namespace JalveVex.Instrumentation
 				// rectangle's own size.
 				Vector workPoint = new Vector(WorkRectangle.X, WorkRectangle.Y);
 				// Indent reduces the range of slider
-				Vector result = !ReverseScale ? 
+				return !ReverseScale ? 
 					new Vector(Direction, indent + workPoint[Direction], CenterLine) :
 					new Vector(Direction, new Vector(Size)[Direction] - indent - workPoint[Direction], CenterLine);
-					
-				return result;
 			}
 		}
 
@@ -380,10 +378,9 @@ namespace JalveVex.Instrumentation
 				Vector workPoint = new Vector(WorkRectangle.X, WorkRectangle.Y);
 				// The same two points as StartPoint with the ends swapped, so ReverseScale flips
 				// the scale direction for drawing and for hit tests alike.
-				Vector result = ReverseScale ? 
+				return ReverseScale ? 
 					new Vector(Direction, indent + workPoint[Direction], CenterLine) :
 					new Vector(Direction, new Vector(Size)[Direction] - indent - workPoint[Direction], CenterLine);
-				return result;
 			}
 		}
 

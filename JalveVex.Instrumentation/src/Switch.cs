@@ -206,7 +206,7 @@ namespace JalveVex.Instrumentation
 			// Equivalent to Checked XOR Reverse. It selects which half is drawn raised.
 			bool outer = Checked && !Reverse || !Checked && Reverse;
 
-			VectorRectangle clickableZone = (VectorRectangle)WorkRectangle; 
+			VectorRectangle clickableZone = WorkRectangle; 
 			Vector controlTopLeft = new Vector(Direction, clickableZone.X, clickableZone.Y);
 			Vector controlSize = new Vector(Direction,  clickableZone.Width, clickableZone.Height);
 			Vector choiceSize = new Vector(Direction, controlSize.X,  controlSize.Y/2);

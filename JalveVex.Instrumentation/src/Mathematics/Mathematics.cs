@@ -58,11 +58,8 @@ namespace JalveVex.Instrumentation.Mathematics
 		
 		public bool Contains(Vector v)
 		{
-			bool ret=false;
 			VectorRectangle r=PositiveRectangle();
-			if(r.Left <= v.X && v.X <= r.Right  &&  r.Top <= v.Y && v.Y <= r.Bottom) ret=true;
-			else ret = false;
-			return ret;
+			return r.Left <= v.X && v.X <= r.Right  &&  r.Top <= v.Y && v.Y <= r.Bottom;
 		}
 
 		/// <summary>

@@ -395,7 +395,7 @@ namespace JalveVex.Instrumentation.Model
 			// Size is read as 1/300 inch units. At 96 dpi with scale 1, a width of 600 becomes
 			// 600*96/300 = 192 pixels, truncated by the cast. Scale is already applied here, so
 			// the inner call uses scale 1.
-			return CreateImage((int)(this.Size.Width*scale*resolution/300), (int)(this.Size.Height*scale*resolution/300));
+			return CreateImage((int)(this.Size.Width*scale*resolution/Unit.Inch.K), (int)(this.Size.Height*scale*resolution/Unit.Inch.K));
 
 		}
 		/// <summary>

@@ -139,7 +139,7 @@ namespace JalveVex.Instrumentation.Model.Design
             }
             else
             {
-                GetBinding(component).Expression = newValue;
+                eb.Expression = newValue;
             }
             OnValueChanged(component, new EventArgs());
         }

@@ -27,10 +27,10 @@ namespace JalveVex.Instrumentation.Model.Design {
             set {
                 if (ScaleElement.Parent!=null && ScaleElement.Parent is IScale) {
                     IScale scale = ScaleElement.Parent as IScale;
-                    Vector center = scale.ValueToPoint(scale.PercentToValue(0.5f), 0);
+                    Vector center = scale.ValueToPoint(scale.PercentToValue(0.5), 0);
                     // The step from distance 0 to distance 1 at mid-scale gives the direction
                     // along which distance is measured.
-                    Vector diameter = scale.ValueToPoint(scale.PercentToValue(0.5f), 1) - center;
+                    Vector diameter = scale.ValueToPoint(scale.PercentToValue(0.5), 1) - center;
                     Vector dvalue = value - center;
                     Vector pr = dvalue.GetProjection(diameter, Vector.Empty);
                     Vector diameterPer = diameter.GetPerpendicular();

@@ -122,7 +122,7 @@ namespace JalveVex.Instrumentation.Windows.Forms
 			{	
 				JalveVex.Instrumentation.Model.IScale scale=GetMainScale();
 				if(scale!=null)
-					scale.Maximum=(value);
+					scale.Maximum=value;
 			}
 		}
 
@@ -149,7 +149,7 @@ namespace JalveVex.Instrumentation.Windows.Forms
 			{	
 				JalveVex.Instrumentation.Model.IScale scale=GetMainScale();
 				if(scale!=null)
-					scale.Minimum=(value);
+					scale.Minimum=value;
 			}
 		}
 

@@ -386,10 +386,8 @@ namespace JalveVex.Instrumentation.Model.Drawing.Design
 			// add Frame
 			Frame frame = new Frame();
 			frame.BevelStyle = BevelStyle.Raised;
-			ExpressionBinding eb1 = new ExpressionBinding("Size", "Instrument.Size");
-			ExpressionBinding eb2 = new ExpressionBinding("Center", "Instrument.Size / 2");
-			frame.Expressions.Add(eb1);
-			frame.Expressions.Add(eb2);
+			frame.Expressions.Add(new ExpressionBinding("Size", "Instrument.Size"));
+			frame.Expressions.Add(new ExpressionBinding("Center", "Instrument.Size / 2"));
 			instrument.Elements.Add(frame);
 			// add elements
 			guide.Elements.Add(scale);

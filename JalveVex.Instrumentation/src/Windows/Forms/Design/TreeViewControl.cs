@@ -528,7 +528,7 @@ namespace JalveVex.Instrumentation.Windows.Forms.Design {
 
 		private void treeView1_MouseEnter(object sender, System.EventArgs e) {
 			if (isDragDrop && selectedNode == dropNode) {
-				OwnDragDrop(new Point(Control.MousePosition.X, Control.MousePosition.Y));
+				OwnDragDrop(Control.MousePosition);
 			}
 		}
 	}
