@@ -54,10 +54,8 @@ namespace JalveVex.Instrumentation {
 				}
 				Pen PenLight=new Pen(SystemColors.ControlLightLight);
 				Pen PenDark=new Pen(SystemColors.ControlDark);
-				Pen P1=new Pen(Color.Black);
-				Pen P2=new Pen(Color.Black);
-				P1.Dispose();
-				P2.Dispose();
+				Pen P1=null;
+				Pen P2=null;
 				switch (style) {
 					case BevelStyle.Flat:
 						P1=PenDark;

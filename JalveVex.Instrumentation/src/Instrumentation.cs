@@ -209,8 +209,7 @@ namespace JalveVex.Instrumentation
         public enum BevelStyle
         {
             /// <summary>
-            /// These values are explicit, so reordering members does not change stored or
-            /// serialized settings; None and Flat are separate values.
+            /// No bevel is drawn.
             /// </summary>
             None = 0,
             /// <summary>
